@@ -9,7 +9,6 @@ namespace TalmeRia.Webservices
 	using System.ComponentModel;
 	using System.Threading;
 	using System.Windows.Forms;
-	using TalmeRia.Util;
 	
 	
 	/// <remarks/>

@@ -11,7 +11,7 @@ using Microsoft.Web.Services3.Design;
 using Microsoft.Web.Services3.Security;
 using Microsoft.Web.Services3.Security.Tokens;
 using System.Xml;
-using TalmeRia.YellowPages.Util;
+using TalmeRia.Security;
 using TalmeRia.Logs;
 using System.Runtime.Remoting.Messaging;
 using TalmeRia.Webservices;
