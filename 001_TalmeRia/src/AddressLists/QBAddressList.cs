@@ -8,10 +8,8 @@ using TalmeRia.Webservices;
 using TalmeRia.Qbfc5;
 using TalmeRia.Core;
 using TalmeRia.Jobs;
-using TalmeRia.IO.Xml;
 using TalmeRia.Resources;
 using TalmeRia.Util;
-using TalmeRia.Util.IO;
 using TalmeRia.Util.Cryptography;
 using TalmeRia.IO;
 using FlexCell;
@@ -20,7 +18,6 @@ using System.Net;
 using TalmeRia.AddressLists;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Xml.XPath;
-using TalmeRia.Util.Diagnostics;
 using Interop.QBFC6;
 
 namespace TalmeRia.AddressLists
@@ -162,7 +159,7 @@ namespace TalmeRia.AddressLists
             do
             {
                 // cancel job
-                if (JobControl.State != JobStates.Created)
+                if (JobControl.State != SynchState.Synching)
                 {
                     // Checked on every pass, so a cancelled job also ends the 401 retry loop.
                     throw new CancelException();
@@ -377,7 +374,7 @@ namespace TalmeRia.AddressLists
                     count++;
 
                     // cancel job
-                    if (JobControl.State != JobStates.Created)
+                    if (JobControl.State != SynchState.Synching)
                     {
                         throw new CancelException();
                     }

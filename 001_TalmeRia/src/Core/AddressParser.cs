@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using TalmeRia.SoapValidate;
-using CorrectMail.Core;
 using TalmeRia.Integration;
 
 namespace TalmeRia.Core {

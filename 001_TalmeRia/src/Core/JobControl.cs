@@ -13,7 +13,6 @@ using TalmeRia.Exceptions;
 using TalmeRia.Properties;
 using TalmeRia.Resources;
 using TalmeRia.Threading;
-using TalmeRia.Webservices.Mailprep;
 
 namespace TalmeRia.Core
 {
@@ -635,11 +634,11 @@ namespace TalmeRia.Core
                         // The zip is uploaded once, under the first list, and every other list
                         // gets a document master pointing at the returned id. With list PKs {12,
                         // 40, 7}, the file goes up under 12, and 40 and 7 reference it.
-                        long id = ds.AttachFile(temp, Settings.Username, Settings.Password, listPks[listPkIndex].ToString(), "com.ds.ejbr.ListRecord", "compressedlogs", AttachDocumentType.Type702_AddressListLogs);
+                        long id = ds.AttachFile(temp, Settings.Username, Settings.Password, listPks[listPkIndex].ToString(), "com.ds.ejbr.ListRecord", "compressedlogs", AttachDocumentType.File);
                         //now create a document master for every other list that this log file referenced
                         for (listPkIndex = 1; listPkIndex < listPks.Length; listPkIndex++)
                         {
-                            ds.CreateDocumentMaster(temp, Settings.Username, Settings.Password, listPks[listPkIndex].ToString(), "com.ds.ejbr.ListRecord", "compressedlogs", "zip", id, AttachDocumentType.Type702_AddressListLogs);
+                            ds.CreateDocumentMaster(temp, Settings.Username, Settings.Password, listPks[listPkIndex].ToString(), "com.ds.ejbr.ListRecord", "compressedlogs", "zip", id, AttachDocumentType.File);
                         }
                     }
                     catch (Exception ex)

@@ -8,7 +8,7 @@ using TalmeRia.Logs;
 using TalmeRia.Resources;
 using TalmeRia.Settings;
 using TalmeRia.Webservices;
-using TalmeRia.Updater;
+using TalmeRia.Update;
 
 namespace TalmeRia.Core {
 	static class Program {
@@ -32,8 +32,8 @@ namespace TalmeRia.Core {
 				// not the install folder.
 				Directory.SetCurrentDirectory(common);
 				Process currentProcess = Process.GetCurrentProcess();
-				// The working set limit is given in bytes.
-				currentProcess.MaxWorkingSet = new IntPtr(50000000);
+				// The working set limit is given in bytes; Mono on Linux cannot set one.
+				try { currentProcess.MaxWorkingSet = new IntPtr(50000000); } catch(System.ComponentModel.Win32Exception) { }
 
 				// Each log starts with the OS, the user and machine, and the loaded assembly
 				// names.

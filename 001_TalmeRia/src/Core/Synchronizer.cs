@@ -10,12 +10,9 @@ using TalmeRia.Exceptions;
 using TalmeRia.Logs;
 using TalmeRia.Security;
 using TalmeRia.Settings;
-using TalmeRia.Tasks;
 using TalmeRia.Threading;
 using TalmeRia.Webservices;
-using TalmeRia.UI;
 using Interop.QBFC6;
-using StringWithQualifierType=TalmeRia.Webservices.StringWithQualifierType;
 
 namespace TalmeRia.Core
 {

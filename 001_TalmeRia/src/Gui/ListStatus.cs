@@ -184,8 +184,8 @@ namespace TalmeRia.Gui
 			grid1.FixedRows = 3;
 			grid1.LockButton = true;
 		
-			grid1.Images.Add(Resources.collapse, CollapseImg);
-			grid1.Images.Add(Resources.expand, ExpandImg);
+			grid1.Images.Add(Properties.Resources.collapse, CollapseImg);
+			grid1.Images.Add(Properties.Resources.expand, ExpandImg);
 
 			// add company names
 			var beginRow = 3;

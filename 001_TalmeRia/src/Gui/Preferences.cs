@@ -3,7 +3,6 @@ using TalmeRia.Logs;
 using System;
 using System.Windows.Forms;
 using System.Net;
-using TalmeRia.Settings.UserSettings;
 using System.Diagnostics;
 using TalmeRia.Integration;
 using System.Text;

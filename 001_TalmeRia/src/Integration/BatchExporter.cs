@@ -42,9 +42,9 @@ namespace TalmeRia.Integration
             int numRead = 0;
             for (int i = offset; i < length; i++)
             {
-				// Checked before each address, so Cancel or any job state other than None stops
+				// Checked before each address, so Cancel or any job state other than Synching stops
 				// the read with a CancelException.
-				if (cancelRequested || JobControl.State != JobState.None)
+				if (cancelRequested || JobControl.State != SynchState.Synching)
                 {
                     throw new CancelException();
                 }

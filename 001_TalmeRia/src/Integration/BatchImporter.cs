@@ -53,7 +53,7 @@ namespace TalmeRia.Integration {
 			for(int i = offset; i < length; i++) {
 				// Checked before every address, so a cancel request or a job that is no longer
 				// running ends the write with CancelException.
-				if(cancelRequested || JobState.Running != JobControl.State) {
+				if(cancelRequested || SynchState.Synching != JobControl.State) {
 					throw new CancelException();
 				}
 				// Null entries are reported as skipped and are not counted.

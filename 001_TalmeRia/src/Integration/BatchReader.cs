@@ -6,7 +6,7 @@ namespace TalmeRia.Integration
     using TalmeRia.Core;
     using TalmeRia.IO;
     using TalmeRia.Util;
-    using ICSharpCode.SharpZipLib.Checksums;
+    using ICSharpCode.SharpZipLib.Checksum;
     using ICSharpCode.SharpZipLib.Zip;
     using Exception = System.Exception;
 

@@ -4,7 +4,7 @@ namespace TalmeRia.Integration
 {
     using System;
     using System.Net;
-    using ICSharpCode.SharpZipLib.Checksums;
+    using ICSharpCode.SharpZipLib.Checksum;
     using ICSharpCode.SharpZipLib.Zip;
     using TalmeRia.Core;
 
@@ -226,7 +226,7 @@ namespace TalmeRia.Integration
                 {
                     int read = inputStream.Read(buffer, 0, buffer.Length);
                     count += read;
-                    crc.Update(buffer, 0, read);
+                    crc.Update(new ArraySegment<byte>(buffer, 0, read));
                     stream.Write(buffer, 0, read);
                 }
                 inputStream.Close();

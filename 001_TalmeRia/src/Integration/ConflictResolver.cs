@@ -1,5 +1,4 @@
 using System;
-using TalmeRia.Integration.Core;
 using TalmeRia.Core;
 
 namespace TalmeRia.Integration
@@ -59,9 +58,9 @@ namespace TalmeRia.Integration
             Conflict conflict = args.Conflict;
             ConflictEventDetail detail = args.Detail;
 
-            // Only Corrected and Rejected are handled; any other detail throws before anything is
+            // Only RemovedAccepted and RemovedRejected are handled; any other detail throws before anything is
             // written, with the conflict and detail attached to the exception's Data.
-            if ((detail != ConflictEventDetail.Corrected) && (detail != ConflictEventDetail.Rejected))
+            if ((detail != ConflictEventDetail.RemovedAccepted) && (detail != ConflictEventDetail.RemovedRejected))
             {
                 Exception e = new Exception("Unsupported conflict resolution type: " + detail);
                 // Keys are prefixed with the method signature so the Data entries show where they
@@ -82,11 +81,11 @@ namespace TalmeRia.Integration
                 throw e;
             }
 
-            if (detail == ConflictEventDetail.Corrected)
+            if (detail == ConflictEventDetail.RemovedAccepted)
             {
                 this.Resolve(conflict, true);
             }
-            else if (detail == ConflictEventDetail.Rejected)
+            else if (detail == ConflictEventDetail.RemovedRejected)
             {
                 this.Resolve(conflict, false);
             }

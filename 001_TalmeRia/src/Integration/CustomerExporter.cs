@@ -10,7 +10,6 @@ using TalmeRia.Settings;
 using TalmeRia.Qbfc5;
 using TalmeRia.AddressLists;
 using TalmeRia.Resources;
-using TalmeRia.Util.Diagnostics;
 using System.Xml.XPath;
 using Microsoft.Web.Services3;
 using FlexCell;

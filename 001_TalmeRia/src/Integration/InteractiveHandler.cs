@@ -13,7 +13,6 @@ using TalmeRia.Gui;
 using System.Windows.Forms;
 using Interop.QBFC6;
 using ICSharpCode.SharpZipLib.Zip;
-using TalmeRia.Utilities.FileUtil;
 
 
 using System.ComponentModel;

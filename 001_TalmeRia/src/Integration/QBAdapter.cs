@@ -46,9 +46,9 @@ namespace TalmeRia.Integration
                 // read of 0 ends the loop.
                 while (0 < (cnt = exporter.Read(buffer, 0, count)))
                 {
-                    // Any job state other than NONE cancels; this is checked only between batches,
+                    // Any job state other than Synching cancels; this is checked only between batches,
                     // so a batch already written finishes.
-                    if (JobControl.State != JobControl.JobState.NONE)
+                    if (JobControl.State != SynchState.Synching)
                     {
                         this.Cancel();
                     }

@@ -129,7 +129,7 @@ namespace TalmeRia.Integration
 				{
 					break;
 				}
-				if (JobControl.State != ThreadMessaging.ThreadState.Normal)
+				if (JobControl.State != SynchState.Synching)
 				{
 					throw new CancelException();
 				}
@@ -351,7 +351,7 @@ namespace TalmeRia.Integration
 						{
 							ReportError(exc);
 						}
-						if (JobControl.State != ThreadMessaging.ThreadState.Normal)
+						if (JobControl.State != SynchState.Synching)
 						{
 							throw new CancelException();
 						}
@@ -375,7 +375,7 @@ namespace TalmeRia.Integration
 					ReportError(new Exception("Status: Code = " + currentResponse.StatusCode.ToString() + "\n\n" + currentResponse.StatusMessage));
 				}
 
-				if (JobControl.State != ThreadMessaging.ThreadState.Normal)
+				if (JobControl.State != SynchState.Synching)
 				{
 					throw new CancelException();
 				}				

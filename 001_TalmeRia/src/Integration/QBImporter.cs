@@ -540,7 +540,7 @@ namespace TalmeRia.Integration
 											proxy.ListDetail.storeEntityWs(recordFromTalmeRia);
 											// Reported as created only after the web service has
 											// stored the record.
-											string message = string.Format(Resources.AddressCreated, outputAddress.ForeignId);
+											string message = string.Format(Properties.Resources.AddressCreated, outputAddress.ForeignId);
 											base.ReportAddressCreated(null, outputAddress, message);
 										}
 										catch(TalmeRia.Webservices.ObjectNotFoundException) {}
@@ -685,7 +685,7 @@ namespace TalmeRia.Integration
 														try
 														{
 															proxy.ListDetail.storeEntityWs(recordFromTalmeRia);
-															string message = string.Format(Resources.AddressCreated, outputAddress.ForeignId);
+															string message = string.Format(Properties.Resources.AddressCreated, outputAddress.ForeignId);
 															base.ReportAddressCreated(null, outputAddress, message);
 														}
 														catch(TalmeRia.Webservices.ObjectNotFoundException) {}

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Threading;
 
 using Interop.QBFC6;
 
@@ -221,11 +220,11 @@ namespace TalmeRia.Integration
 			{
 				foreach (Conflict aConflict in report.Conflicts)
 				{
-					if (aConflict.Resolution == ConflictResolution.Accepted)
+					if (aConflict.Resolution == ConflictResolution.Accept)
 					{
 						accepted.AddConflict(aConflict);
 					}
-					else if (aConflict.Resolution == ConflictResolution.Rejected)
+					else if (aConflict.Resolution == ConflictResolution.Reject)
 					{
 						rejected.AddConflict(aConflict);
 					}
@@ -279,7 +278,7 @@ namespace TalmeRia.Integration
 
 void adapter_OnProgressChange(object sender, ProgressEventArgs progressInfo)
 {
-	JobControl.Progress.SetDone(progressInfo.Processed);
+	JobControl.Progress.SetDone(progressInfo.Progress);
 }
 
 #endregion

@@ -62,7 +62,7 @@ namespace TalmeRia.Jobs
         public void BeginUpdate()
         {
             //Check to see if we should still be running
-            if (JobControl.State != RunState.Running)
+            if (JobControl.State != SynchState.Synching)
             {
                 throw new CancelException();
             }
@@ -241,7 +241,7 @@ namespace TalmeRia.Jobs
         private bool Update(string companyFile, AddressListSettings listSettings, CompanySettings settings)
         {
             //Check to see if we should still be running
-            if (JobControl.State != RunState.Running)
+            if (JobControl.State != SynchState.Synching)
             {
                 throw new CancelException();
             }
@@ -654,7 +654,7 @@ namespace TalmeRia.Jobs
         void adapter_OnProgressChange(object sender, ProgressEventArgs progressInfo)
         {
             // Keep GUI updated
-            JobControl.Progress.SetDone(progressInfo.Processed);
+            JobControl.Progress.SetDone(progressInfo.Progress);
 
             // Update TalmeRia jobcontrol
             if (this.listCredential.ListSettings.ListPk != null)
@@ -668,7 +668,7 @@ namespace TalmeRia.Jobs
                     string listname = this.listCredential.ListSettings.Name;
                     long customerPk = this.listCredential.Settings.CustomerInfo.PrimaryKey;
                     long dupPk = this.listCredential.Settings.Store.PrimaryKey;
-                    Synchronizer.UpdateJobProgress(progressInfo.PercentComplete, progressInfo.Processed,
+                    Synchronizer.UpdateJobProgress(progressInfo.PercentComplete, progressInfo.Progress,
                         listId, listname, customerPk, dupPk, true);
                     this.lastJobcontrolUpdate = DateTime.UtcNow;
                 }
@@ -683,7 +683,7 @@ namespace TalmeRia.Jobs
             try
             {
                 //Check to see if we should still be running
-                if (JobControl.State != RunState.Running)
+                if (JobControl.State != SynchState.Synching)
                 {
                     IsDone = true;
                     return;

@@ -144,10 +144,10 @@ namespace TalmeRia.Logs
 			}
 			else
 			{
-				if (args.Message != null
-					&& !args.Message.Equals("Has not changed since last sync")
-					&& !args.Message.Equals("Address data is blank")
-					&& !args.Message.Equals("Address value null or insufficient")
+				if (args.OutputMessage != null
+					&& !args.OutputMessage.Equals("Has not changed since last sync")
+					&& !args.OutputMessage.Equals("Address data is blank")
+					&& !args.OutputMessage.Equals("Address value null or insufficient")
 					)
 				{
 					LogEvent("Skipped", args);
@@ -178,9 +178,9 @@ namespace TalmeRia.Logs
 		/// </summary>
 		void LogEvent(string eventType, ImportExportRecordEventArgs args)
 		{
-			string msg = args.Message;
-			BasicOutputAddress newAddr = args.NewAddress;
-			BasicAddress origAddr = args.OriginalAddress;
+			string msg = args.OutputMessage;
+			BasicOutputAddress newAddr = args.OutputAddress;
+			BasicAddress origAddr = args.BatchAddress;
 			csvWriter.Write(eventType);
 			csvWriter.Write(msg);
 			writeQbAddress(origAddr);

@@ -1,5 +1,4 @@
 using TalmeRia.Qbfc5;
-using MailPrepProxy;
 using System.Windows.Forms;
 using TalmeRia.Exceptions;
 using TalmeRia.Logs;

@@ -21,7 +21,12 @@ namespace TalmeRia.Integration
         /// <summary>
         /// Represents the Web Services Integration process
         /// </summary>
-        Webservice
+        Webservice,
+        /// <summary>
+        /// The kinds of QuickBooks integration QBAddressList tells apart: none given, direct, data
+        /// tap, and local execution.
+        /// </summary>
+        None, Direct, DataTap, Local
     }
     /// <summary>
     /// Adapter interface represents the methods to interact between 

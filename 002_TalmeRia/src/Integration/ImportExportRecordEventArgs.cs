@@ -67,5 +67,14 @@ namespace TalmeRia.Integration
             set { outputMessage = value; }
         }
 
+        private BasicAddress currentAddress;
+        /// <summary>
+        /// The record as read back from the destination after an update.
+        /// </summary>
+        public BasicAddress CurrentAddress
+        {
+            get { return currentAddress; }
+            set { currentAddress = value; }
+        }
     }
 }

@@ -26,12 +26,23 @@ namespace TalmeRia.Integration
         }
 
         /// <summary>
+        /// Constructor used by QBAdapter: the percentage done, the addresses processed so far and
+        /// the total. OutOf stays 0 and userState is not kept.
+        /// </summary>
+        public ProgressEventArgs(int percentComplete, int processed, int total, object userState)
+            : this(processed, total, 0)
+        {
+            this.percentComplete = percentComplete;
+        }
+
+        /// <summary>
         /// These fields are set only in the constructor and have no setters, so an instance stays
         /// fixed once it is raised.
         /// </summary>
         private int progress;
         private int total;
         private int outOf;
+        private int percentComplete;
 
         /// <summary>
         /// Gets the progress of the processed list of addresses.
@@ -39,6 +50,14 @@ namespace TalmeRia.Integration
         public int Progress
         {
             get { return this.progress;  }
+        }
+
+        /// <summary>
+        /// Gets the percentage of the addresses processed.
+        /// </summary>
+        public int PercentComplete
+        {
+            get { return this.percentComplete; }
         }
 
         /// <summary>

@@ -15,8 +15,8 @@ namespace TalmeRia.Integration
         private DialogMessage rejectMessage;
 
         /// <summary>
-        /// The constructor is internal, so only code in this assembly can create these args. Other
-        /// assemblies receive them through SyncStateChange handlers.
+        /// This constructor is internal, so only code in this assembly can set the state and code.
+        /// Other code has the message-only constructor below.
         /// </summary>
         internal SyncStateChangeEventArgs(SynchronizationStates syncState, OutputCode rejectCode, DialogMessage syncMessage, DialogMessage rejectMessage)
         {
@@ -24,6 +24,14 @@ namespace TalmeRia.Integration
             this.rejectCode = rejectCode;
             this.SyncMessage = syncMessage;
             this.RejectMessage = rejectMessage;
+        }
+
+        /// <summary>
+        /// Carries only a message, e.g. "Uploading file"; the state and the code keep their default.
+        /// </summary>
+        public SyncStateChangeEventArgs(string stateMessage)
+        {
+            this.syncMessage = new DialogMessage(string.Empty, stateMessage);
         }
 
         /// <summary>

@@ -5,6 +5,6 @@ namespace TalmeRia.Logs
     /// </summary>
     public enum ToolTipType
     {
-        Error, Info, None, Warning
+        Error, Info, None, Warning, Fatal
     }
 }

@@ -1,0 +1,10 @@
+namespace TalmeRia.Integration
+{
+    /// <summary>
+    /// The % success or reject code reported by SyncStateChangeEventArgs.
+    /// </summary>
+    public enum OutputCode
+    {
+        None
+    }
+}
