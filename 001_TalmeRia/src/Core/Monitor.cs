@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Resources;
 using System.Web.Services.Protocols;
 using System.Windows.Forms;
@@ -24,6 +25,7 @@ namespace TalmeRia.Core {
 		private NotifyIcon notify;
 		private JobControl jobControl;
 		private LogManager logManager;
+		private Timer scheduler;
 
 		public Monitor() {
 			instance = this;
@@ -77,12 +79,27 @@ namespace TalmeRia.Core {
 			LogManager.RemoveBootstrapLog();
 			settings.LoadConflictReports();
 			jobControl = new JobControl(notify);
+			jobControl.StopRunJobs += new MethodInvoker(PruneLogs);
+			scheduler = new Timer();
+			scheduler.Interval = 60000;
+			scheduler.Tick += new EventHandler(SchedulerTick);
+			scheduler.Start();
 		}
 
 		private void SynchronizeNowClick(object sender, EventArgs e) {
 			if (JobControl.State != SynchState.Dead)
 				return;
-			foreach (CompanySettings company in UserSettings.Settings.Companies.Values)
+			QueueJobs(null);
+			jobControl.RunJobs(false);
+		}
+
+		/// <summary>
+		/// Queues a job for every list to sync of the given company file, or of every company file when null.
+		/// </summary>
+		private void QueueJobs(string companyFile) {
+			foreach (CompanySettings company in UserSettings.Settings.Companies.Values) {
+				if (companyFile != null && string.Compare(company.CompanyFile, companyFile, true) != 0)
+					continue;
 				foreach (AddressListSettings list in company.Lists.Values) {
 					if (list.ExcludeFromSync)
 						continue;
@@ -90,7 +107,89 @@ namespace TalmeRia.Core {
 					if (job != null)
 						jobControl.AddJob(job);
 				}
-			jobControl.RunJobs(false);
+			}
+		}
+
+		/// <summary>
+		/// Closes the sync window of a scheduled run that goes past its stop time, and starts a scheduled run when one
+		/// is due: of every company file with multi-company sync, else of the one open in QuickBooks.
+		/// </summary>
+		private void SchedulerTick(object sender, EventArgs e) {
+			UserSettings settings = UserSettings.Settings;
+			if (JobControl.State == SynchState.Synching && settings.IsAuto && DateTime.Now >= settings.WillStop)
+				JobControl.State = SynchState.WindowClosed;
+			if (!settings.CanAuto || JobControl.State != SynchState.Dead || !IsScheduledSyncDue(settings.Schedule, settings.StopTime, settings.LastScheduledSync, DateTime.Now))
+				return;
+			string companyFile = null;
+			if (!settings.MultiSynch) {
+				try {
+					Interop.QBFC6.QBSessionManager session;
+					Synchronizer.Connect("", Interop.QBFC6.ENOpenMode.omDontCare, out session, true);
+					companyFile = session.GetCurrentCompanyFileName();
+					Synchronizer.Close();
+				} catch (Exception) {
+					// No company file is open in QuickBooks: nothing to sync now.
+					return;
+				}
+			}
+			settings.LastScheduledSync = DateTime.Now;
+			settings.Save();
+			QueueJobs(companyFile);
+			jobControl.RunJobs(true);
+		}
+
+		/// <summary>
+		/// Whether a scheduled sync is due at now. The sync window opens at the schedule's time of day and closes at the
+		/// stop time, the next day when that is earlier. Every n hours: n hours after the last scheduled sync; every n
+		/// days, weeks or months: in the first window at least that long after the day of the last one; on weekdays:
+		/// once in each window that opens on a chosen day.
+		/// </summary>
+		public static bool IsScheduledSyncDue(ScheduleOptions schedule, ScheduleOptions stop, DateTime last, DateTime now) {
+			DateTime opened = WindowOpened(schedule, now);
+			TimeSpan length = stop.Time.TimeOfDay - schedule.Time.TimeOfDay;
+			if (length <= TimeSpan.Zero)
+				length += TimeSpan.FromDays(1);
+			if (now >= opened + length)
+				return false;
+			if (schedule.IsEvery && schedule.Frequency == "Hours")
+				return now >= last.AddHours(schedule.FrequencyCount);
+			if (last >= opened)
+				return false;
+			if (!schedule.IsEvery) {
+				bool[] days = { schedule.SUN, schedule.MON, schedule.TUE, schedule.WED, schedule.THUR, schedule.FRI, schedule.SAT };
+				return days[(int)opened.DayOfWeek];
+			}
+			return opened >= AddPeriod(WindowOpened(schedule, last), schedule.Frequency, schedule.FrequencyCount);
+		}
+
+		/// <summary>
+		/// When the sync window that holds the given time opened: the schedule's time of day, that day or the day before.
+		/// </summary>
+		private static DateTime WindowOpened(ScheduleOptions schedule, DateTime time) {
+			DateTime opened = time.Date + schedule.Time.TimeOfDay;
+			return opened > time ? opened.AddDays(-1) : opened;
+		}
+
+		private static DateTime AddPeriod(DateTime date, string frequency, int count) {
+			switch (frequency) {
+				case "Hours": return date.AddHours(count);
+				case "Weeks": return date.AddDays(7 * count);
+				case "Months": return date.AddMonths(count);
+				default: return date.AddDays(count);
+			}
+		}
+
+		/// <summary>
+		/// At the end of a run, deletes the old logs in logs/oldlogs older than the log pruning schedule allows.
+		/// </summary>
+		private void PruneLogs() {
+			string oldLogs = Path.Combine(LogManager.GetLogDirectory(), "oldlogs");
+			if (!Directory.Exists(oldLogs))
+				return;
+			ScheduleOptions prune = UserSettings.Settings.PruneLogsSchedule;
+			foreach (FileInfo file in new DirectoryInfo(oldLogs).GetFiles())
+				if (AddPeriod(file.LastWriteTime, prune.Frequency, prune.FrequencyCount) < DateTime.Now)
+					file.Delete();
 		}
 
 		private void ShowBalloon(string title, string message, ToolTipType type) {

@@ -45,6 +45,7 @@ namespace TalmeRia.IO
 		public static void CopyStreams(Stream from, Stream to)
 		{
 			from.CopyTo(to);
+			to.Flush();
 		}
 	}
 }

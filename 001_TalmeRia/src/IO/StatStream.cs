@@ -65,9 +65,13 @@ namespace TalmeRia.IO
 			get { return inner.CanRead; }
 		}
 
+		/// <summary>
+		/// Not seekable, so writers such as a zip stream write straight through and the count is
+		/// the number of bytes a copy of the same data would have.
+		/// </summary>
 		public override bool CanSeek
 		{
-			get { return inner.CanSeek; }
+			get { return false; }
 		}
 
 		public override bool CanWrite

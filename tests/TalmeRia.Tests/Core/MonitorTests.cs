@@ -1,0 +1,91 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using TalmeRia.Core;
+using Monitor = TalmeRia.Core.Monitor;
+using TalmeRia.Settings;
+using TalmeRia.Tests.Service;
+using Xunit;
+
+namespace TalmeRia.Tests.Core
+{
+    [Collection("Server")]
+    public class MonitorTests
+    {
+        private readonly ServerFixture server;
+
+        public MonitorTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void StartsWithTrayIconAndJobControlAndExitEndsTheRun()
+        {
+            new ProgramEnvironment(server);
+            Monitor monitor = null;
+            Thread ui = new Thread(() => { monitor = new Monitor(); Application.Run(monitor); });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            for (int i = 0; i < 600 && (monitor == null || monitor.JobControl == null); i++)
+                Thread.Sleep(100);
+
+            Assert.Same(monitor, Monitor.GetInstance());
+            Assert.NotNull(monitor.JobControl);
+            Assert.True(monitor.Notify.Visible);
+            Assert.NotNull(monitor.LogManager);
+
+            monitor.Quit();
+            Assert.True(ui.Join(TimeSpan.FromSeconds(30)));
+            Assert.False(monitor.Notify.Visible);
+        }
+
+        [Fact]
+        public void ScheduledRunPastItsStopTimeIsPaused()
+        {
+            new ProgramEnvironment(null);
+            UserSettings settings = UserSettings.Settings;
+            settings.IsAuto = true;
+            settings.WillStop = DateTime.Now.AddMinutes(-1);
+            JobControl.State = SynchState.Synching;
+            try
+            {
+                typeof(Monitor).GetMethod("SchedulerTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Monitor(), new object[] { null, EventArgs.Empty });
+                Assert.Equal(SynchState.WindowClosed, JobControl.State);
+            }
+            finally
+            {
+                JobControl.State = SynchState.Dead;
+            }
+        }
+
+        [Theory]
+        // every 2 hours in a 08:00-18:00 window
+        [InlineData("Hours", 2, "", "08:00", "18:00", "2026-12-07 10:00", "2026-12-07 11:59", false)]
+        [InlineData("Hours", 2, "", "08:00", "18:00", "2026-12-07 10:00", "2026-12-07 12:00", true)]
+        [InlineData("Hours", 2, "", "08:00", "18:00", "2026-12-07 10:00", "2026-12-07 18:30", false)]
+        // every day in a window across midnight, 19:00-07:00
+        [InlineData("Days", 1, "", "19:00", "07:00", "2026-12-07 19:05", "2026-12-08 19:00", true)]
+        [InlineData("Days", 1, "", "19:00", "07:00", "2026-12-07 19:05", "2026-12-08 02:00", false)]
+        [InlineData("Days", 1, "", "19:00", "07:00", "2026-12-08 01:00", "2026-12-08 19:30", true)]
+        [InlineData("Days", 1, "", "19:00", "07:00", "2026-12-07 19:05", "2026-12-08 18:00", false)]
+        // every 2 weeks, every month
+        [InlineData("Weeks", 2, "", "19:00", "07:00", "2026-11-30 19:05", "2026-12-07 19:30", false)]
+        [InlineData("Weeks", 2, "", "19:00", "07:00", "2026-11-23 19:05", "2026-12-07 19:30", true)]
+        [InlineData("Months", 1, "", "19:00", "07:00", "2026-11-08 19:05", "2026-12-07 19:30", false)]
+        [InlineData("Months", 1, "", "19:00", "07:00", "2026-11-07 19:05", "2026-12-07 19:30", true)]
+        // on Mondays (2026-12-07 is a Monday), once a window
+        [InlineData(null, 0, "MON", "19:00", "07:00", "2026-12-01 19:05", "2026-12-07 20:00", true)]
+        [InlineData(null, 0, "MON", "19:00", "07:00", "2026-12-01 19:05", "2026-12-08 01:00", true)]
+        [InlineData(null, 0, "MON", "19:00", "07:00", "2026-12-07 19:05", "2026-12-08 01:00", false)]
+        [InlineData(null, 0, "MON", "19:00", "07:00", "2026-12-01 19:05", "2026-12-08 20:00", false)]
+        public void ScheduledSyncIsDue(string frequency, int count, string day, string start, string stop, string last, string now, bool due)
+        {
+            ScheduleOptions schedule = new ScheduleOptions { Frequency = frequency, FrequencyCount = count, IsEvery = frequency != null, MON = day == "MON", Time = DateTime.Parse("1753-01-01 " + start) };
+            ScheduleOptions stopTime = new ScheduleOptions { Time = DateTime.Parse("1753-01-01 " + stop) };
+
+            Assert.Equal(due, Monitor.IsScheduledSyncDue(schedule, stopTime, DateTime.Parse(last), DateTime.Parse(now)));
+        }
+    }
+}
