@@ -880,8 +880,9 @@ namespace TalmeRia.Integration
 		public long UploadFile(System.IO.Stream fileStream, long fileLength, StreamFilterHandler filter, string fileName, string internalFileName, string userId, string password,
 			long customerPK, long storePK, long companyPK, long mapPK, Nullable<long> serverPK)
 		{
-			// Failures other than TalmeRiaException are wrapped in TalmeRiaException with the
-			// original kept as the inner exception. TalmeRiaException passes through as is.
+			// Failures other than TalmeRiaException and LoginException are wrapped in
+			// TalmeRiaException with the original kept as the inner exception. Those two pass
+			// through as is.
 			try
 			{
 				if (fileStream == null)
@@ -1007,6 +1008,10 @@ namespace TalmeRia.Integration
 				}
 			}
 			catch (TalmeRiaException)
+			{
+				throw;
+			}
+			catch (LoginException)
 			{
 				throw;
 			}

@@ -47,6 +47,24 @@ namespace TalmeRia.Webservices {
             return ((JobcontrolRecord)(results[0]));
         }
         
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://ejbf.ds.com", ResponseNamespace="http://ejbf.ds.com", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [return: System.Xml.Serialization.XmlElementAttribute("createEntityReturn", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=true)]
+        public JobcontrolRecord createEntity([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=true)] JobcontrolRecord record) {
+            object[] results = this.Invoke("createEntity", new object[] {
+                        record});
+            return ((JobcontrolRecord)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", RequestNamespace="http://ejbf.ds.com", ResponseNamespace="http://ejbf.ds.com", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [return: System.Xml.Serialization.XmlElementAttribute("storeEntityReturn", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=true)]
+        public JobcontrolRecord storeEntity([System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=true)] JobcontrolRecord record) {
+            object[] results = this.Invoke("storeEntity", new object[] {
+                        record});
+            return ((JobcontrolRecord)(results[0]));
+        }
+        
         protected new object[] Invoke(string methodName, object[] parameters) {
             return ServicesProxy.InvokeAndLogin(new InvokeService(base.Invoke), methodName, parameters);
         }

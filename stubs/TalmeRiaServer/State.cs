@@ -32,7 +32,7 @@ public sealed class AddressList
 public sealed class Job
 {
     public long Pk, TypeId, StatusId, CustomerId, StoreId, Records;
-    public string Reference = "", Name = "";
+    public string Reference = "", Name = "", Message = "";
     public int RunSequence, Percent;
     public bool Active = true;
     public DateTime Start, End;

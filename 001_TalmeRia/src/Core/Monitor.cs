@@ -26,6 +26,8 @@ namespace TalmeRia.Core {
 		private JobControl jobControl;
 		private LogManager logManager;
 		private Timer scheduler;
+		private System.Threading.Thread listener;
+		private volatile bool listening;
 
 		public Monitor() {
 			instance = this;
@@ -63,7 +65,9 @@ namespace TalmeRia.Core {
 			while (settings.Username == Utils.StringEmptyOrNull || settings.Password == Utils.StringEmptyOrNull || logManager == null) {
 				if (settings.Username != Utils.StringEmptyOrNull && settings.Password != Utils.StringEmptyOrNull) {
 					try {
-						// The first server call: it fetches the key the logs are encrypted with.
+						// The first server call: it fetches the key the logs are encrypted with and the
+						// user's pk, which LogManager reads for the log's name before it asks for the key.
+						settings.GetFileEncKey();
 						logManager = new LogManager();
 						break;
 					} catch (SoapException e) {
@@ -79,11 +83,30 @@ namespace TalmeRia.Core {
 			LogManager.RemoveBootstrapLog();
 			settings.LoadConflictReports();
 			jobControl = new JobControl(notify);
+			AutoUpdater.Commit();
+			new AutoUpdater(settings.CurrentVersion, Properties.Settings.Default.UpdateManifest);
 			jobControl.StopRunJobs += new MethodInvoker(PruneLogs);
 			scheduler = new Timer();
 			scheduler.Interval = 60000;
 			scheduler.Tick += new EventHandler(SchedulerTick);
 			scheduler.Start();
+			listening = true;
+			listener = new System.Threading.Thread(new System.Threading.ThreadStart(Listen));
+			listener.IsBackground = true;
+			listener.Start();
+		}
+
+		/// <summary>
+		/// Hands each QuickBooks event that EventMonitor sends on its channel to the interactive check, until Quit.
+		/// </summary>
+		private void Listen() {
+			ThreadMessaging.ProcessChannel channel = new ThreadMessaging.ProcessChannel(1, "LANRIDOR.QB.Desktop", 2048);
+			TalmeRia.Integration.InteractiveHandler handler = new TalmeRia.Integration.InteractiveHandler();
+			while (listening) {
+				string xml = channel.Receive(TimeSpan.FromSeconds(1));
+				if (xml != null)
+					handler.InvokeEvent(xml);
+			}
 		}
 
 		private void SynchronizeNowClick(object sender, EventArgs e) {
@@ -103,6 +126,8 @@ namespace TalmeRia.Core {
 				foreach (AddressListSettings list in company.Lists.Values) {
 					if (list.ExcludeFromSync)
 						continue;
+					// UploadCount bounds the uploads of a list within one run (UpdateJob, GetUpdateJob).
+					list.UploadCount = 0;
 					Job job = QBAddressList.GetJob(list, company);
 					if (job != null)
 						jobControl.AddJob(job);
@@ -277,8 +302,19 @@ namespace TalmeRia.Core {
 				Properties.Resources.DAQI_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
+		/// <summary>
+		/// Registers again the subscription that has QuickBooks call EventMonitor when a name or a transaction the
+		/// interactive check handles is added or modified; false when that fails.
+		/// </summary>
 		public bool ResubscribeEvents() {
-			return false;
+			try {
+				using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Intuit\\QuickBooks\\DataEventSubscriptions"))
+					key.SetValue("EventMonitor.EventMonitor", "Customer Vendor Employee OtherName Invoice SalesReceipt Estimate SalesOrder CreditMemo Bill");
+				return true;
+			} catch (Exception e) {
+				Logger.LogException(e);
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -291,6 +327,9 @@ namespace TalmeRia.Core {
 			}
 			if (jobControl != null)
 				jobControl.Exit();
+			listening = false;
+			if (listener != null)
+				listener.Join();
 			Synchronizer.Cleanup();
 			notify.Visible = false;
 			if (logManager != null)
@@ -302,7 +341,8 @@ namespace TalmeRia.Core {
 		/// Starts the program again with the given arguments and ends this copy.
 		/// </summary>
 		public void RestartDaqi(string args) {
-			Process.Start(Application.ExecutablePath, args);
+			// Program.Main exits while another copy runs, so the new copy starts as this process ends.
+			AppDomain.CurrentDomain.ProcessExit += delegate { Process.Start(Application.ExecutablePath, args); };
 			Quit();
 		}
 	}

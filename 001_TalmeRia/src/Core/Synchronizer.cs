@@ -380,6 +380,13 @@ namespace TalmeRia.Core
 
 		public static void FinishDaqiJob(long listpk, string listname, long customerpk, long storepk, string message, bool isImport)
 		{
+			ServicesProxy proxy = ServicesProxy.GetProxy(UserSettings.Settings.Username, UserSettings.Settings.Password);
+			JobcontrolRecord job = GetDaqiJob(proxy, listpk, listname, customerpk, storepk, isImport);
+			job.statusid = 4402L; //Finished
+			job.percentcomplete = 100;
+			job.end = DateTime.Now;
+			job.statusmessage = message;
+			proxy.Jobcontrol.storeEntity(job);
 		}
 
 		public static void QueueDaqiExport(AddressListSettings listSettings, CompanySettings companySettings)
@@ -439,12 +446,48 @@ namespace TalmeRia.Core
 			return job;
 		}
 
+		/// <summary>
+		/// Closes the program's job record with the message. 4406 is the finished state GetStatusJob
+		/// passes over, so a cancelled run does not make the list look failed on the server.
+		/// </summary>
 		public static void CancelDaqiJob(long listpk, string listname, long customerpk, long storepk, string message, bool isImport)
 		{
+			ServicesProxy proxy = ServicesProxy.GetProxy(UserSettings.Settings.Username, UserSettings.Settings.Password);
+			JobcontrolRecord job = GetDaqiJob(proxy, listpk, listname, customerpk, storepk, isImport);
+			job.statusid = 4406L;
+			job.end = DateTime.Now;
+			job.statusmessage = message;
+			proxy.Jobcontrol.storeEntity(job);
 		}
 
 		public static void UpdateJobProgress(int percentComplete, long recordsProcessed, long listpk, string listname, long customerpk, long storepk, bool isImport)
 		{
+			ServicesProxy proxy = ServicesProxy.GetProxy(UserSettings.Settings.Username, UserSettings.Settings.Password);
+			JobcontrolRecord job = GetDaqiJob(proxy, listpk, listname, customerpk, storepk, isImport);
+			job.statusid = 4401L; //Running, with percent
+			job.percentcomplete = percentComplete;
+			job.recordsprocessed = recordsProcessed;
+			proxy.Jobcontrol.storeEntity(job);
+		}
+
+		/// <summary>
+		/// The program's running import (or export) record of the list, created on the server when
+		/// there is none yet.
+		/// </summary>
+		private static JobcontrolRecord GetDaqiJob(ServicesProxy proxy, long listpk, string listname, long customerpk, long storepk, bool isImport)
+		{
+			JobcontrolRecord query = new JobcontrolRecord();
+			query.reference = "Postal:" + listpk;
+			long jobtypeid = isImport ? 4317L : 4318L;
+			foreach (JobcontrolRecord job in proxy.Jobcontrol.findEntities(query, "findByReference"))
+			{
+				if (job.jobtypeid == jobtypeid && (job.statusid == 4400L || job.statusid == 4401L))
+				{
+					return job;
+				}
+			}
+			JobcontrolRecord record = isImport ? CreateNewDaqiImportRecord(listpk, listname, customerpk, storepk) : CreateNewDaqiExportRecord(listpk, listname, customerpk, storepk);
+			return proxy.Jobcontrol.createEntity(record);
 		}
 
 		public static JobcontrolRecord GetStatusJob(long listpk)

@@ -9,7 +9,7 @@ namespace TalmeRia.Exceptions
 	[Serializable()]
 	public class CancelException : System.Exception
 	{
-		public CancelException()
+		public CancelException() : base("")
 		{
 		}
 

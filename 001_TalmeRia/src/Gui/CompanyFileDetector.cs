@@ -853,17 +853,17 @@ namespace TalmeRia.Gui
                 string companyFile = companyFiles[i];
                 bool fileExists = File.Exists(companyFile);
                 grid1.Cell(row, 0).Text = companyFile;
-                // Keeps everything up to the second backslash plus the part from the last
-                // backslash, so "C:\Data\Books\Main\co.qbw" shows as "C:\Data\...\co.qbw". With a
+                // Keeps everything up to the second directory separator plus the part from the last
+                // one, so "C:\Data\Books\Main\co.qbw" shows as "C:\Data\...\co.qbw". With a
                 // single backslash, as in "C:\co.qbw", the first part is empty and the cell shows
                 // "...\co.qbw".
-                int start = companyFile.IndexOf('\\');
-                start = companyFile.IndexOf('\\', start);
-                int end = companyFile.IndexOf('\\', start) + 1;
-                end = companyFile.IndexOf('\\', end) + 1;
+                int start = companyFile.IndexOf(Path.DirectorySeparatorChar);
+                start = companyFile.IndexOf(Path.DirectorySeparatorChar, start);
+                int end = companyFile.IndexOf(Path.DirectorySeparatorChar, start) + 1;
+                end = companyFile.IndexOf(Path.DirectorySeparatorChar, end) + 1;
                 compPath.Append(companyFile.Substring(0, end));
-                end = companyFile.LastIndexOf('\\');
-                start = companyFile.LastIndexOf('\\', end);
+                end = companyFile.LastIndexOf(Path.DirectorySeparatorChar);
+                start = companyFile.LastIndexOf(Path.DirectorySeparatorChar, end);
                 compPath.Append("...");
                 compPath.Append(companyFile.Substring(start, companyFile.Length - start));
                 // Files from saved settings may no longer exist. Such a row is still listed, with
@@ -1603,7 +1603,7 @@ namespace TalmeRia.Gui
 
                         if (enumerator.MoveNext())
                         {
-                            long store = (long)enumerator.Current;
+                            long store = getPk(row, StoreCol);
 
                             enumerator =
                                 Companies[company].Stores[store].Customers.Keys.
@@ -1747,7 +1747,16 @@ namespace TalmeRia.Gui
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://talmeria.com/TalmeRia%20for%20QuickBooks%20End%20User%20Guide.v1.4.11.pdf");
+            try
+            {
+                System.Diagnostics.Process.Start("http://talmeria.com/TalmeRia%20for%20QuickBooks%20End%20User%20Guide.v1.4.11.pdf");
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // Without a program to open web pages with (Mono with no browser) the start fails
+                // and nothing opens.
+                Logger.LogException(ex);
+            }
         }
 
         /// <summary>

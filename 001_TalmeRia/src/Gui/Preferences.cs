@@ -174,7 +174,16 @@ namespace TalmeRia.Gui
             // The logs folder is resolved against the process's current working directory.
             string pathForProcessStart = System.IO.Directory.GetCurrentDirectory();
             pathForProcessStart += "\\logs";
-            System.Diagnostics.Process.Start(pathForProcessStart);
+            try
+            {
+                System.Diagnostics.Process.Start(pathForProcessStart);
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // Without a program to open folders with (Mono with no file manager) the start
+                // fails and nothing opens.
+                Logger.LogException(ex);
+            }
         }
 
         void btnUpdateNow_Click(object sender, EventArgs e)
@@ -240,7 +249,8 @@ namespace TalmeRia.Gui
             memoryInformation.AppendLine("Physical Memory: " + p.WorkingSet64 + "<br />");
             memoryInformation.AppendLine("Peak Physical Memory: " + p.PeakWorkingSet64 + "<br />");
             memoryInformation.AppendLine("Total Reported by GC: " + GC.GetTotalMemory(false) + "<br />");
-            memoryInformation.AppendLine("Max Physical Allowed: " + p.MaxWorkingSet + "<br />");
+            // Mono on Linux cannot read the working set limit; the line is then left out.
+            try { memoryInformation.AppendLine("Max Physical Allowed: " + p.MaxWorkingSet + "<br />"); } catch (System.ComponentModel.Win32Exception) { }
             Browser b = new Browser(memoryInformation.ToString());
             b.Show();
         }

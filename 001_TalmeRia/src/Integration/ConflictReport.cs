@@ -90,13 +90,14 @@ namespace TalmeRia.Integration
 		}
 
 		/// <summary>
-		/// A copy of the conflicts; settable for the XML serializer.
+		/// A copy of the conflicts; settable for the XML serializer, which sets null for a report
+		/// saved empty.
 		/// </summary>
 		[XmlElement("Conflict")]
 		public Conflict[] Conflicts
 		{
 			get { lock (syncRoot) { return conflicts.ToArray(); } }
-			set { lock (syncRoot) { conflicts = new List<Conflict>(value); } }
+			set { lock (syncRoot) { conflicts = new List<Conflict>(value ?? new Conflict[0]); } }
 		}
 
 		public int Count

@@ -769,10 +769,10 @@ namespace TalmeRia.Integration
                             }
                         } while (!promptAgain);
                     }
-                    // The list key is -1 when the list has none.
-                    long listPk = -1;
-                    if (list.ListPk != null)
-                        listPk = (long)list.ListPk;
+                    // A list without a key is first looked up on the service by its name.
+                    if (list.ListPk == null)
+                        throw new ListNotInitializedException();
+                    long listPk = (long)list.ListPk;
                     answers = ValidateInteractiveAddress(address, listPk,
                         customerPk, storePk, companyPk, key);
                 }

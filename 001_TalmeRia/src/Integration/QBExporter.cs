@@ -124,7 +124,7 @@ namespace TalmeRia.Integration
 			for (int index = offset; index < length; index++)
 			{
 				// A Cancel request stops here and returns what was read so far. A JobControl state
-				// other than Normal throws instead.
+				// other than Synching throws instead.
 				if (this.cancelRequested)
 				{
 					break;
@@ -133,8 +133,8 @@ namespace TalmeRia.Integration
 				{
 					throw new CancelException();
 				}
-				// we have read the entire count of addresses.
-				if (totalRead >= Count)
+				// we have read the entire count of entities, and every address made from them.
+				if (totalRead >= Count && (addressBuffer == null || addressBufferLocation == addressBuffer.Length))
 				{
 					break;
 				}
@@ -159,7 +159,10 @@ namespace TalmeRia.Integration
 					this.ReportAddressProcessed(address, null, "Address read from QB");
 					addressBufferLocation++;
 					read++;
-					totalRead++;
+					// Count is of entities: a customer read with Both gives its billing and then its
+					// shipping address, and the second one is not counted again.
+					if (address == null || addressBufferLocation < 2 || addressBuffer[addressBufferLocation - 2] == null || addressBuffer[addressBufferLocation - 2].ForeignId != address.ForeignId)
+						totalRead++;
                 }
                 else
                     break;

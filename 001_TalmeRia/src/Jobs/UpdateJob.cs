@@ -616,7 +616,7 @@ namespace TalmeRia.Jobs
                     {
                         // The download is written through the encryption wrapper into the same
                         // file name that Update later resumes from and deletes.
-                        using (Stream outFile = QBAddressList.AddEncryption(File.OpenWrite(zipFileName)))
+                        using (Stream outFile = QBAddressList.AddEncryption(File.Create(zipFileName)))
                         {
                             proxy.DownloadFileNow(username, password, customerKey, storeKey, companyKey, listPk, outFile, QBAddressList.CreateDecompressionFilter());
                             return true;
@@ -755,6 +755,7 @@ namespace TalmeRia.Jobs
                         JobControl.Progress.Tell(listDescription + " does not exist on TalmeRia and a full sync is required.");
                         this.listCredential.ListSettings.HasImported = true;
                         this.listCredential.ListSettings.ClearCachedInfo();
+                        this.listCredential.ListSettings.FullSync = true;
 
                         Job extractJob = QBAddressList.GetJob(this.listCredential.ListSettings, this.listCredential.Settings);
                         if (extractJob != null)
@@ -771,6 +772,7 @@ namespace TalmeRia.Jobs
                         JobControl.Progress.Tell(listDescription + " does not exist on TalmeRia and a full sync is required.");
                         this.listCredential.ListSettings.HasImported = true;
                         this.listCredential.ListSettings.ClearCachedInfo();
+                        this.listCredential.ListSettings.FullSync = true;
 
                         Job extractJob = QBAddressList.GetJob(this.listCredential.ListSettings, this.listCredential.Settings);
                         if (extractJob != null)

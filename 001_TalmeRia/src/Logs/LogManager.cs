@@ -25,6 +25,7 @@ namespace TalmeRia.Logs
 		public const string logsDir = "logs";
 
 		int maxLogFileSize = 999998;
+		bool resetQueued = false;
 
 		string currentFileName = null;
 
@@ -82,9 +83,12 @@ namespace TalmeRia.Logs
 			long bytesWritten = evt.BytesWritten;
 
 			// The comparison is >=, so a file reaching exactly maxLogFileSize bytes is rotated.
-			if (bytesWritten >= maxLogFileSize)
+			// Rotating closes the stream whose write raised this event, so it runs on a pool
+			// thread once that write has released Logger.SyncRoot, and only once per file.
+			if (bytesWritten >= maxLogFileSize && !resetQueued)
 			{
-				ResetLogs();
+				resetQueued = true;
+				System.Threading.ThreadPool.QueueUserWorkItem(delegate { ResetLogs(); });
 			}
 		}
 
@@ -126,6 +130,7 @@ namespace TalmeRia.Logs
 				listener = new TextWriterTraceListener(encStream);
 				listener.Name = "dslog";
 				currentFileName = newLogPath;
+				resetQueued = false;
 
 				Trace.Listeners.Add(listener);
 
@@ -210,7 +215,7 @@ namespace TalmeRia.Logs
 				try
 				{
 					// doesn't accept dns names?  probably needs FQDN.
-					SmtpClient smtpClient = new SmtpClient("smtp.mailer.example");
+					SmtpClient smtpClient = new SmtpClient(Properties.Settings.Default.SmtpHost);
 					smtpClient.UseDefaultCredentials = false;
 					NetworkCredential basicAuthenticationInfo = new NetworkCredential("SMTP_USERNAME", "SMTP_PASSWORD");
 					smtpClient.Credentials = basicAuthenticationInfo;

@@ -78,5 +78,29 @@ namespace TalmeRia.Properties {
                 return ((bool)(this["DiagnosticsEnabled"]));
             }
         }
+        
+        /// <summary>
+        /// The SMTP server (port 25) the error reports are mailed through.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("smtp.mailer.example")]
+        public string SmtpHost {
+            get {
+                return ((string)(this["SmtpHost"]));
+            }
+        }
+        
+        /// <summary>
+        /// URL of the update manifest (manifest.xml) the AutoUpdater reads every day.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://talmeria.com/manifest.xml")]
+        public string UpdateManifest {
+            get {
+                return ((string)(this["UpdateManifest"]));
+            }
+        }
     }
 }

@@ -85,10 +85,10 @@ namespace TalmeRia.Settings
             set
             {
                 _companyFile = value;
-                // Takes the text between the last backslash and the last dot. "C:\Books\Acme.QBW"
-                // gives start 9, stop 13, name "Acme". Without a backslash start is 0. A null
+                // Takes the text between the last directory separator and the last dot. "C:\Books\Acme.QBW"
+                // gives start 9, stop 13, name "Acme". Without a separator start is 0. A null
                 // value throws here.
-                int start = _companyFile.LastIndexOf('\\') + 1;
+                int start = _companyFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1;
                 int stop = _companyFile.LastIndexOf('.');
                 // If the file name has no dot, or the only dot is in a folder name as in
                 // "C:\my.dir\Acme", stop falls before start. The name then runs to the end, giving

@@ -102,7 +102,7 @@ namespace TalmeRia.Settings
 
         static Hashtable conflictReports = new Hashtable();
 
-        private Hashtable _companyList;
+        private Hashtable _companyList = new Hashtable();
 
         /// <summary>
         /// Defaults: sync every 7 days at 7 pm with no weekday selected, stop at 7 am daily, prune

@@ -25,6 +25,7 @@ namespace TalmeRia.Update
         private string currentUpgradeVersion;
         private string manifest;
         private static string updateDirectory = "updates";
+        private static string programDirectory = Application.StartupPath; //where zip updates unpack and their .bak copies lie
         private System.Threading.Timer intervalTimer;
 
         private static AutoUpdater self = null;
@@ -492,7 +493,7 @@ namespace TalmeRia.Update
             {
                 try
                 {
-                    String baseDir = Path.GetFullPath(Application.StartupPath);
+                    String baseDir = Path.GetFullPath(programDirectory);
                     if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.Ordinal))
                     {
                         baseDir += Path.DirectorySeparatorChar;
@@ -500,7 +501,7 @@ namespace TalmeRia.Update
                     ZipEntry entry;
                     while ((entry = zis.GetNextEntry()) != null)
                     {
-                        String path = Path.GetFullPath(Application.StartupPath + "\\" + entry.Name);
+                        String path = Path.GetFullPath(programDirectory + "\\" + entry.Name);
                         if (!path.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
                         {
                             throw new IOException("Update entry \"" + entry.Name + "\" is outside the application folder.");
@@ -601,7 +602,7 @@ namespace TalmeRia.Update
             if (preformUpdate && currentUpdateType == UpdateType.Zip)
             {
                 //delete old backup files (.bak)
-                DirectoryInfo dir = new DirectoryInfo(Application.StartupPath);
+                DirectoryInfo dir = new DirectoryInfo(programDirectory);
                 FileInfo[] files = dir.GetFiles("*.bak");
                 foreach (FileInfo file in files)
                 {
@@ -664,7 +665,7 @@ namespace TalmeRia.Update
                 UpdateInfo updateInfo = history[history.Count - 1];
 
                 Version current = new Version(UserSettings.Settings.CurrentVersion);
-                if (current.Equals(updateInfo.ToVersion))
+                if (current.Equals(updateInfo.FromVersion))
                 {
                     preformUpdate = true;
                     currentUpdateType = updateInfo.LastUpdateType;
@@ -679,7 +680,7 @@ namespace TalmeRia.Update
             if (preformUpdate && currentUpdateType == UpdateType.Zip)
             {
                 // find backups renaming them back to their original file name
-                DirectoryInfo dir = new DirectoryInfo(Application.StartupPath);
+                DirectoryInfo dir = new DirectoryInfo(programDirectory);
                 FileInfo[] files = dir.GetFiles("*.bak");
                 foreach (FileInfo file in files)
                 {

@@ -66,16 +66,16 @@ namespace TalmeRia.Tests.Service
         }
 
         /// <summary>
-        /// Uploads two addresses in the columns the program writes and returns the new list's pk.
+        /// Uploads two addresses in the columns the program writes as a list of the given name and returns the new list's pk.
         /// </summary>
-        public long UploadList()
+        public long UploadList(string name = "Books_Customers")
         {
             string csv = "\"DeliveryLine1\",\"DeliveryLine2\",\"Lastline\",\"Building Or Firm\",\"Unparsed Name\",\"Foreign Id\",\"Userdata 1\",\"Userdata 2\",\"Userdata 3\",\"Userdata 4\",\"Userdata 5\",\"Userdata 6\",\"Userdata 7\",\"Userdata 8\",\"First\",\"Middle\",\"Last\"\r\n"
                 + "\"123 north main street\",\"apartment 4\",\"Springfield, IL 62704-1234\",\"Acme Co.\",\"Jane Roe\",\"QB-1\",\"Customer\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"Jane\",\"\",\"Roe\"\r\n"
                 + "\"no number road\",\"\",\"Nowhere\",\"\",\"John Doe\",\"QB-2\",\"Customer\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\"\r\n";
-            string zip = Path.Combine(Path.GetTempPath(), "Books_Customers.csv.zip");
+            string zip = Path.Combine(Path.GetTempPath(), name + ".csv.zip");
             using (ZipArchive archive = new ZipArchive(File.Create(zip), ZipArchiveMode.Create))
-            using (StreamWriter writer = new StreamWriter(archive.CreateEntry("Books_Customers.csv").Open()))
+            using (StreamWriter writer = new StreamWriter(archive.CreateEntry(name + ".csv").Open()))
             {
                 writer.Write(csv);
             }

@@ -13,15 +13,35 @@ namespace TalmeRia.Util.Cryptography
 		private const int IvLength = 16;
 
 		/// <summary>
-		/// Writes a new IV to inner and returns the stream that encrypts into it. Closing the
-		/// returned stream writes the last block and closes inner.
+		/// Writes a new IV to inner and returns the stream that encrypts into it. Flushing it
+		/// flushes inner, so every whole block written so far reaches the file; closing it writes
+		/// the last block and closes inner.
 		/// </summary>
 		public static Stream CreateEncryptionStream(Stream inner, byte[] key)
 		{
 			Rijndael aes = CreateCipher(key);
 			aes.GenerateIV();
 			inner.Write(aes.IV, 0, aes.IV.Length);
-			return new CryptoStream(inner, aes.CreateEncryptor(), CryptoStreamMode.Write);
+			return new FlushingCryptoStream(inner, aes.CreateEncryptor());
+		}
+
+		/// <summary>
+		/// CryptoStream's own Flush leaves the inner stream's buffer unwritten.
+		/// </summary>
+		private class FlushingCryptoStream : CryptoStream
+		{
+			private readonly Stream inner;
+
+			public FlushingCryptoStream(Stream inner, ICryptoTransform transform)
+				: base(inner, transform, CryptoStreamMode.Write)
+			{
+				this.inner = inner;
+			}
+
+			public override void Flush()
+			{
+				inner.Flush();
+			}
 		}
 
 		public static Stream CreateDecryptionStream(Stream inner, byte[] key)
@@ -39,7 +59,34 @@ namespace TalmeRia.Util.Cryptography
 			if (iv == null)
 				return null;
 			Rijndael aes = CreateCipher(key);
-			return new CryptoStream(inner, aes.CreateDecryptor(aes.Key, iv), CryptoStreamMode.Read);
+			return new ReadingCryptoStream(inner, aes.CreateDecryptor(aes.Key, iv));
+		}
+
+		/// <summary>
+		/// Closing it before the end is read drops the rest, as closing a file does, where
+		/// CryptoStream would throw on the unread last block and hide the caller's own exception.
+		/// </summary>
+		private class ReadingCryptoStream : CryptoStream
+		{
+			private readonly Stream inner;
+
+			public ReadingCryptoStream(Stream inner, ICryptoTransform transform)
+				: base(inner, transform, CryptoStreamMode.Read)
+			{
+				this.inner = inner;
+			}
+
+			protected override void Dispose(bool disposing)
+			{
+				try
+				{
+					base.Dispose(disposing);
+				}
+				catch (CryptographicException)
+				{
+					inner.Dispose();
+				}
+			}
 		}
 
 		/// <summary>

@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip;
+using TalmeRia.Core;
+using TalmeRia.Gui;
+using Monitor = TalmeRia.Core.Monitor;
+using TalmeRia.Settings;
+using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Sync;
+using Xunit;
+
+namespace TalmeRia.Tests.Update
+{
+    /// <summary>
+    /// Automatic updates from manifest.xml and release.zip in the program environment's folder, unpacked into its
+    /// program folder.
+    /// </summary>
+    [Collection("Server")]
+    public class AutoUpdaterTests
+    {
+        private const string Next = "1.4.12.0";
+        private static readonly Type Updater = typeof(UserSettings).Assembly.GetType("TalmeRia.Update.AutoUpdater");
+        private readonly ServerFixture server;
+
+        public AutoUpdaterTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        [Fact]
+        public void UpdateNowInstallsTheZipOverTheProgramAndRestartsIt()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            string kept = Path.Combine(env.ProgramFolder, "kept.txt"), added = Path.Combine(env.ProgramFolder, "added.txt");
+            File.WriteAllText(kept, "old");
+            Publish(env, null, "kept.txt", "new", "added.txt", "added");
+            Monitor monitor = ExportTests.StartProgram();
+            try
+            {
+                IAsyncResult click = monitor.BeginInvoke(new MethodInvoker(delegate
+                {
+                    typeof(Preferences).GetMethod("btnUpdateNow_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Preferences(), new object[] { null, EventArgs.Empty });
+                }));
+                Assert.True(click.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(1)));
+
+                Assert.Equal("new", File.ReadAllText(kept));
+                Assert.Equal("old", File.ReadAllText(kept + ".bak"));
+                Assert.Equal("added", File.ReadAllText(added));
+                Assert.Empty(Directory.GetFiles(Path.Combine(env.Folder, "updates")));
+                Assert.False(monitor.Notify.Visible);
+                Assert.Equal(1, DetachRestarts());
+                ProgramEnvironment.ReloadSettings();
+                Assert.Equal(new Version(Next), UserSettings.Settings.UpdateHistory.Last().ToVersion);
+                Assert.True(UserSettings.Settings.DidExitForUpdate);
+            }
+            finally
+            {
+                DetachRestarts();
+                if (monitor.Notify.Visible)
+                    monitor.Quit();
+            }
+        }
+
+        [Theory]
+        [InlineData(true)] // a download whose CRC-32 is not the manifest's
+        [InlineData(false)] // the manifest names no version after this one
+        public void CheckNowFindsNoUpdateAndKeepsNoDownload(bool corrupt)
+        {
+            ProgramEnvironment env = new ProgramEnvironment(null);
+            if (corrupt)
+                Publish(env, "0", "added.txt", "added");
+            else
+                File.WriteAllText(Path.Combine(env.Folder, "manifest.xml"), "<Manifest><Version id=\"" + UserSettings.Settings.CurrentVersion + "\"/></Manifest>");
+            object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, Path.Combine(env.Folder, "manifest.xml"));
+
+            Assert.False((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
+            Assert.Empty(Directory.Exists("updates") ? Directory.GetFiles("updates") : new string[0]);
+        }
+
+        [Fact]
+        public void AZipFailingHalfwayIsRolledBack()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(null);
+            string kept = Path.Combine(env.ProgramFolder, "kept.txt");
+            File.WriteAllText(kept, "old");
+            Publish(env, null, "kept.txt", "new", "../outside.txt", "outside");
+            new JobControl(null); // Monitor makes JobControl, whose settings the updater saves, before the updater
+            object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, Path.Combine(env.Folder, "manifest.xml"));
+            Assert.True((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
+
+            Exception error = Assert.Throws<TargetInvocationException>(() => Updater.GetMethod("InstallUpdates", new[] { typeof(bool) }).Invoke(updater, new object[] { false }));
+            Assert.IsType<IOException>(error.InnerException);
+            Assert.Equal("old", File.ReadAllText(kept));
+            Assert.False(File.Exists(kept + ".bak"));
+            Assert.False(UserSettings.Settings.Updating);
+        }
+
+        /// <summary>
+        /// Writes release.zip holding the given (name, text) pairs, and manifest.xml naming it as the version after the
+        /// running one, with the zip's CRC-32 or the given one.
+        /// </summary>
+        private static void Publish(ProgramEnvironment env, string crc, params string[] entries)
+        {
+            string zip = Path.Combine(env.Folder, "release.zip");
+            using (ZipOutputStream output = new ZipOutputStream(File.Create(zip)))
+                for (int i = 0; i < entries.Length; i += 2)
+                {
+                    output.PutNextEntry(new ZipEntry(entries[i]));
+                    byte[] text = Encoding.UTF8.GetBytes(entries[i + 1]);
+                    output.Write(text, 0, text.Length);
+                }
+            File.WriteAllText(Path.Combine(env.Folder, "manifest.xml"), "<Manifest><Version id=\"" + UserSettings.Settings.CurrentVersion + "\"><Next>" + Next
+                + "</Next><Location>" + new Uri(zip).AbsoluteUri + "</Location><Crc32>" + (crc ?? Crc32(File.ReadAllBytes(zip)).ToString("X")) + "</Crc32></Version></Manifest>");
+        }
+
+        private static uint Crc32(byte[] data)
+        {
+            uint crc = 0xFFFFFFFF;
+            foreach (byte b in data)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++)
+                    crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
+            }
+            return ~crc;
+        }
+
+        /// <summary>
+        /// Removes the restarts Monitor.RestartDaqi left to run when this process ends, so none starts; returns their number.
+        /// </summary>
+        private static int DetachRestarts()
+        {
+            EventHandler exit = (EventHandler)typeof(AppDomain).GetField("ProcessExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain);
+            int count = 0;
+            foreach (EventHandler handler in exit == null ? new Delegate[0] : exit.GetInvocationList())
+                if (handler.Method.DeclaringType.FullName.StartsWith(typeof(Monitor).FullName + "+"))
+                {
+                    AppDomain.CurrentDomain.ProcessExit -= handler;
+                    count++;
+                }
+            return count;
+        }
+    }
+}
