@@ -6,7 +6,7 @@
 # right-click menu holds the program's actions.
 set -euo pipefail
 cd "$(dirname "$0")"
-[ -n "${DISPLAY:-}" ] || exec xvfb-run -a "$0" "$@"
+[ -n "${DISPLAY:-}" ] || exec xvfb-run -a -s "-screen 0 1280x1024x24" "$0" "$@"
 dotnet build TalmeRia.sln -v q -nologo >/dev/null
 bash stubs/QuickBooks/register.sh
 stubs/QuickBooks/qbw32pro.exe ~/QuickBooks/SampleCompany.QBW

@@ -46,7 +46,9 @@ namespace TalmeRia.Core {
 			notify.Visible = true;
 			Notifier.Handler = new ShowMessage(ShowBalloon);
 			CreateHandle();
-			BeginInvoke(new MethodInvoker(Startup));
+			// Mono keeps what a BeginInvoke'd call throws for an EndInvoke; .NET hands it to
+			// Application.ThreadException, which Program handles.
+			BeginInvoke(new MethodInvoker(delegate { try { Startup(); } catch (Exception e) { Application.OnThreadException(e); } }));
 		}
 
 		/// <summary>

@@ -1023,7 +1023,16 @@ namespace TalmeRia.Gui
 			string logPath = Directory.GetCurrentDirectory();
 			logPath += "\\logs";
 
-            System.Diagnostics.Process.Start(logPath);
+			try
+			{
+				System.Diagnostics.Process.Start(logPath);
+			}
+			catch (System.ComponentModel.Win32Exception ex)
+			{
+				// Without a program to open folders with (Mono with no file manager) the start
+				// fails and nothing opens.
+				Logger.LogException(ex);
+			}
 		}
 
 		/// <summary>

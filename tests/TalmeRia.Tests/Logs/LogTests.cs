@@ -7,10 +7,12 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using TalmeRia.Logs;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
 using TalmeRia.Util.Cryptography;
+using TalmeRia.Webservices;
 using Xunit;
 
 namespace TalmeRia.Tests.Logs
@@ -59,7 +61,7 @@ namespace TalmeRia.Tests.Logs
         }
 
         [Fact]
-        public void ErrorOnAnotherThreadIsMailed()
+        public async Task ErrorOnAnotherThreadIsMailed()
         {
             new ProgramEnvironment(server);
             TcpListener smtp = new TcpListener(IPAddress.Loopback, 25);
@@ -77,8 +79,35 @@ namespace TalmeRia.Tests.Logs
                 settings["SmtpHost"] = "smtp.mailer.example";
                 smtp.Stop();
             }
-            Assert.Contains("Subject: DAQI ERROR: (" + ServerFixture.User + ")", mail.Result);
-            Assert.Contains("System.InvalidOperationException: broken on a worker", mail.Result);
+            string received = await mail;
+            Assert.Contains("Subject: DAQI ERROR: (" + ServerFixture.User + ")", received);
+            Assert.Contains("System.InvalidOperationException: broken on a worker", received);
+        }
+
+        [Fact]
+        public void FailedStartReachesTheUiErrorHandler()
+        {
+            new ProgramEnvironment(server);
+            // Nothing listens there; the cached proxy is dropped so the next one is built for it.
+            Constants.Host = "localhost:1";
+            ServicesProxy.GetProxy(ServerFixture.User, ServerFixture.Password).Dispose();
+            Exception caught = null;
+            ThreadExceptionEventHandler handler = (sender, e) => { caught = e.Exception; Application.ExitThread(); };
+            Thread ui = new Thread(() => { Application.ThreadException += handler; Application.Run(new TalmeRia.Core.Monitor()); });
+            ui.SetApartmentState(ApartmentState.STA);
+            try
+            {
+                ui.Start();
+                Assert.True(ui.Join(TimeSpan.FromSeconds(30)));
+                Assert.IsType<WebException>(caught);
+            }
+            finally
+            {
+                Application.ThreadException -= handler;
+                LogManager.RemoveBootstrapLog();
+                Constants.Host = server.Host;
+                ServicesProxy.GetProxy(ServerFixture.User, ServerFixture.Password).Dispose();
+            }
         }
 
         [Fact]
@@ -89,9 +118,11 @@ namespace TalmeRia.Tests.Logs
             LogManager manager = new LogManager();
             // The setting's default host does not resolve.
             LogManager.EmailException(new InvalidOperationException("not mailed"), "no mail server", ServerFixture.User);
+            string log = Assert.Single(Directory.GetFiles(Path.Combine(Directory.GetCurrentDirectory(), "logs"), "dsintegrator_*.log"));
+            // What is logged reaches the file at once, not only when the log is closed.
+            Assert.NotEqual(0, new FileInfo(log).Length);
             manager.Dispose();
-            string log = Read(Assert.Single(Directory.GetFiles(Path.Combine(Directory.GetCurrentDirectory(), "logs"), "dsintegrator_*.log")));
-            Assert.Contains("Failed to send error report: (" + ServerFixture.User + ")no mail server", log);
+            Assert.Contains("Failed to send error report: (" + ServerFixture.User + ")no mail server", Read(log));
         }
 
         /// <summary>

@@ -74,6 +74,7 @@ namespace TalmeRia.Tests.Setup
         private static string[] IntegratedBooks(string companyFile, Action<CompanyFileDetector, FlexCell.Grid, int> act)
         {
             string[] loaded;
+            bool closed = false;
             TalmeRia.Core.Monitor monitor = Ui.StartMonitor();
             // Integrated Books starts a new log, named to the second; a later second keeps it from opening the start's.
             Thread.Sleep(1000);
@@ -84,6 +85,7 @@ namespace TalmeRia.Tests.Setup
                     Preferences page = new Preferences();
                     page.Show();
                     Ui.Handle(page, "button3_Click");
+                    closed = true;
                 }));
                 CompanyFileDetector detector = Ui.WaitFor<CompanyFileDetector>();
                 FlexCell.Grid grid = Ui.Field<FlexCell.Grid>(detector, "grid1");
@@ -91,7 +93,7 @@ namespace TalmeRia.Tests.Setup
                 int row = (int)detector.Invoke(new Func<int>(() => Enumerable.Range(2, grid.Rows - 2).Single(r => grid.Cell(r, 0).Text == companyFile)));
                 loaded = (string[])detector.Invoke(new Func<string[]>(() => Enumerable.Range(0, 11).Select(c => grid.Cell(row, c).Text).ToArray()));
                 act(detector, grid, row);
-                Ui.Until(() => !detector.Visible);
+                Ui.Until(() => closed);
             }
             finally
             {

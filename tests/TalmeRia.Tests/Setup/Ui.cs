@@ -39,6 +39,8 @@ namespace TalmeRia.Tests.Setup
         /// </summary>
         public static TalmeRia.Core.Monitor StartMonitor(Action whileStarting = null)
         {
+            // A process starts the program once: the updater the start-up makes is a singleton that refuses a second.
+            typeof(TalmeRia.Core.Monitor).Assembly.GetType("TalmeRia.Update.AutoUpdater").GetField("self", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             TalmeRia.Core.Monitor monitor = null;
             Thread ui = new Thread(() => { monitor = new TalmeRia.Core.Monitor(); Application.Run(monitor); });
             ui.SetApartmentState(ApartmentState.STA);
