@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using TalmeRia.Gui;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Tests.Sync;
 using Xunit;
 using Monitor = TalmeRia.Core.Monitor;
@@ -25,7 +26,7 @@ namespace TalmeRia.Tests.Core
         public void ShowsTheListsFiguresAfterASyncAndCollapsesTheCompany()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 SyncReport report = env.Integrate("Vendor").Lists["Vendor"].Report;
@@ -52,7 +53,7 @@ namespace TalmeRia.Tests.Core
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
     }

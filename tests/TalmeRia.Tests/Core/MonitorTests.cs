@@ -6,6 +6,7 @@ using TalmeRia.Core;
 using Monitor = TalmeRia.Core.Monitor;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using Xunit;
 
 namespace TalmeRia.Tests.Core
@@ -24,20 +25,14 @@ namespace TalmeRia.Tests.Core
         public void StartsWithTrayIconAndJobControlAndExitEndsTheRun()
         {
             new ProgramEnvironment(server);
-            Monitor monitor = null;
-            Thread ui = new Thread(() => { monitor = new Monitor(); Application.Run(monitor); });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            for (int i = 0; i < 600 && (monitor == null || monitor.JobControl == null); i++)
-                Thread.Sleep(100);
+            Monitor monitor = Ui.StartMonitor();
 
             Assert.Same(monitor, Monitor.GetInstance());
             Assert.NotNull(monitor.JobControl);
             Assert.True(monitor.Notify.Visible);
             Assert.NotNull(monitor.LogManager);
 
-            monitor.Quit();
-            Assert.True(ui.Join(TimeSpan.FromSeconds(30)));
+            Ui.Quit(monitor);
             Assert.False(monitor.Notify.Visible);
         }
 

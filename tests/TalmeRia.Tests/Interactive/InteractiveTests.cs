@@ -8,6 +8,7 @@ using System.Xml;
 using TalmeRia.Gui;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Webservices;
 using Xunit;
 using Monitor = TalmeRia.Core.Monitor;
@@ -24,7 +25,6 @@ namespace TalmeRia.Tests.Interactive
         private const string Kristy = "80000001-1704103200", Jacobsen = "80000004-1704103200";
         private readonly ServerFixture server;
         private Monitor monitor;
-        private Thread ui;
 
         public InteractiveTests(ServerFixture server)
         {
@@ -118,19 +118,16 @@ namespace TalmeRia.Tests.Interactive
             if (Directory.Exists(channel))
                 foreach (string message in Directory.GetFiles(channel, "*.msg"))
                     File.Delete(message);
-            ui = new Thread(() => { monitor = new Monitor(); Application.Run(monitor); });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            monitor = Ui.StartMonitor();
             string receiver = Path.Combine(channel, "receiver.pid");
-            Assert.True(WaitFor(() => monitor != null && monitor.JobControl != null && File.Exists(receiver)
+            Assert.True(WaitFor(() => File.Exists(receiver)
                 && File.ReadAllText(receiver) == Process.GetCurrentProcess().Id.ToString(), 60));
         }
 
         private void Quit()
         {
             if (monitor != null)
-                monitor.Quit();
-            Assert.True(ui.Join(TimeSpan.FromSeconds(30)));
+                Ui.Quit(monitor);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Xml;
 using TalmeRia.Integration;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Util.Cryptography;
 using Xunit;
 using Monitor = TalmeRia.Core.Monitor;
@@ -33,7 +34,7 @@ namespace TalmeRia.Tests.Sync
         public void ConflictsAreResolvedAsTheUserChooses(string choice, string bakerAddress, string cookAddress)
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Customer Billing").Lists["Customer Billing"];
@@ -67,7 +68,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 

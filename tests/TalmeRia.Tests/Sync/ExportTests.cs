@@ -13,6 +13,7 @@ using TalmeRia.Integration;
 using Monitor = TalmeRia.Core.Monitor;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Util.Cryptography;
 using Xunit;
 
@@ -32,7 +33,7 @@ namespace TalmeRia.Tests.Sync
         public void SynchronizeNowUploadsEveryListAndMergesChanges()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 CompanySettings company = env.Integrate("Customer Billing", "Vendor", "Employee", "Other");
@@ -64,7 +65,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                Quit(monitor);
+                Ui.Quit(monitor);
             }
             // The run's logs went to the service: no failure of the upload was logged.
             string log = string.Concat(Directory.GetFiles("logs", "dsintegrator*.log").Select(Decrypt));
@@ -167,7 +168,7 @@ namespace TalmeRia.Tests.Sync
             foreach (XmlNode other in file.SelectNodes("//OtherNameRet"))
                 other.ParentNode.RemoveChild(other);
             file.Save(env.CompanyFile);
-            Monitor monitor = StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Other").Lists["Other"];
@@ -182,7 +183,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 
@@ -190,7 +191,7 @@ namespace TalmeRia.Tests.Sync
         public void CancelledRunUploadsNothing()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             // QuickBooks is busy, so the export waits in its first request.
             object quickBooks = typeof(Interop.QBFC6.QBSessionManager).Assembly.GetType("Interop.QBFC6.CompanyFile").GetField("FileLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             try
@@ -216,7 +217,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 
@@ -224,7 +225,7 @@ namespace TalmeRia.Tests.Sync
         public void RefusedLoginStopsTheRun()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
@@ -241,33 +242,8 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                Quit(monitor);
+                Ui.Quit(monitor);
             }
-        }
-
-        private static Thread ui;
-
-        /// <summary>
-        /// Ends the program as its Exit menu item does and waits for it.
-        /// </summary>
-        internal static void Quit(Monitor monitor)
-        {
-            monitor.Quit();
-            ui.Join(TimeSpan.FromSeconds(30));
-        }
-
-        /// <summary>
-        /// Starts the program as Program.Main does, on a UI thread of its own, and waits for its start-up to end.
-        /// </summary>
-        internal static Monitor StartProgram()
-        {
-            Monitor monitor = null;
-            ui = new Thread(() => { monitor = new Monitor(); Application.Run(monitor); });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            for (int i = 0; i < 600 && (monitor == null || monitor.JobControl == null); i++)
-                Thread.Sleep(100);
-            return monitor;
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using TalmeRia.Core;
 using TalmeRia.Integration;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Webservices;
 using Xunit;
 using Monitor = TalmeRia.Core.Monitor;
@@ -32,7 +33,7 @@ namespace TalmeRia.Tests.Sync
         public void SynchronizeNowWritesTheCorrectionsIntoQuickBooksAndAddsRecordsCreatedOnTalmeRia()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 CompanySettings company = env.Integrate("Customer Billing", "Vendor", "Employee", "Other");
@@ -64,7 +65,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 
@@ -72,7 +73,7 @@ namespace TalmeRia.Tests.Sync
         public void ImportWaitsWhileTalmeRiaIsStillExporting()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
@@ -100,7 +101,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 
@@ -108,7 +109,7 @@ namespace TalmeRia.Tests.Sync
         public void ListRemovedFromTalmeRiaIsUploadedAgainInFull()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
@@ -123,7 +124,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 
@@ -131,7 +132,7 @@ namespace TalmeRia.Tests.Sync
         public void EmptyDownloadIsNotImportedAndTheExportIsRequestedAgain()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = Ui.StartMonitor();
             try
             {
                 AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
@@ -148,7 +149,7 @@ namespace TalmeRia.Tests.Sync
             }
             finally
             {
-                ExportTests.Quit(monitor);
+                Ui.Quit(monitor);
             }
         }
 

@@ -38,7 +38,7 @@ namespace TalmeRia.Tests.Update
             string kept = Path.Combine(env.ProgramFolder, "kept.txt"), added = Path.Combine(env.ProgramFolder, "added.txt");
             File.WriteAllText(kept, "old");
             Publish(env, null, "kept.txt", "new", "added.txt", "added");
-            Monitor monitor = ExportTests.StartProgram();
+            Monitor monitor = TalmeRia.Tests.Setup.Ui.StartMonitor();
             try
             {
                 IAsyncResult click = monitor.BeginInvoke(new MethodInvoker(delegate
