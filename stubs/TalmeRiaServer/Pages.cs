@@ -1,4 +1,4 @@
-// The web application under /ds, as the integration library (TalmeRiaProxy) drives it: form login
+// Part of the stand-in for the TalmeRia service. The web application under /ds, as the integration library (TalmeRiaProxy) drives it: form login
 // with a cookie session, store and customer switches, list upload, merge, export, download,
 // presort, list statistics and documents. Problems are reported the way the library reads them: a
 // <td id="message"> cell, or an error page with errorClass and errorStackTrace.

@@ -1,4 +1,4 @@
-// The replacement service's data, held in memory: the user, the companies, stores and customers the
+// Part of the stand-in for the TalmeRia service. The replacement service's data, held in memory: the user, the companies, stores and customers the
 // user may use, address lists with their records, job-control records, documents and web sessions.
 using System.IO.Compression;
 using System.Security.Cryptography;

@@ -740,9 +740,9 @@ namespace TalmeRia.Gui
         }
 
         /// <summary>
-        /// This is not a thread sleep. It calls Application.DoEvents repeatedly until the time
+        /// On the dialog's thread this is not a thread sleep. It calls Application.DoEvents repeatedly until the time
         /// spent inside DoEvents adds up to the timeout, keeping this thread's message loop
-        /// running. DoEvents runs at least once, and only time inside it is counted.
+        /// running. DoEvents runs at least once, and only time inside it is counted. On the worker it sleeps.
         /// </summary>
         private void Sleep(int millisecondsTimeout)
         {
@@ -752,7 +752,12 @@ namespace TalmeRia.Gui
                 DateTime d = DateTime.Now;
                 try
                 {
-                    Application.DoEvents();
+                    // Only the dialog's thread has messages to pump; under Mono a second thread
+                    // reading the shared X connection can crash the process.
+                    if (InvokeRequired)
+                        Thread.Sleep(1);
+                    else
+                        Application.DoEvents();
                 }
                 catch (System.Threading.ThreadStateException)
                 {//Stopped by application start, no big deal I guess
