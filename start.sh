@@ -19,3 +19,5 @@ sed -i 's|<value>talmeria.com</value>|<value>localhost:8443</value>|' "$bin/Talm
 trayer --edge top --align right --widthtype pixel --width 100 --height 24 &
 trap 'kill $server $! 2>/dev/null' EXIT
 MONO_IOMAP=all mono "$bin/TalmeRia Address Quality Integrator.exe"
+# An update restarts the program as a new process when this one ends: the service and the tray stay while it runs.
+while pgrep -f "$bin/TalmeRia Address Quality Integrator.exe" >/dev/null; do sleep 2; done

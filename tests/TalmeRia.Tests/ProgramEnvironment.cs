@@ -41,6 +41,8 @@ namespace TalmeRia.Tests
             {
                 TalmeRia.Webservices.Constants.Host = server.Host;
                 UserSettings.Settings.UncheckedLogin(ServerFixture.User, ServerFixture.Password);
+                // Automatic sync off, so that no scheduled run starts in a test that does not set one up.
+                UserSettings.Settings.CanAuto = false;
                 // The update manifest is manifest.xml in this folder instead of the maker's; set once the settings are
                 // loaded, as loading them reloads Properties.Settings.
                 ((System.Configuration.ApplicationSettingsBase)updater.Assembly.GetType("TalmeRia.Properties.Settings").GetProperty("Default").GetValue(null))["UpdateManifest"] = Path.Combine(Folder, "manifest.xml");

@@ -25,7 +25,7 @@ namespace TalmeRia.Core {
 		private NotifyIcon notify;
 		private JobControl jobControl;
 		private LogManager logManager;
-		private Timer scheduler;
+		private System.Timers.Timer scheduler;
 		private System.Threading.Thread listener;
 		private volatile bool listening;
 
@@ -88,9 +88,11 @@ namespace TalmeRia.Core {
 			AutoUpdater.Commit();
 			new AutoUpdater(settings.CurrentVersion, Properties.Settings.Default.UpdateManifest);
 			jobControl.StopRunJobs += new MethodInvoker(PruneLogs);
-			scheduler = new Timer();
-			scheduler.Interval = 60000;
-			scheduler.Tick += new EventHandler(SchedulerTick);
+			// A System.Windows.Forms.Timer does not tick under Mono while its form stays hidden; this one hands each
+			// tick to the UI thread through the form.
+			scheduler = new System.Timers.Timer(60000);
+			scheduler.SynchronizingObject = this;
+			scheduler.Elapsed += new System.Timers.ElapsedEventHandler(SchedulerTick);
 			scheduler.Start();
 			listening = true;
 			listener = new System.Threading.Thread(new System.Threading.ThreadStart(Listen));
@@ -329,6 +331,8 @@ namespace TalmeRia.Core {
 			}
 			if (jobControl != null)
 				jobControl.Exit();
+			if (scheduler != null)
+				scheduler.Stop();
 			listening = false;
 			if (listener != null)
 				listener.Join();

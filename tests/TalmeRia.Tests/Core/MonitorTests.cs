@@ -22,15 +22,24 @@ namespace TalmeRia.Tests.Core
         }
 
         [Fact]
-        public void StartsWithTrayIconAndJobControlAndExitEndsTheRun()
+        public void StartsWithTrayIconAndJobControlAndRunsTheScheduleAndExitEndsTheRun()
         {
             new ProgramEnvironment(server);
+            // Automatic sync every hour in a window that opened an hour ago; the last scheduled run is long past.
+            UserSettings settings = UserSettings.Settings;
+            settings.CanAuto = true;
+            settings.Schedule = new ScheduleOptions { IsEvery = true, Frequency = "Hours", FrequencyCount = 1, Time = DateTime.Now.AddHours(-1) };
+            settings.StopTime = new ScheduleOptions { Time = DateTime.Now.AddHours(2) };
+            DateTime last = settings.LastScheduledSync;
             Monitor monitor = Ui.StartMonitor();
 
             Assert.Same(monitor, Monitor.GetInstance());
             Assert.NotNull(monitor.JobControl);
             Assert.True(monitor.Notify.Visible);
             Assert.NotNull(monitor.LogManager);
+            // The scheduler's first tick, a minute after the start, starts the run.
+            Ui.Until(() => settings.LastScheduledSync > last, 90);
+            Ui.Until(() => JobControl.State == SynchState.Dead);
 
             Ui.Quit(monitor);
             Assert.False(monitor.Notify.Visible);
