@@ -39,6 +39,7 @@ namespace TalmeRia.Tests.Core
             Assert.NotNull(monitor.LogManager);
             // The scheduler's first tick, a minute after the start, starts the run.
             Ui.Until(() => settings.LastScheduledSync > last, 90);
+            // Exit once the run has ended: during a run the progress form refuses to close, which cancels Application.Exit.
             Ui.Until(() => JobControl.State == SynchState.Dead);
 
             Ui.Quit(monitor);
