@@ -25,7 +25,7 @@ namespace TalmeRia.Core {
 		private NotifyIcon notify;
 		private JobControl jobControl;
 		private LogManager logManager;
-		private System.Timers.Timer scheduler;
+		private Timer scheduler;
 		private System.Threading.Thread listener;
 		private volatile bool listening;
 
@@ -46,6 +46,10 @@ namespace TalmeRia.Core {
 			notify.Visible = true;
 			Notifier.Handler = new ShowMessage(ShowBalloon);
 			CreateHandle();
+			// Loads the hidden form as showing it would. Mono fires no UI-thread timer before the main form is loaded, and
+			// Application.Exit closes the loaded forms in order: this one first, which ends the program even while a running
+			// progress form refuses to close.
+			OnCreateControl();
 			// Mono keeps what a BeginInvoke'd call throws for an EndInvoke; .NET hands it to
 			// Application.ThreadException, which Program handles.
 			BeginInvoke(new MethodInvoker(delegate { try { Startup(); } catch (Exception e) { Application.OnThreadException(e); } }));
@@ -88,11 +92,9 @@ namespace TalmeRia.Core {
 			AutoUpdater.Commit();
 			new AutoUpdater(settings.CurrentVersion, Properties.Settings.Default.UpdateManifest);
 			jobControl.StopRunJobs += new MethodInvoker(PruneLogs);
-			// A System.Windows.Forms.Timer does not tick under Mono while its form stays hidden; this one hands each
-			// tick to the UI thread through the form.
-			scheduler = new System.Timers.Timer(60000);
-			scheduler.SynchronizingObject = this;
-			scheduler.Elapsed += new System.Timers.ElapsedEventHandler(SchedulerTick);
+			scheduler = new Timer();
+			scheduler.Interval = 60000;
+			scheduler.Tick += new EventHandler(SchedulerTick);
 			scheduler.Start();
 			listening = true;
 			listener = new System.Threading.Thread(new System.Threading.ThreadStart(Listen));

@@ -27,6 +27,8 @@ namespace TalmeRia.Tests.Core
             new ProgramEnvironment(server);
             // Automatic sync every hour in a window that opened an hour ago; the last scheduled run is long past.
             UserSettings settings = UserSettings.Settings;
+            // The progress window shows; it refuses to close while the run goes on.
+            settings.ShowDialog = true;
             settings.CanAuto = true;
             settings.Schedule = new ScheduleOptions { IsEvery = true, Frequency = "Hours", FrequencyCount = 1, Time = DateTime.Now.AddHours(-1) };
             settings.StopTime = new ScheduleOptions { Time = DateTime.Now.AddHours(2) };
@@ -37,11 +39,9 @@ namespace TalmeRia.Tests.Core
             Assert.NotNull(monitor.JobControl);
             Assert.True(monitor.Notify.Visible);
             Assert.NotNull(monitor.LogManager);
-            // The scheduler's first tick, a minute after the start, starts the run.
-            Ui.Until(() => settings.LastScheduledSync > last, 90);
-            // Exit once the run has ended: during a run the progress form refuses to close, which cancels Application.Exit.
-            Ui.Until(() => JobControl.State == SynchState.Dead);
-
+            // The scheduler's first tick, a minute after the start, starts the run; Exit during it ends the run and the program.
+            Ui.Until(() => JobControl.State == SynchState.Synching, 90);
+            Assert.True(settings.LastScheduledSync > last);
             Ui.Quit(monitor);
             Assert.False(monitor.Notify.Visible);
         }

@@ -42,6 +42,9 @@ namespace TalmeRia.Tests.Sync
                 SynchronizeNow(monitor);
 
                 Assert.Contains("Synchronization complete", ProgressLog());
+                // The tray balloon that tells so closes by itself, on a timer of the program's UI thread.
+                Form balloon = Ui.WaitFor<Form>("Synchronization complete");
+                Ui.Until(() => !balloon.Visible, 10);
                 AssertListHolds(company, "Customer Billing", "80000001", "80000002", "80000003", "80000004");
                 AssertListHolds(company, "Vendor", "80000006", "80000007", "80000008");
                 AssertListHolds(company, "Employee", "80000009", "8000000A", "8000000B");
