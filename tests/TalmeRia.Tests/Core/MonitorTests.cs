@@ -7,6 +7,7 @@ using Monitor = TalmeRia.Core.Monitor;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
 using TalmeRia.Tests.Setup;
+using TalmeRia.Tests.Sync;
 using Xunit;
 
 namespace TalmeRia.Tests.Core
@@ -24,25 +25,42 @@ namespace TalmeRia.Tests.Core
         [Fact]
         public void StartsWithTrayIconAndJobControlAndRunsTheScheduleAndExitEndsTheRun()
         {
-            new ProgramEnvironment(server);
-            // Automatic sync every hour in a window that opened an hour ago; the last scheduled run is long past.
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            env.Integrate("Vendor");
+            // Automatic sync of every company file every hour in a window that opened an hour ago; the last scheduled run
+            // is long past.
             UserSettings settings = UserSettings.Settings;
             // The progress window shows; it refuses to close while the run goes on.
             settings.ShowDialog = true;
             settings.CanAuto = true;
+            settings.MultiSynch = true;
             settings.Schedule = new ScheduleOptions { IsEvery = true, Frequency = "Hours", FrequencyCount = 1, Time = DateTime.Now.AddHours(-1) };
             settings.StopTime = new ScheduleOptions { Time = DateTime.Now.AddHours(2) };
             DateTime last = settings.LastScheduledSync;
+            // QuickBooks is busy, so the run waits in its first request until Exit has been asked for.
+            object quickBooks = typeof(Interop.QBFC6.QBSessionManager).Assembly.GetType("Interop.QBFC6.CompanyFile").GetField("FileLock", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Monitor monitor = Ui.StartMonitor();
-
-            Assert.Same(monitor, Monitor.GetInstance());
-            Assert.NotNull(monitor.JobControl);
-            Assert.True(monitor.Notify.Visible);
-            Assert.NotNull(monitor.LogManager);
-            // The scheduler's first tick, a minute after the start, starts the run; Exit during it ends the run and the program.
-            Ui.Until(() => JobControl.State == SynchState.Synching, 90);
-            Assert.True(settings.LastScheduledSync > last);
-            Ui.Quit(monitor);
+            bool exited = false;
+            try
+            {
+                Assert.Same(monitor, Monitor.GetInstance());
+                Assert.NotNull(monitor.JobControl);
+                Assert.True(monitor.Notify.Visible);
+                Assert.NotNull(monitor.LogManager);
+                lock (quickBooks)
+                {
+                    // The scheduler's first tick, a minute after the start, starts the run.
+                    Ui.Until(() => settings.LastScheduledSync > last, 90);
+                    Ui.Until(() => ExportTests.ProgressLog().Contains("Exporting"));
+                    monitor.Quit();
+                    exited = true;
+                    Ui.Until(() => JobControl.State == SynchState.Exiting);
+                }
+            }
+            finally
+            {
+                Ui.Quit(monitor, exited);
+            }
             Assert.False(monitor.Notify.Visible);
         }
 

@@ -53,13 +53,23 @@ namespace TalmeRia.Tests.Setup
         }
 
         /// <summary>
-        /// Ends the program as its Exit menu item does and waits until its UI thread is gone, so that the end of its
-        /// message loop does not end the next start's.
+        /// Ends the program as its Exit menu item does, unless it was already asked to end, and waits until its UI thread
+        /// is gone, so that the end of its message loop does not end the next start's.
         /// </summary>
-        public static void Quit(TalmeRia.Core.Monitor monitor)
+        public static void Quit(TalmeRia.Core.Monitor monitor, bool ending = false)
         {
-            monitor.Quit();
-            Until(() => !uiThreads[monitor].IsAlive);
+            if (!ending)
+                monitor.Quit();
+            try
+            {
+                Until(() => !uiThreads[monitor].IsAlive);
+            }
+            catch (TimeoutException)
+            {
+                // The program does not end: it must not outlive the test that failed here.
+                uiThreads[monitor].Abort();
+                throw;
+            }
         }
 
         /// <summary>

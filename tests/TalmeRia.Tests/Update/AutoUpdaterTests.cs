@@ -1,8 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using TalmeRia.Core;
@@ -10,14 +13,15 @@ using TalmeRia.Gui;
 using Monitor = TalmeRia.Core.Monitor;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
+using TalmeRia.Tests.Setup;
 using TalmeRia.Tests.Sync;
 using Xunit;
 
 namespace TalmeRia.Tests.Update
 {
     /// <summary>
-    /// Automatic updates from manifest.xml and release.zip in the program environment's folder, unpacked into its
-    /// program folder.
+    /// Automatic updates from manifest.xml (served over HTTP) and release.zip in the program environment's folder,
+    /// unpacked into its program folder.
     /// </summary>
     [Collection("Server")]
     public class AutoUpdaterTests
@@ -38,9 +42,14 @@ namespace TalmeRia.Tests.Update
             string kept = Path.Combine(env.ProgramFolder, "kept.txt"), added = Path.Combine(env.ProgramFolder, "added.txt");
             File.WriteAllText(kept, "old");
             Publish(env, null, "kept.txt", "new", "added.txt", "added");
-            Monitor monitor = TalmeRia.Tests.Setup.Ui.StartMonitor();
+            UpdateSite site = new UpdateSite(env);
+            ((System.Configuration.ApplicationSettingsBase)Updater.Assembly.GetType("TalmeRia.Properties.Settings").GetProperty("Default").GetValue(null))["UpdateManifest"] = site.Manifest;
+            Monitor monitor = Ui.StartMonitor();
             try
             {
+                object updater = null;
+                Ui.Until(() => (updater = Updater.GetMethod("GetInstance").Invoke(null, null)) != null);
+                site.WaitForTheTimer(updater);
                 IAsyncResult click = monitor.BeginInvoke(new MethodInvoker(delegate
                 {
                     typeof(Preferences).GetMethod("btnUpdateNow_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new Preferences(), new object[] { null, EventArgs.Empty });
@@ -60,8 +69,8 @@ namespace TalmeRia.Tests.Update
             finally
             {
                 DetachRestarts();
-                if (monitor.Notify.Visible)
-                    monitor.Quit();
+                Ui.Quit(monitor, !monitor.Notify.Visible);
+                site.Dispose();
             }
         }
 
@@ -75,10 +84,14 @@ namespace TalmeRia.Tests.Update
                 Publish(env, "0", "added.txt", "added");
             else
                 File.WriteAllText(Path.Combine(env.Folder, "manifest.xml"), "<Manifest><Version id=\"" + UserSettings.Settings.CurrentVersion + "\"/></Manifest>");
-            object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, Path.Combine(env.Folder, "manifest.xml"));
+            using (UpdateSite site = new UpdateSite(env))
+            {
+                object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, site.Manifest);
+                site.WaitForTheTimer(updater);
 
-            Assert.False((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
-            Assert.Empty(Directory.Exists("updates") ? Directory.GetFiles("updates") : new string[0]);
+                Assert.False((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
+                Assert.Empty(Directory.Exists("updates") ? Directory.GetFiles("updates") : new string[0]);
+            }
         }
 
         [Fact]
@@ -89,10 +102,15 @@ namespace TalmeRia.Tests.Update
             File.WriteAllText(kept, "old");
             Publish(env, null, "kept.txt", "new", "../outside.txt", "outside");
             new JobControl(null); // Monitor makes JobControl, whose settings the updater saves, before the updater
-            object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, Path.Combine(env.Folder, "manifest.xml"));
-            Assert.True((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
+            Exception error;
+            using (UpdateSite site = new UpdateSite(env))
+            {
+                object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, site.Manifest);
+                site.WaitForTheTimer(updater);
+                Assert.True((bool)Updater.GetMethod("CheckNow").Invoke(updater, null));
 
-            Exception error = Assert.Throws<TargetInvocationException>(() => Updater.GetMethod("InstallUpdates", new[] { typeof(bool) }).Invoke(updater, new object[] { false }));
+                error = Assert.Throws<TargetInvocationException>(() => Updater.GetMethod("InstallUpdates", new[] { typeof(bool) }).Invoke(updater, new object[] { false }));
+            }
             Assert.IsType<IOException>(error.InnerException);
             Assert.Equal("old", File.ReadAllText(kept));
             Assert.False(File.Exists(kept + ".bak"));
@@ -127,6 +145,65 @@ namespace TalmeRia.Tests.Update
                     crc = (crc >> 1) ^ (0xEDB88320 & (uint)-(int)(crc & 1));
             }
             return ~crc;
+        }
+
+        /// <summary>
+        /// The update site: serves the environment's manifest.xml over HTTP and counts its reads. An AutoUpdater checks
+        /// for updates at once on its timer's own thread as well, downloading into the working folder, which the next test
+        /// changes: the test waits for that check to end before it goes on.
+        /// </summary>
+        private sealed class UpdateSite : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            private readonly string folder;
+            private int reads;
+
+            public UpdateSite(ProgramEnvironment env)
+            {
+                folder = env.Folder;
+                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                string site = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+                free.Stop();
+                Manifest = site + "manifest.xml";
+                listener.Prefixes.Add(site);
+                listener.Start();
+                listener.BeginGetContext(Serve, null);
+            }
+
+            public string Manifest { get; private set; }
+
+            private void Serve(IAsyncResult request)
+            {
+                try
+                {
+                    HttpListenerContext context = listener.EndGetContext(request);
+                    listener.BeginGetContext(Serve, null);
+                    // The reader holds the updater's lock until its check has ended.
+                    Interlocked.Increment(ref reads);
+                    byte[] manifest = File.ReadAllBytes(Path.Combine(folder, "manifest.xml"));
+                    context.Response.OutputStream.Write(manifest, 0, manifest.Length);
+                    context.Response.Close();
+                }
+                catch (Exception) when (!listener.IsListening)
+                {
+                    // closed at the end of the test
+                }
+            }
+
+            /// <summary>
+            /// Waits until the updater's timer has read the manifest and its check has ended.
+            /// </summary>
+            public void WaitForTheTimer(object updater)
+            {
+                Ui.Until(() => reads > 0);
+                lock (Updater.GetField("locker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(updater)) { }
+            }
+
+            public void Dispose()
+            {
+                listener.Close();
+            }
         }
 
         /// <summary>
