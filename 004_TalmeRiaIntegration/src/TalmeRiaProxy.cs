@@ -130,7 +130,7 @@ namespace TalmeRia.Integration
 
 			if (callbackPath != null)
 			{
-				callbackPath = "&callBackURL =" + callbackPath + "&key=" + relatedRecordPK;
+				callbackPath = "&callBackURL=" + UrlEncode(callbackPath) + "&key=" + relatedRecordPK;
 			}
 			else
 			{
@@ -263,7 +263,7 @@ namespace TalmeRia.Integration
 				+ "&documentDate="
 				+ DateTime.Now.ToString("M/d/yy", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat)
 				+ "&documentTypeID=" + (Int64)docType
-				+ "&fileName=" + Path.GetFileName(uploadfile)
+				+ "&fileName=" + UrlEncode(Path.GetFileName(uploadfile))
 				+ "&loadOnFindResults=False&loadOnView=False&customSort=10";
 					// Notes are sent as the POST body, using the local encoder. Without notes the
 					// same URL is requested with an empty body.
@@ -359,7 +359,7 @@ namespace TalmeRia.Integration
 			string path = "https://" + _host + "/ds/App/DocumentMaster?task=CreateResultsDocumentMaster&method=init&documentID=" +
 				documentId + "&relatedTableName=" + relatedTable + "&relatedRecordID=" + relatedRecordPK + "&documentDate=" +
 				DateTime.Now.ToString("M/d/yy", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat) +
-				"&fileName=" + Path.GetFileName(uploadfile) + "&fileType=" + fileType +
+				"&fileName=" + UrlEncode(Path.GetFileName(uploadfile)) + "&fileType=" + fileType +
 				"&loadOnFindResults=False&loadOnView=False&documentTypeID=" + (Int64)docType;
 			String resp = "";
 
@@ -1509,8 +1509,9 @@ namespace TalmeRia.Integration
 			}
 
 			// If the server reports the session expired during a switch, the session is dropped
-			// from the cache. Sign-in is retried with the customer and store last recorded on the
-			// dropped session, together with the companyPK passed in.
+			// from the cache. Sign-in is retried with the customer and store asked for, or those
+			// last recorded on the dropped session where -1 was passed, together with the companyPK
+			// passed in.
 			try
 			{
 				// Only a store change triggers SwitchStore. The customer is then selected again at
@@ -1537,7 +1538,7 @@ namespace TalmeRia.Integration
 				//remove this user from the users hash
 				this._users.Remove(userId);
 				//relogon
-				return this.LogOn(user.Username, user.Password, user.Customer, user.Store, companyPK);
+				return this.LogOn(user.Username, user.Password, customerPK == -1 ? user.Customer : customerPK, storePK == -1 ? user.Store : storePK, companyPK);
 			}
 			return user;
 		} //LogOn
@@ -1878,8 +1879,8 @@ namespace TalmeRia.Integration
 		} //CheckStatus
 
 		/// <summary>
-		/// Every character except ASCII letters and digits becomes "%" plus its character code in
-		/// hex. For example, "a b" becomes "a%20b" and "-" becomes "%2D".
+		/// Every character except ASCII letters and digits becomes "%" plus two hex digits for each
+		/// of its UTF-8 bytes. For example, "a b" becomes "a%20b", "-" becomes "%2D" and a line break becomes "%0A".
 		/// </summary>
 		private string UrlEncode(string str)
 		{
@@ -1889,8 +1890,13 @@ namespace TalmeRia.Integration
 				char c = str[i];
 				if (IsUnsafeCharacter(c))
 				{
-					sb.Append("%");
-					sb.Append(((int)c).ToString("X"));
+					int length = char.IsSurrogatePair(str, i) ? 2 : 1;
+					foreach (byte b in Encoding.UTF8.GetBytes(str.Substring(i, length)))
+					{
+						sb.Append("%");
+						sb.Append(b.ToString("X2"));
+					}
+					i += length - 1;
 				}
 				else
 				{

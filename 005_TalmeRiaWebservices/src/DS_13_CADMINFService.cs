@@ -86,8 +86,9 @@ namespace TalmeRia.Webservices {
 	
 	public class UseraccessEFWrapper: UseraccessEFService  {
         protected override System.Net.WebRequest GetWebRequest(Uri uri) {
-            HttpWebRequest request = (HttpWebRequest)base.GetWebRequest(uri);
-            request.KeepAlive = false;
+            WebRequest request = base.GetWebRequest(uri);
+            if (request is HttpWebRequest)
+            { ((HttpWebRequest)request).KeepAlive = false; }
             return request;
         }
     }

@@ -30,8 +30,9 @@ namespace TalmeRia.Webservices {
     
     public class ListEFWrapper : ListEFService {
         protected override WebRequest GetWebRequest(Uri uri) {
-            HttpWebRequest request = (HttpWebRequest) base.GetWebRequest(uri);
-            request.KeepAlive = false;
+            WebRequest request = base.GetWebRequest(uri);
+            if (request is HttpWebRequest)
+            { ((HttpWebRequest)request).KeepAlive = false; }
             return request;
         }
     }

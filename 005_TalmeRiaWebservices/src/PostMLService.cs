@@ -29,8 +29,9 @@ namespace TalmeRia.Webservices {
     
     public class PostMLWrapper : PostMLService {
         protected override WebRequest GetWebRequest(Uri uri) {
-            HttpWebRequest request = (HttpWebRequest) base.GetWebRequest(uri);
-            request.KeepAlive = false;
+            WebRequest request = base.GetWebRequest(uri);
+            if (request is HttpWebRequest)
+            { ((HttpWebRequest)request).KeepAlive = false; }
             return request;
         }
     }

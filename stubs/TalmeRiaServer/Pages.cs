@@ -175,7 +175,7 @@ public static class Pages
 
             case "Document.CreateCombinedDocument":
                 Related(s, u, q["relatedTableName"], q["relatedRecordID"]);
-                (se.DocTable, se.Doc) = (q["relatedTableName"], null);
+                (se.DocTable, se.Doc, se.DocCallback) = (q["relatedTableName"], null, q["callBackURL"]);
                 return Html("Create Document", "<form method=\"post\" enctype=\"multipart/form-data\"><input type=\"file\" name=\"document\"/></form>");
             case "Document.CreateResultsCombinedDocument":
                 if (se.DocTable == null) throw new Message("No related record has been selected.");
@@ -185,7 +185,7 @@ public static class Pages
             case "DocumentMaster.CreateResultsCombinedDocumentMaster":
                 if (se.Doc == null) throw new Message("Please select a file.");
                 Related(s, u, q["relatedTableName"], q["relatedRecordID"]);
-                var doc = new Document { Id = s.NextPk(), TypeId = Pk("documentTypeID") ?? 0, FileName = q["fileName"].ToString(), Table = q["tableName"].ToString(), Data = se.Doc };
+                var doc = new Document { Id = s.NextPk(), TypeId = Pk("documentTypeID") ?? 0, FileName = q["fileName"].ToString(), Table = q["tableName"].ToString(), Data = se.Doc, Notes = WebUtility.UrlDecode(Encoding.ASCII.GetString(body)), Callback = se.DocCallback ?? "" };
                 doc.Masters.Add((q["relatedTableName"].ToString(), q["relatedRecordID"].ToString()));
                 s.Documents[doc.Id] = doc;
                 (se.Doc, se.DocTable) = (null, null);
@@ -213,7 +213,7 @@ public static class Pages
     }
 
     static string DocumentPage(Document d) =>
-        Html("View Document Master", $"<p><a href=\"/ds/App/Document?task=ViewDocument&amp;documentID={d.Id}\">{Enc(d.FileName)}</a> ({d.Data.Length} bytes, {d.Masters.Count} records)</p>");
+        Html("View Document Master", $"<p><a href=\"/ds/App/Document?task=ViewDocument&amp;documentID={d.Id}\">{Enc(d.FileName)}</a> ({d.Data.Length} bytes, {d.Masters.Count} records)</p><p>{Enc(d.Notes)}</p><p>{Enc(d.Callback)}</p>");
 
     static void Related(State s, User u, string? table, string? id)
     {

@@ -42,7 +42,7 @@ public sealed class Job
 public sealed class Document
 {
     public long Id, TypeId;
-    public string FileName = "", Table = "";
+    public string FileName = "", Table = "", Notes = "", Callback = "";
     public byte[] Data = Array.Empty<byte>();
     public List<(string Table, string Record)> Masters = new();
 }
@@ -55,7 +55,7 @@ public sealed class Session
     public string? FileName;
     public byte[]? File, Zip;
     public List<Row>? Merge;
-    public string? DocTable, DocName;
+    public string? DocTable, DocName, DocCallback;
     public byte[]? Doc;
 }
 

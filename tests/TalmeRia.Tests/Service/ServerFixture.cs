@@ -66,9 +66,10 @@ namespace TalmeRia.Tests.Service
         }
 
         /// <summary>
-        /// Uploads two addresses in the columns the program writes as a list of the given name and returns the new list's pk.
+        /// Uploads two addresses in the columns the program writes as a list of the given name and returns the new list's pk;
+        /// by default through a new proxy, under the user's customer, store and company.
         /// </summary>
-        public long UploadList(string name = "Books_Customers")
+        public long UploadList(string name = "Books_Customers", TalmeRiaProxy proxy = null, long customer = Customer, long store = Store, long company = Company)
         {
             string csv = "\"DeliveryLine1\",\"DeliveryLine2\",\"Lastline\",\"Building Or Firm\",\"Unparsed Name\",\"Foreign Id\",\"Userdata 1\",\"Userdata 2\",\"Userdata 3\",\"Userdata 4\",\"Userdata 5\",\"Userdata 6\",\"Userdata 7\",\"Userdata 8\",\"First\",\"Middle\",\"Last\"\r\n"
                 + "\"123 north main street\",\"apartment 4\",\"Springfield, IL 62704-1234\",\"Acme Co.\",\"Jane Roe\",\"QB-1\",\"Customer\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"Jane\",\"\",\"Roe\"\r\n"
@@ -79,7 +80,7 @@ namespace TalmeRia.Tests.Service
             {
                 writer.Write(csv);
             }
-            return Proxy().UploadFile(zip, null, User, Password, Customer, Store, Company, 82207);
+            return (proxy ?? Proxy()).UploadFile(zip, null, User, Password, customer, store, company, 82207);
         }
 
         /// <summary>
