@@ -122,7 +122,14 @@ namespace TalmeRia.Logs
 
 		~ImportExportLogger()
 		{
-			Dispose();
+			// The file stream may have been finalized first; its rows are lost then.
+			try
+			{
+				Dispose();
+			}
+			catch (ObjectDisposedException)
+			{
+			}
 		}
 
 		#region event absorbers

@@ -217,11 +217,12 @@ namespace TalmeRia.Logs
 					// doesn't accept dns names?  probably needs FQDN.
 					SmtpClient smtpClient = new SmtpClient(Properties.Settings.Default.SmtpHost);
 					smtpClient.UseDefaultCredentials = false;
-					NetworkCredential basicAuthenticationInfo = new NetworkCredential("SMTP_USERNAME", "SMTP_PASSWORD");
+					NetworkCredential basicAuthenticationInfo = new NetworkCredential(Properties.Settings.Default.SmtpUserName, Properties.Settings.Default.SmtpPassword);
 					smtpClient.Credentials = basicAuthenticationInfo;
 
 					string subject = "DAQI ERROR: (" + daqiUsername + ")" + message;
 					smtpClient.Send("daqi-user@mailer.example", "daqi-reports@mailer.example", subject, logData.ToString());
+					smtpClient.Dispose();
 				}
 				catch (Exception ex)
 				{

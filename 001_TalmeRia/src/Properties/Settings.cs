@@ -92,6 +92,30 @@ namespace TalmeRia.Properties {
         }
         
         /// <summary>
+        /// The account the error reports are mailed with.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("SMTP_USERNAME")]
+        public string SmtpUserName {
+            get {
+                return ((string)(this["SmtpUserName"]));
+            }
+        }
+        
+        /// <summary>
+        /// The password of SmtpUserName.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("SMTP_PASSWORD")]
+        public string SmtpPassword {
+            get {
+                return ((string)(this["SmtpPassword"]));
+            }
+        }
+        
+        /// <summary>
         /// URL of the update manifest (manifest.xml) the AutoUpdater reads every day.
         /// </summary>
         [global::System.Configuration.ApplicationScopedSettingAttribute()]

@@ -70,7 +70,6 @@ namespace TalmeRia.Update
                 Logger.LogException(e);
                 String message = TalmeRia.Resources.Messages.AutoUpdaterError;
                 LogManager.EmailException(e, message, JobControl.Settings.Username);
-                throw;
             }
         }
 
@@ -438,7 +437,7 @@ namespace TalmeRia.Update
 
             try
             {
-                ProcessStartInfo psi = new ProcessStartInfo("cmd", "/k \"" + newPath + "\" /qb! DAQIUPDATE=1");
+                ProcessStartInfo psi = new ProcessStartInfo("cmd", "/c \"" + newPath + "\" /qb! DAQIUPDATE=1");
                 psi.WindowStyle = ProcessWindowStyle.Hidden;
                 psi.UseShellExecute = true;
                 psi.Domain = Process.GetCurrentProcess().StartInfo.Domain;
@@ -474,6 +473,7 @@ namespace TalmeRia.Update
                 {
                     e.Data.Add("CurrentUpdate", currentUpdate);
                 }
+                throw;
             }
         }
 
@@ -509,6 +509,11 @@ namespace TalmeRia.Update
 
                         if (path != null && path.Length > 0)
                         {
+                            Directory.CreateDirectory(Path.GetDirectoryName(path));
+                            if (entry.IsDirectory)
+                            {
+                                continue;
+                            }
                             if (File.Exists(path))
                             {
                                 if (File.Exists(path + ".bak"))

@@ -77,16 +77,17 @@ namespace TalmeRia.Update
 				// migrated.
 				RegistryKey regMovedKey = appReg.CreateSubKey("user");
 				object migrated = regMovedKey.GetValue("name");
+				regMovedKey.Close();
 				if (migrated == null)
 				{
-					object val = Registry.GetValue(originalRegPathOld, "user", valNotExists);
+					object val = Registry.GetValue(originalRegPathOld, "user", null) ?? Registry.GetValue(originalRegPathOld + "\\user", "name", null);
 					if (val != null)
 					{
 						oldUserPassKey = originalRegPathOld;
 					}
 					// Checked after the older path, so it wins when both exist. The same order
 					// applies to firstTime below, where the last path has the final say.
-					val = Registry.GetValue(originalRegPath, "user", valNotExists);
+					val = Registry.GetValue(originalRegPath, "user", null) ?? Registry.GetValue(originalRegPath + "\\user", "name", null);
 					if (val != null)
 					{
 						oldUserPassKey = originalRegPath;

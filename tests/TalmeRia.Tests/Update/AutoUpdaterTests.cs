@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Win32;
 using TalmeRia.Core;
 using TalmeRia.Gui;
 using Monitor = TalmeRia.Core.Monitor;
@@ -21,7 +22,7 @@ namespace TalmeRia.Tests.Update
 {
     /// <summary>
     /// Automatic updates from manifest.xml (served over HTTP) and release.zip in the program environment's folder,
-    /// unpacked into its program folder.
+    /// unpacked into its program folder; the move of an older version's login in the registry.
     /// </summary>
     [Collection("Server")]
     public class AutoUpdaterTests
@@ -39,9 +40,10 @@ namespace TalmeRia.Tests.Update
         public void UpdateNowInstallsTheZipOverTheProgramAndRestartsIt()
         {
             ProgramEnvironment env = new ProgramEnvironment(server);
-            string kept = Path.Combine(env.ProgramFolder, "kept.txt"), added = Path.Combine(env.ProgramFolder, "added.txt");
+            string kept = Path.Combine(env.ProgramFolder, "kept.txt"), added = Path.Combine(env.ProgramFolder, "sub", "added.txt");
             File.WriteAllText(kept, "old");
-            Publish(env, null, "kept.txt", "new", "added.txt", "added");
+            // A folder entry, and a file in a folder the zip has no entry for.
+            Publish(env, null, "kept.txt", "new", "docs/", "", "sub/added.txt", "added");
             UpdateSite site = new UpdateSite(env);
             ((System.Configuration.ApplicationSettingsBase)Updater.Assembly.GetType("TalmeRia.Properties.Settings").GetProperty("Default").GetValue(null))["UpdateManifest"] = site.Manifest;
             Monitor monitor = Ui.StartMonitor();
@@ -59,6 +61,7 @@ namespace TalmeRia.Tests.Update
                 Assert.Equal("new", File.ReadAllText(kept));
                 Assert.Equal("old", File.ReadAllText(kept + ".bak"));
                 Assert.Equal("added", File.ReadAllText(added));
+                Assert.True(Directory.Exists(Path.Combine(env.ProgramFolder, "docs")));
                 Assert.Empty(Directory.GetFiles(Path.Combine(env.Folder, "updates")));
                 Assert.False(monitor.Notify.Visible);
                 Assert.Equal(1, DetachRestarts());
@@ -95,6 +98,22 @@ namespace TalmeRia.Tests.Update
         }
 
         [Fact]
+        public void DailyCheckOfAMalformedManifestEndsWithoutAnError()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(null);
+            File.WriteAllText(Path.Combine(env.Folder, "manifest.xml"), "<Manifest/>");
+            new JobControl(null); // the check mails its error with JobControl's settings
+            using (UpdateSite site = new UpdateSite(env))
+            {
+                object updater = Activator.CreateInstance(Updater, UserSettings.Settings.CurrentVersion, site.Manifest);
+                site.WaitForTheTimer(updater);
+                File.WriteAllText(Path.Combine(env.Folder, "manifest.xml"), "<Manifest><Version");
+                // The next day's tick, as the timer's thread runs it: an error thrown there would end the program.
+                Updater.GetMethod("TimerTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(updater, new object[] { null });
+            }
+        }
+
+        [Fact]
         public void AZipFailingHalfwayIsRolledBack()
         {
             ProgramEnvironment env = new ProgramEnvironment(null);
@@ -115,6 +134,29 @@ namespace TalmeRia.Tests.Update
             Assert.Equal("old", File.ReadAllText(kept));
             Assert.False(File.Exists(kept + ".bak"));
             Assert.False(UserSettings.Settings.Updating);
+        }
+
+        [Fact]
+        public void MigrationTakesTheLoginFromTheOldKeyThatHoldsIt()
+        {
+            // The oldest key holds the login, the 1.4 key only other values.
+            using (RegistryKey user = Registry.CurrentUser.CreateSubKey("TalmeRia\\user"))
+                user.SetValue("name", "old-user");
+            using (RegistryKey version = Registry.CurrentUser.CreateSubKey("Software\\TalmeRia\\TalmeRia Address Quality Integrator\\1.4"))
+                version.SetValue("other", "1");
+            try
+            {
+                Assert.True((bool)Updater.Assembly.GetType("TalmeRia.Update.UpdateMigration").GetMethod("MoveRegKeys", Type.EmptyTypes).Invoke(null, null));
+                using (RegistryKey user = Application.UserAppDataRegistry.OpenSubKey("user"))
+                    Assert.Equal("old-user", user.GetValue("name"));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree("TalmeRia", false);
+                Registry.CurrentUser.DeleteSubKeyTree("Software\\TalmeRia\\TalmeRia Address Quality Integrator\\1.4", false);
+                using (RegistryKey app = Application.UserAppDataRegistry)
+                    app.DeleteSubKeyTree("user", false);
+            }
         }
 
         /// <summary>
