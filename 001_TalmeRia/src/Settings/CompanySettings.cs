@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using System.Security.Cryptography;
 using System.Xml.XPath;
@@ -166,9 +167,8 @@ namespace TalmeRia.Settings
             textWriter.WriteEndElement();
 
             textWriter.WriteStartElement("LastSynch");
-            // Written in the current culture's date format and read back with DateTime.Parse, so a
-            // file moved between cultures may fail to load or may load a different date.
-            textWriter.WriteString(this.LastSynch.ToString());
+            // Written in the round-trip format, which reads back the same under any culture.
+            textWriter.WriteString(this.LastSynch.ToString("o", CultureInfo.InvariantCulture));
             textWriter.WriteEndElement();
 
             textWriter.WriteStartElement("QbVersion");
@@ -250,9 +250,11 @@ namespace TalmeRia.Settings
                     value = textReader.ReadString();
                     if (value != null)
                     {
-                        // A malformed date throws FormatException. The primary keys below likewise
-                        // throw on an empty or non-numeric value.
-                        this.LastSynch = DateTime.Parse(value);
+                        // A date not in the round-trip format was written in the current culture's
+                        // format and is read as such. A malformed date throws FormatException. The
+                        // primary keys below likewise throw on an empty or non-numeric value.
+                        DateTime saved;
+                        this.LastSynch = DateTime.TryParseExact(value, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out saved) ? saved : DateTime.Parse(value);
                     }
                     else
                     {

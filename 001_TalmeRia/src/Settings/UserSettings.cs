@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Runtime.CompilerServices;
@@ -42,8 +43,9 @@ namespace TalmeRia.Settings
 
         /// <summary>
         /// The second null test inside the lock stops two racing threads from each building an
-        /// instance. Load runs while the lock is held and may swap the field for a defaults
-        /// instance, which is then what is returned.
+        /// instance. Load runs while the lock is held, and the field is set only after it, so a
+        /// thread outside the lock never gets an instance still loading. Load may put a defaults
+        /// instance in the field itself, which is then what is returned.
         /// </summary>
         public static UserSettings GetInstance()
         {
@@ -52,8 +54,9 @@ namespace TalmeRia.Settings
                 {
                     if (settings == null)
                     {
-                        settings = new UserSettings();
-                        settings.Load();
+                        UserSettings loaded = new UserSettings();
+                        loaded.Load();
+                        settings = settings ?? loaded;
                     }
                 }
             return settings;
@@ -362,6 +365,9 @@ namespace TalmeRia.Settings
 
                 RegistryKey passkey = key.OpenSubKey("pass"); //pass has password value
                 pdata.data = StringToBytes(passkey.GetValue("value").ToString());
+                userkey.Close();
+                passkey.Close();
+                key.Close();
 
                 _username = Decrypt(udata);
                 _password = Decrypt(pdata);
@@ -486,6 +492,8 @@ namespace TalmeRia.Settings
 
                     RegistryKey passkey = key.OpenSubKey("pass"); //pass has password value
                     passString = passkey.GetValue("value").ToString();
+                    userkey.Close();
+                    passkey.Close();
 
                     //first time getting userPass from clean install
                     byte[] cryptUser = Convert.FromBase64String(userString);
@@ -503,6 +511,7 @@ namespace TalmeRia.Settings
                     // registry copy is removed.
                     key.DeleteSubKeyTree("user");
                     key.DeleteSubKeyTree("pass");
+                    key.Close();
                 }
                 catch (Exception e)
                 {
@@ -592,8 +601,8 @@ namespace TalmeRia.Settings
 
             //guaranteed updating schedule
             textWriter.WriteStartElement("LastScheduledSync");
-            // Written in the current culture's format and read back with DateTime.Parse in Load.
-            textWriter.WriteString(lastScheduledSync.ToString());
+            // Written in the round-trip format, which Load reads back the same under any culture.
+            textWriter.WriteString(lastScheduledSync.ToString("o", CultureInfo.InvariantCulture));
             textWriter.WriteEndElement();
 
             textWriter.WriteStartElement("VerboseLogs");
@@ -656,9 +665,9 @@ namespace TalmeRia.Settings
             textWriter.WriteEndElement();
 
             textWriter.WriteStartElement("Time");
-            // Only the time of day is written, so 7 pm becomes "7:00:00 PM" and the date part is
-            // dropped.
-            textWriter.WriteString(_schedule.Time.ToString("h:mm:ss tt"));
+            // Only the time of day is written, so 7 pm becomes "7:00:00 PM" under any culture and
+            // the date part is dropped.
+            textWriter.WriteString(_schedule.Time.ToString("h:mm:ss tt", CultureInfo.InvariantCulture));
             textWriter.WriteEndElement();
 
             textWriter.WriteStartElement("IsEvery");
@@ -693,7 +702,7 @@ namespace TalmeRia.Settings
             textWriter.WriteStartElement("AutoSynchStop");
 
             textWriter.WriteStartElement("Time");
-            textWriter.WriteString(_stopTime.Time.ToString("h:mm:ss tt"));
+            textWriter.WriteString(_stopTime.Time.ToString("h:mm:ss tt", CultureInfo.InvariantCulture));
             textWriter.WriteEndElement();
 
             textWriter.WriteEndElement();
@@ -799,9 +808,10 @@ namespace TalmeRia.Settings
                         else if (textReader.Name.Equals("LastScheduledSync"))
                         {
                             string temp = textReader.ReadString();
-                            // Parsed with the current culture, the same format Save writes; a file
-                            // written under a culture with another date format may not parse.
-                            lastScheduledSync = DateTime.Parse(temp);
+                            // A date not in the round-trip format Save writes was written in the
+                            // current culture's format and is read as such.
+                            DateTime saved;
+                            lastScheduledSync = DateTime.TryParseExact(temp, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out saved) ? saved : DateTime.Parse(temp);
                         }
                         else if (textReader.Name.EndsWith("DidExitForUpdate"))
                         {
@@ -858,8 +868,10 @@ namespace TalmeRia.Settings
                                 else if (subReader.Name.Equals("Time"))
                                 {
                                     string temp = subReader.ReadString();
+                                    // A time not in the form Save writes is read in the current culture.
+                                    DateTime saved;
                                     if (temp != null)
-                                        _schedule.Time = DateTime.Parse(temp);
+                                        _schedule.Time = DateTime.TryParseExact(temp, "h:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out saved) ? saved : DateTime.Parse(temp);
                                 }
                                 else if (subReader.Name.Equals("IsEvery"))
                                 {
@@ -937,8 +949,9 @@ namespace TalmeRia.Settings
                                 if (subReader.Name.Equals("Time"))
                                 {
                                     string temp = subReader.ReadString();
+                                    DateTime saved;
                                     if (temp != null)
-                                        _stopTime.Time = DateTime.Parse(temp);
+                                        _stopTime.Time = DateTime.TryParseExact(temp, "h:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out saved) ? saved : DateTime.Parse(temp);
                                 }
                             }
                         }

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using TalmeRia.Core;
 using TalmeRia.Gui;
@@ -138,6 +140,31 @@ namespace TalmeRia.Tests.Setup
 
             Assert.True(File.Exists("settings.xml.bad"));
             Assert.Equal(new object[] { "Days", 7, 19, 0 }, new object[] { settings.Schedule.Frequency, settings.Schedule.FrequencyCount, settings.Schedule.Time.Hour, settings.Companies.Count });
+        }
+
+        [Fact]
+        public void DatesAndTimesSavedUnderOneCultureReadTheSameUnderAnother()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(null);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            DateTime synched = new DateTime(2026, 3, 4, 19, 5, 6);
+            try
+            {
+                // Saved with German dates and times; the user then switches to US ones.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                env.Integrate().LastSynch = synched;
+                UserSettings.Settings.LastScheduledSync = synched;
+                UserSettings.Settings.Save();
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                ProgramEnvironment.ReloadSettings();
+
+                UserSettings settings = UserSettings.Settings;
+                Assert.Equal(new object[] { synched, synched, 19, 7 }, new object[] { settings.LastScheduledSync, settings.GetCompanySettingsForFile(env.CompanyFile).LastSynch, settings.Schedule.Time.Hour, settings.StopTime.Time.Hour });
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
     }
 }
