@@ -165,9 +165,10 @@ namespace TalmeRia.Core
         /// </summary>
         public void Exit()
         {
+            // State is set before the pulse, as in Cancel, so a Run woken from its wait sees Exiting.
+            State = SynchState.Exiting;
             if (backgroundThread != null)
                 PulsePool();
-            State = SynchState.Exiting;
             // Blocks the caller until Run, including its finally cleanup and log upload, has
             // returned.
             if (backgroundThread != null && backgroundThread.IsAlive)
@@ -509,8 +510,8 @@ namespace TalmeRia.Core
                     Notifier.ShowMessage(titleStr, balloonStr, ToolTipType.Error);
                     Monitor.GetInstance().SetNotify(titleStr);
                     LogManager.EmailException(ex, Errors.ExceptionInJobcontrol, Settings.Username);
-                    // finally runs first, then the exception leaves this background thread.
-                    throw;
+                    // Like the failures above, this ends the run and not the program.
+                    return;
                 }//end catch
                 finally
                 {

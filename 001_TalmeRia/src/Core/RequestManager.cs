@@ -41,9 +41,9 @@ namespace TalmeRia.Core {
 		}
 
 		/// <summary>
-		/// Maps ticket to session objects
+		/// Maps ticket to session objects. Synchronized, as each ticket is written under its own lock.
 		/// </summary>
-		static public Hashtable tickets = new Hashtable();
+		static public Hashtable tickets = Hashtable.Synchronized(new Hashtable());
 
 		/// <summary>
 		/// Get the maximum number of request before executing

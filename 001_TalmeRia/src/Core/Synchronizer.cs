@@ -28,10 +28,12 @@ namespace TalmeRia.Core
         private static QBSessionManager _session;
         private static readonly object locker = new object();
         private static int _sessionCount = 0;
+        private static bool _sessionBegun;
 
         /// <summary>
         /// Synchronized on a static method locks on the type, so Close and both Connect overloads
-        /// never run at the same time. Extra Close calls at zero leave the count at zero.
+        /// never run at the same time. Extra Close calls at zero leave the count at zero, and a
+        /// session that is ended or was never begun is not ended again.
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Close()
@@ -41,11 +43,12 @@ namespace TalmeRia.Core
                 if (_sessionCount > 0)
                     _sessionCount--;
             }
-            if (_session != null && _sessionCount == 0)
+            if (_sessionBegun && _sessionCount == 0)
             {
                 Logger.LogFine("Closing session");
                 lock (_session)
                 {
+                    _sessionBegun = false;
                     _session.EndSession();
                     _session.CloseConnection();
                     //Need to pause briefly to give QB a chance to release the company file
@@ -93,6 +96,7 @@ namespace TalmeRia.Core
 							ENConnectionType.ctLocalQBD);
 						Logger.LogFine("Begin sesion: '" + companyFile + "' " + mode);
 						_session.BeginSession(companyFile, mode);
+						_sessionBegun = true;
 
                         string ver = GetVersionInfo(_session);
 						string fileName = _session.GetCurrentCompanyFileName();
@@ -325,6 +329,7 @@ namespace TalmeRia.Core
 							_sessionCount = 0;
 							lock (_session)
 							{
+								_sessionBegun = false;
 								_session.EndSession();
 								_session.CloseConnection();
 							}
@@ -361,7 +366,6 @@ namespace TalmeRia.Core
 					if (Monitor.RequestValidation())
 					{
 						proxy.SetLogOn(JobControl.Settings.Username, JobControl.Settings.Password, customerpk, storepk, companypk);
-						retry = true;
 					}
 					else
 					{
@@ -371,6 +375,7 @@ namespace TalmeRia.Core
 				catch (LoginException le)
 				{
 					Logger.LogException(le);
+					retry = true;
 				}
 			} while (retry);
 			return true;

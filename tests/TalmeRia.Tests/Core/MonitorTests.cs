@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using TalmeRia.Core;
+using TalmeRia.Jobs;
 using Monitor = TalmeRia.Core.Monitor;
 using TalmeRia.Settings;
 using TalmeRia.Tests.Service;
@@ -51,7 +52,8 @@ namespace TalmeRia.Tests.Core
                 {
                     // The scheduler's first tick, a minute after the start, starts the run.
                     Ui.Until(() => settings.LastScheduledSync > last, 90);
-                    Ui.Until(() => ExportTests.ProgressLog().Contains("Exporting"));
+                    // A progress window an earlier test's run left closed is not this run's.
+                    Ui.Until(() => JobControl.Progress != null && !JobControl.Progress.IsDisposed && ExportTests.ProgressLog().Contains("Exporting"));
                     monitor.Quit();
                     exited = true;
                     Ui.Until(() => JobControl.State == SynchState.Exiting);
@@ -62,6 +64,38 @@ namespace TalmeRia.Tests.Core
                 Ui.Quit(monitor, exited);
             }
             Assert.False(monitor.Notify.Visible);
+        }
+
+        [Fact]
+        public void JobThatFailsUnexpectedlyEndsTheRunAndNotTheProgram()
+        {
+            new ProgramEnvironment(server);
+            Exception unhandled = null;
+            UnhandledExceptionEventHandler noteUnhandled = (sender, e) => unhandled = (Exception)e.ExceptionObject;
+            AppDomain.CurrentDomain.UnhandledException += noteUnhandled;
+            Monitor monitor = Ui.StartMonitor();
+            try
+            {
+                monitor.JobControl.AddJob(new FailingJob());
+                ExportTests.SynchronizeNow(monitor);
+                // An exception the run's thread lets go ends the program; the test host only notes it.
+                Thread run = Ui.Field<Thread>(monitor.JobControl, "backgroundThread");
+                Ui.Until(() => !run.IsAlive);
+                Assert.Null(unhandled);
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= noteUnhandled;
+                Ui.Quit(monitor);
+            }
+        }
+
+        private class FailingJob : Job
+        {
+            public FailingJob() : base("Failing", null) { }
+            public override void Init() { }
+            public override void Run() { throw new InvalidOperationException("The job failed."); }
+            public override void Shutdown() { }
         }
 
         [Fact]

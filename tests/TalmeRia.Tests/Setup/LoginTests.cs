@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using TalmeRia.Gui;
 using TalmeRia.Settings;
@@ -37,6 +38,28 @@ namespace TalmeRia.Tests.Setup
                 Assert.NotNull(monitor.LogManager);
                 Assert.Equal(ServerFixture.Password, Decrypt(Stored("Password")));
                 Assert.Equal(ServerFixture.User, Decrypt(Stored("UserID")));
+            }
+            finally
+            {
+                Ui.Quit(monitor);
+            }
+        }
+
+        [Fact]
+        public void LoginAsksAgainUntilTheServiceTakesTheLogin()
+        {
+            new ProgramEnvironment(server);
+            TalmeRia.Core.Monitor monitor = Ui.StartMonitor();
+            try
+            {
+                Type synchronizer = typeof(TalmeRia.Core.Monitor).Assembly.GetType("TalmeRia.Core.Synchronizer");
+                object instance = Activator.CreateInstance(synchronizer);
+                object loggedOn = null;
+                new Thread(() => loggedOn = synchronizer.GetMethod("Login").Invoke(instance, new object[] { ServerFixture.Customer, ServerFixture.Store, ServerFixture.Company })) { IsBackground = true }.Start();
+                LogIn(ServerFixture.User, "wrong");
+                LogIn(ServerFixture.User, ServerFixture.Password);
+                Ui.Until(() => loggedOn != null);
+                Assert.True((bool)loggedOn);
             }
             finally
             {
