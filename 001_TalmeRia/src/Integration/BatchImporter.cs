@@ -37,8 +37,15 @@ namespace TalmeRia.Integration {
 				// Only a newly created file resets the written-item count.
 				listCredential.ListSettings.ItemsWritten = 0;
 			} else {
-				Stream csvIn = File.OpenRead(filename);
-				writer = new TalmeRia.IO.CsvWriter(csvIn, header.Length);
+				// The file is encrypted as one stream, so the rows it holds are written again
+				// ahead of the new ones.
+				MemoryStream current = new MemoryStream();
+				using(Stream csvIn = QBAddressList.AddDecryption(File.OpenRead(filename))) {
+					csvIn.CopyTo(current);
+				}
+				Stream csvOut = QBAddressList.AddEncryption(new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None, 4096, FileOptions.SequentialScan));
+				current.WriteTo(csvOut);
+				writer = new TalmeRia.IO.CsvWriter(csvOut, header.Length);
 			}
 			this.StateChangeCallback = StateChangeCallback;
 		}
@@ -50,7 +57,7 @@ namespace TalmeRia.Integration {
 			if(offset >= addresses.Length) {
 				throw new ArgumentOutOfRangeException("offset");
 			}
-			for(int i = offset; i < length; i++) {
+			for(int i = offset; i < offset + length; i++) {
 				// Checked before every address, so a cancel request or a job that is no longer
 				// running ends the write with CancelException.
 				if(cancelRequested || SynchState.Synching != JobControl.State) {
@@ -149,14 +156,19 @@ namespace TalmeRia.Integration {
 				if(File.Exists(filename)) {
 					File.Delete(filename);
 				}
-				JobControl.Progress.Tell("No addresses to upload to TalmeRia.", false);
+				if(JobControl.Progress != null && !JobControl.Progress.IsDisposed) {
+					JobControl.Progress.Tell("No addresses to upload to TalmeRia.", false);
+				} else {
+					Logger.Log("No addresses to upload to TalmeRia.");
+				}
 			}
 		}
 
 		public override void Cancel() {
 
-			// Without a list key there is no server job to cancel, and cancelRequested stays
-			// unset.
+			// Set first, so Write throws CancelException on its next address even without a
+			// server job to cancel or when cancelling it fails.
+			cancelRequested = true;
 			if(null == listCredential.ListSettings.ListPk) {
 				return;
 			}
@@ -166,9 +178,6 @@ namespace TalmeRia.Integration {
 			Int64 storePk = listCredential.Settings.Store.PrimaryKey;
 
 			Core.Synchronizer.CancelDaqiJob(listPk, listName, customerPk, storePk, "Canceled", false);
-
-			// Set after the server call, so Write throws CancelException on its next address.
-			cancelRequested = true;
 		}
 
 		private bool disposed;

@@ -64,10 +64,12 @@ namespace TalmeRia.Integration
             // 262144 bytes is a 256 KB write buffer.
             streamWriter = new StreamWriter(new BufferedStream(fileStream, 262144));
             itemsWritten = 0;
+            putFirst = fileStream.Length == 0;
         }
 
         /// <summary>
-        /// The header row is written once per instance, on the first Put.
+        /// The header row is written on the first Put into an empty file; a file appended to
+        /// already has it.
         /// </summary>
         private bool putFirst = true;
 
@@ -203,9 +205,10 @@ namespace TalmeRia.Integration
             crc.Reset();
             ZipOutputStream stream = new ZipOutputStream(File.Create(zip));
             stream.SetLevel(6);
+            FileStream inputStream = null;
             try
             {
-                FileStream inputStream = File.OpenRead(filename);
+                inputStream = File.OpenRead(filename);
                 // The entry is named with the filename exactly as passed in, including any
                 // directory part.
                 ZipEntry entry = new ZipEntry(filename);
@@ -241,6 +244,13 @@ namespace TalmeRia.Integration
                 stream.Close();
                 File.Delete(zip);
                 throw;
+            }
+            finally
+            {
+                // Both files are released on every way out, so they can be written or deleted again.
+                if (inputStream != null)
+                    inputStream.Close();
+                stream.Close();
             }
             // The data file is deleted only after a successful upload, so a failed upload leaves
             // it on disk. The zip is always deleted.

@@ -249,6 +249,65 @@ namespace TalmeRia.Tests.Sync
             }
         }
 
+        [Fact]
+        public void ExportFileIsAppendedToAndAnEmptyOneIsRemoved()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
+            ListCredential credential = new ListCredential { CompanyFile = env.CompanyFile, ListSettings = list, Settings = list.CompanySettings };
+            string file = QBAddressList.GetExportFileName(list, env.CompanyFile);
+            BasicAddress[] vendors = { Address("80000006-1704103200", "3003 north industrial street"), Address("80000007-1704103200", "45 river road") };
+            Monitor monitor = Ui.StartMonitor();
+            // No run has shown the progress window yet.
+            typeof(JobControl).GetField("progress", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            JobControl.State = SynchState.Synching;
+            try
+            {
+                using (BatchImporter empty = new BatchImporter(file, credential, null, true))
+                    empty.Flush();
+                Assert.False(File.Exists(file));
+                using (BatchImporter first = new BatchImporter(file, credential, null, true))
+                    first.Write(vendors, 0, 1);
+                using (BatchImporter more = new BatchImporter(file, credential, null, false))
+                {
+                    more.Write(vendors, 1, 1);
+                    more.Flush();
+                }
+            }
+            finally
+            {
+                JobControl.State = SynchState.Dead;
+                Ui.Quit(monitor);
+            }
+
+            AssertListHolds(list.CompanySettings, "Vendor", "80000006", "80000007");
+        }
+
+        [Fact]
+        public void BatchWriterAppendsUnderOneHeaderAndLeavesAnEmptyFileFree()
+        {
+            new ProgramEnvironment(server);
+            BatchWriter.Host = server.Host;
+            Func<bool, BatchWriter> writer = keepCurrent => new BatchWriter(ServerFixture.User, ServerFixture.Password, "", ServerFixture.Customer, ServerFixture.Store, ServerFixture.Company, 82207, "batch.csv", null, keepCurrent, false);
+            // Nothing put: nothing to upload.
+            Assert.Throws<FileNotFoundException>(() => writer(false).Flush());
+            BatchWriter first = writer(false);
+            first.Put(Address("80000006-1704103200", "3003 north industrial street"));
+            first.Close();
+            BatchWriter more = writer(true);
+            more.Put(Address("80000007-1704103200", "45 river road"));
+
+            string csv = Download(more.Flush().Value);
+
+            Assert.Equal(2, csv.Split('\n').Count(line => line.Trim().Length > 0) - 1);
+            Assert.All(new[] { "80000006", "80000007" }, id => Assert.Contains("\"" + id + "-", csv));
+        }
+
+        private static BasicAddress Address(string listId, string street)
+        {
+            return new BasicAddress { ForeignId = listId, RecipientOrFirm = "Vendor " + listId.Substring(0, 8), DeliveryLine1 = street, City = "Bayshore", State = "CA", ZipCode = "94326", Lastline = "Bayshore CA 94326" };
+        }
+
         /// <summary>
         /// Clicks Synchronize Now in the tray menu and waits for the run to end.
         /// </summary>
