@@ -134,7 +134,8 @@ namespace Interop.QBFC6
 
         /// <summary>
         /// Names are unique over the four name lists, ignoring case. An employee's name is made of
-        /// the first, middle and last names.
+        /// the first, middle and last names. As in QuickBooks Pro, the four lists hold at most
+        /// 14,500 names together (3180 beyond).
         /// </summary>
         private static bool Add(XmlDocument data, XmlElement rq, XmlElement rs, string type)
         {
@@ -143,6 +144,11 @@ namespace Interop.QBFC6
             if (Records(data, NameLists).Any(ret => string.Compare(Text(ret, "Name"), name, true) == 0))
             {
                 Status(rs, 3100, "The name \"" + name + "\" of the list element is already in use.");
+                return false;
+            }
+            if (Records(data, NameLists).Count() >= 14500)
+            {
+                Status(rs, 3180, "There was an error when saving a " + type + " list, element \"" + name + "\". QuickBooks error message: The list has reached its limit of 14,500 names.");
                 return false;
             }
             long last = Records(data, NameLists).Select(ret => Convert.ToInt64(Text(ret, "ListID").Split('-')[0], 16)).DefaultIfEmpty(0x80000000).Max();

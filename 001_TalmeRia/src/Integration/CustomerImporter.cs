@@ -195,7 +195,7 @@ namespace TalmeRia.Integration
                             address.ForeignId = lastRet.ListID.GetValue();
                             return true;
                         }
-                        else if (resp.StatusCode == 3100 || resp.StatusCode > 3000)
+                        else if (resp.StatusCode == 3100 || (resp.StatusCode > 3000 && resp.StatusCode != 3180 && resp.StatusCode != 3090))
                         //add after, becasuse these auto add a number, so there is no dulicate entry
                         {
                             outName = orginalName + "{" + outNum + "}";

@@ -190,7 +190,7 @@ namespace TalmeRia.Integration
 							return true;
 						}
 						else if (response.StatusCode == 3100 ||
-							response.StatusCode > 3000)
+							(response.StatusCode > 3000 && response.StatusCode != 3180 && response.StatusCode != 3090))
 						{
 							newItemName = initialOrgName + "{" + newNumber + "}";
 							newNumber++;

@@ -93,7 +93,7 @@ namespace TalmeRia.Integration
 			BasicOutputAddress outputAddress = null;
 			try
 			{
-				for (int i = offset ; i < length; i++)
+				for (int i = offset ; i < offset + length; i++)
 				{
 					if(cancelRequested)
 						throw new CancelException();

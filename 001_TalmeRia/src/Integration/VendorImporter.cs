@@ -148,7 +148,7 @@ namespace TalmeRia.Integration
                                 }
                                 vendorAdd.LastName.SetValue(lastName);
                                 parsedNameForVendor += address.Last;
-                                parsedNameForVendor.Trim();
+                                parsedNameForVendor = parsedNameForVendor.Trim();
                             }
 
                             // This starts as "", so it is non-empty only when at least one name

@@ -94,26 +94,29 @@ namespace TalmeRia.Jobs
 
                     JobcontrolRecord statusJob = Synchronizer.GetStatusJob(listPk.Value);
                     #region Deal with errors and deletes (no sense continuing)
-                    if (statusJob.statusid == 4403 && statusJob.statusid.HasValue)
+                    if (statusJob != null)
                     {
-                        IsDone = true;
-                        JobControl.Progress.Tell("Skipping list with error on server: " + statusJob.jobtypeiddesc + " " + statusJob.statusiddesc, false);
-                        return;
+                        if (statusJob.statusid == 4403 && statusJob.statusid.HasValue)
+                        {
+                            IsDone = true;
+                            JobControl.Progress.Tell("Skipping list with error on server: " + statusJob.jobtypeiddesc + " " + statusJob.statusiddesc, false);
+                            return;
+                        }
+
+                        if (statusJob.jobtypeid == 4310 && statusJob.jobtypeid.HasValue)
+                        {
+                            string msg = "List (" + listDescription + ") with pk " + listPk + " is queued for delete on server.";
+                            Logger.Log(msg);
+                            throw new ListNotFoundException(msg);
+                        }
+
+                        DateTime started = (DateTime)statusJob.start;
+                        string startTime = "Started at " + started.ToShortDateString() + " " + started.ToShortTimeString();
+                        jobProgressMessage = statusJob.jobtypeiddesc + " " + statusJob.statusiddesc + ": " + startTime;
+
+                        if (statusJob.statusid == 4401 && statusJob.statusid.HasValue)
+                            jobProgressMessage += ".  " + statusJob.percentcomplete + "% complete";
                     }
-
-                    if (statusJob.jobtypeid == 4310 && statusJob.jobtypeid.HasValue)
-                    {
-                        string msg = "List (" + listDescription + ") with pk " + listPk + " is queued for delete on server.";
-                        Logger.Log(msg);
-                        throw new ListNotFoundException(msg);
-                    }
-
-                    DateTime started = (DateTime)statusJob.start;
-                    string startTime = "Started at " + started.ToShortDateString() + " " + started.ToShortTimeString();
-                    jobProgressMessage = statusJob.jobtypeiddesc + " " + statusJob.statusiddesc + ": " + startTime;
-
-                    if (statusJob.statusid == 4401 && statusJob.statusid.HasValue)
-                        jobProgressMessage += ".  " + statusJob.percentcomplete + "% complete";
                     #endregion
                     #region prereq job
                     var job = new JobcontrolRecord

@@ -184,6 +184,83 @@ namespace TalmeRia.Tests.Sync
             Assert.Equal("9 oak court", ConflictTests.Addr2(env.CompanyFile, Cook));
         }
 
+        [Fact]
+        public void ImportGoesOnWhenTalmeRiaKeepsNoJobForTheList()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            Monitor monitor = Ui.StartMonitor();
+            try
+            {
+                AddressListSettings list = env.Integrate("Vendor").Lists["Vendor"];
+                ExportTests.SynchronizeNow(monitor);
+                AddOnTalmeRia(server, list.ListPk.Value, "\"9 harbor road\",\"\",\"Bayshore CA 94326\",\"Harbor Freight\",\"\",\"TR200\"");
+                // TalmeRia has since filed away the list's job records.
+                ServicesProxy proxy = ServicesProxy.GetProxy(ServerFixture.User, ServerFixture.Password);
+                foreach (JobcontrolRecord job in proxy.Jobcontrol.findEntities(new JobcontrolRecord { reference = "Postal:" + list.ListPk }, "findByReference"))
+                {
+                    job.reference = "Archived:" + list.ListPk;
+                    proxy.Jobcontrol.storeEntity(job);
+                }
+
+                ExportTests.SynchronizeNow(monitor);
+
+                XmlDocument qb = new XmlDocument();
+                qb.Load(env.CompanyFile);
+                Assert.Contains("9 HARBOR RD", qb.SelectSingleNode("//VendorRet[Name='Harbor Freight']/VendorAddress").InnerText);
+            }
+            finally
+            {
+                Ui.Quit(monitor);
+            }
+        }
+
+        [Theory]
+        [InlineData("Customer Billing")]
+        [InlineData("Other")]
+        public void RecordsCreatedOnTalmeRiaAreSkippedOnceQuickBooksHoldsAllTheNamesItCan(string listName)
+        {
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            AddressListSettings list = env.Integrate(listName).Lists[listName];
+            list.SetListPk(server.UploadList());
+            AddOnTalmeRia(server, list.ListPk.Value, "\"77 pine street\",\"\",\"Bayshore CA 94326\",\"Zed's Diner\",\"\",\"TR301\"",
+                "\"9 harbor road\",\"\",\"Bayshore CA 94326\",\"Harbor Freight\",\"\",\"TR302\"");
+            // The company file holds the 14,500 names QuickBooks allows.
+            XmlDocument qb = new XmlDocument();
+            qb.Load(env.CompanyFile);
+            for (int n = qb.DocumentElement.SelectNodes("CustomerRet|VendorRet|EmployeeRet|OtherNameRet").Count; n < 14500; n++)
+                qb.DocumentElement.AppendChild(qb.CreateElement("OtherNameRet")).InnerXml = "<ListID>" + (0x90000000 + n).ToString("X8") + "-1704103200</ListID><Name>Former " + n + "</Name><IsActive>false</IsActive>";
+            qb.Save(env.CompanyFile);
+            BasicOutputAddress zed = Proposal("TR301", "", "77 PINE ST", list.LastExport.AddHours(1)), harbor = Proposal("TR302", "", "9 HARBOR RD", list.LastExport.AddHours(1));
+            zed.Inputs.RecipientOrFirm = "Zed's Diner";
+            harbor.Inputs.RecipientOrFirm = "Harbor Freight";
+
+            var outcome = Import(list, null, zed, harbor);
+
+            // The first is refused for the list limit, and the second is not even tried.
+            Assert.Contains(outcome.Values, m => m.StartsWith("Couldn't create record in QuickBooks: List limit reached"));
+            Assert.Contains(outcome.Values, m => m.StartsWith("Couldn't add address: List limit reached"));
+        }
+
+        [Fact]
+        public void WriteTakesTheCountOfAddressesFromTheOffset()
+        {
+            ProgramEnvironment env = new ProgramEnvironment(server);
+            AddressListSettings list = env.Integrate("Customer Billing").Lists["Customer Billing"];
+            list.LastExport = DateTime.UtcNow;
+            DateTime before = list.LastExport.AddHours(-1);
+            BasicOutputAddress[] records = { Proposal(Abercrombie, "1704103200", "5647 CYPRESS HILL RD", before), Proposal(Baker, "1748856600", "123 N MAIN ST", before), Proposal(Cook, "1708005600", "1 MAIN ST", before) };
+            Dictionary<string, string> outcome = new Dictionary<string, string>();
+            IImporter importer = new QBAddressList(env.CompanyFile, list.LastSync, false, QBListType.CustomerBilling, IntegrationType.None, list).Importer;
+            importer.OnAddressSkipped += (s, e) => outcome[e.OutputAddress.ForeignId] = e.OutputMessage;
+            using (importer)
+            {
+                importer.Write(records, 1, 2);
+                importer.Flush();
+            }
+
+            Assert.Equal(new[] { Baker, Cook }, outcome.Keys.OrderBy(id => id));
+        }
+
         /// <summary>
         /// Writes TalmeRia's records into QuickBooks through the list's importer, as UpdateJob does, and returns what the
         /// importer reported for each.
