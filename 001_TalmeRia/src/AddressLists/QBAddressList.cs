@@ -526,9 +526,12 @@ namespace TalmeRia.AddressLists
                 if (ex.Message.Contains("javax.ejb.ObjectNotFoundException: " + listPk))
                 {
                     // A merge into a pk the host no longer has is recognized from the message
-                    // text. The exception is not rethrown, and only the local pk is cleared.
+                    // text. The exception is not rethrown: the stored pk is cleared and the list
+                    // marked not uploaded, so the next sync uploads it in full as a new list.
                     Logger.Log("Listpk " + listPk + " not found.");
-                    listPk = null;
+                    listSettings.ClearCachedInfo();
+                    listSettings.HasUploaded = false;
+                    listSettings.FullSync = true;
                 }
                 else
                 {

@@ -25,12 +25,13 @@ namespace TalmeRia.Integration
         }
         ~ConflictResolver()
         {
-            Dispose();
+            // The importers are managed objects that may already be finalized, and they clean up
+            // after themselves; only Flush or Dispose disposes them.
         }
         public void Dispose()
         {
-            // The flag means repeated calls, such as the finalizer running after Flush or an
-            // explicit Dispose, dispose each importer only once.
+            // The flag means repeated calls, such as Dispose after Flush, dispose each importer
+            // only once.
             if (isDisposed == false)
             {
                 accepted.Dispose();

@@ -216,16 +216,15 @@ namespace TalmeRia.Integration
 			if (!disposed)
 			{
 				
-				// Do not close the iterator here if open,
-				// because you never know if they want to request the next
-				// set, and the ticket would be gone.
+				// An open iterator is stopped here, because the ticket is closed below and no
+				// further set can be requested.
 
 				try
 				{
 					// Errors here are swallowed, so the ticket close below still runs.
 					IMsgSetRequest set = RequestManager.GetRequest(qbTicket);
 					EntityQuery query = new EntityQuery(entityType, set);
-					bool noIterator = query.iterator == null;
+					bool noIterator = query.iterator != null;
 					if (noIterator && iteratorId != null)
 					{
 						set.ClearRequests();
@@ -235,6 +234,7 @@ namespace TalmeRia.Integration
 						finisher.iteratorID.SetValue(iteratorId);
 						finisher.listQuery.listFilter.MaxReturned.SetValue(1);
 						this.iteratorId = null;
+						RequestManager.DoRequestsNow(qbTicket);
 					}
 				}
 				catch (Exception)

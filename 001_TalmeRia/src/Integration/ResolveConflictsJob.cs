@@ -332,6 +332,7 @@ void adapter_OnProgressChange(object sender, ProgressEventArgs progressInfo)
 					{
 						ConflictForm conflicts = new ConflictForm(reports);
 						conflicts.ShowDialog();
+						conflicts.Dispose();
 						// If the form closes without CanResolve, nothing is resolved.
 						if (conflicts.CanResolve == true)
 						{
