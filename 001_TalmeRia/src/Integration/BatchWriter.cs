@@ -252,12 +252,13 @@ namespace TalmeRia.Integration
                     inputStream.Close();
                 stream.Close();
             }
-            // The data file is deleted only after a successful upload, so a failed upload leaves
-            // it on disk. The zip is always deleted.
+            // The data file is deleted only after a successful upload, so a failed upload, or a
+            // merge into a list the server reports missing, leaves it on disk. The zip is always
+            // deleted.
             try
             {
                 UploadFile(zip);
-                if (File.Exists(filename))
+                if (listPk.HasValue && File.Exists(filename))
                     File.Delete(filename);
             }
             finally
