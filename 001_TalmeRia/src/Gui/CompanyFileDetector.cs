@@ -320,7 +320,7 @@ namespace TalmeRia.Gui
                                 MessageBox.Show(TalmeRia.Resources.Errors.ValidLoginRequired, TalmeRia.Properties.Resources.DAQI_Title,
                                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk,
                                     MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
-                                Close();
+                                BeginInvoke(new DefaultDelegate(Close));
                                 return;
                             }
                         }
@@ -539,13 +539,14 @@ namespace TalmeRia.Gui
                 if (canceling) return;
 
                 // After the user re-validates, the list is rebuilt with a fresh proxy by calling
-                // this method again. Declining ends with LoginException.
+                // this method again. Declining ends with QuitException, which Initialize turns
+                // into a quiet close.
                 if (e.Message.Contains("401: Unauthorized"))
                 {
                     if (!Core.Monitor.RequestValidation())
                     {
                         MessageBox.Show("Please register with TalmeRia at talmeria.com for a username and password.");
-                        throw new LoginException();
+                        throw new QuitException();
                     }
 
                     _proxy = ServicesProxy.GetProxy(JobControl.Settings.Username, JobControl.Settings.Password);
@@ -565,7 +566,7 @@ namespace TalmeRia.Gui
                     if (!Core.Monitor.RequestValidation())
                     {
                         MessageBox.Show("Please register with TalmeRia at talmeria.com for a username and password.", "DAQI Login Failed");
-                        throw new LoginException();
+                        throw new QuitException();
                     }
 
                     _proxy = ServicesProxy.GetProxy(JobControl.Settings.Username, JobControl.Settings.Password);
@@ -909,7 +910,7 @@ namespace TalmeRia.Gui
                             // A saved company, store or customer is kept only while the service
                             // still grants it. A missing company also drops its store and
                             // customer, and a missing store drops its customer. Each -1 is then
-                            // replaced by the first key its dictionary enumerates.
+                            // replaced by the first key its dictionary enumerates, if it has one.
                             if (Companies.ContainsKey(parentCompany))
                             {
                                 // Cells hold "Name - id"; getPk and SetOptions parse this format
@@ -959,7 +960,7 @@ namespace TalmeRia.Gui
                                 }
                             }
 
-                            if (store == -1)
+                            if (store == -1 && parentCompany != -1)
                             {
                                 IEnumerator enumerator =
                                     Companies[parentCompany].
@@ -975,7 +976,7 @@ namespace TalmeRia.Gui
                                 }
                             }
 
-                            if (customer == -1)
+                            if (customer == -1 && store != -1)
                             {
                                 IEnumerator enumerator =
                                     Companies[parentCompany].Stores[store].Customers.Keys.
@@ -1091,8 +1092,8 @@ namespace TalmeRia.Gui
 
         /// <summary>
         /// Opens a QBFC session on fileName and returns the name of the file QuickBooks actually
-        /// opened. The session and connection are closed in finally, also when opening fails, and
-        /// exceptions reach the caller.
+        /// opened. The session, once begun, and the connection are closed in finally, also when
+        /// opening fails, and exceptions reach the caller.
         /// </summary>
         private string ConnectToFile(string fileName)
         {
@@ -1103,12 +1104,14 @@ namespace TalmeRia.Gui
             manager.QBAuthPreferences.PutAuthFlags(15);
 
             string actualFile = null;
+            bool sessionBegun = false;
             try
             {
                 manager.OpenConnection("YOUR_QB_APP_ID", "DAQI");
                 Logger.LogFine("Connection open");
 
                 manager.BeginSession(fileName, ENOpenMode.omDoNotCare);
+                sessionBegun = true;
                 Logger.LogFine("Session started");
 
                 actualFile = manager.GetCurrentCompanyFileName();
@@ -1117,7 +1120,7 @@ namespace TalmeRia.Gui
             finally
             {
                 Logger.LogFine("Ending Session");
-                manager.EndSession();
+                if (sessionBegun) manager.EndSession();
 
                 Logger.LogFine("Session Ended... closing connection.");
                 manager.CloseConnection();
@@ -1666,6 +1669,7 @@ namespace TalmeRia.Gui
             FlexCell.ComboBox cb = grid1.ComboBox(0);
             cb.AutoComplete = true;
             cb.Locked = true;
+            cb.Items.Clear();
 
             string storeText = grid1.Cell(e.Row, StoreCol).Text;
             string compText = grid1.Cell(e.Row, CompanyCol).Text;

@@ -120,6 +120,7 @@ namespace TalmeRia.Gui
             {
                 CompanyFileDetector cfd = new CompanyFileDetector();
                 cfd.ShowDialog();
+                cfd.Dispose();
             }
             catch (System.Net.WebException we)
             {
