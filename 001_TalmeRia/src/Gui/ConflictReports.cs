@@ -153,6 +153,7 @@ namespace TalmeRia.Gui
 				else
 				{
 					
+					this.count = count;
 					string countString	= count.ToString()+" conflicts";
 					this.lblConflictCount.Text = countString;
 				}
@@ -254,10 +255,11 @@ namespace TalmeRia.Gui
 		#region Async Waiting Conflicts Count
 		private int CountConflicts()
 		{
-			// This local shadows the field, so the fresh total is displayed but the field keeps
-			// its own running value.
+			// This local shadows the field; RefreshLayout stores the fresh total into the field on
+			// the UI thread. GetReports copies the reports under SyncRoot, so adds and removes on
+			// other threads do not break the enumeration.
 			int count = 0;
-			foreach(ConflictReport report in reports.Values)
+			foreach(ConflictReport report in GetReports())
 			{
 				if(report != null)
 				{

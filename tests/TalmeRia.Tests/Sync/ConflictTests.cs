@@ -112,5 +112,29 @@ namespace TalmeRia.Tests.Sync
         {
             return parent.Controls.Cast<Control>().SelectMany(c => c is Button ? new[] { (Button)c } : Buttons(c));
         }
+
+        /// <summary>
+        /// The conflicts window counts the conflicts found while it was hidden when it is shown, and counts on from there.
+        /// </summary>
+        [Fact]
+        public void TheConflictCountGoesOnFromTheConflictsFoundWhileHidden()
+        {
+            Ui.Sta(() =>
+            {
+                ConflictReport report = new ConflictReport(true) { ReportName = "Customer Billing" };
+                report.AddConflict(new Conflict(Baker, "Baker's Supply", null, null));
+                using (TalmeRia.Gui.ConflictReports form = new TalmeRia.Gui.ConflictReports())
+                {
+                    form.AddReport(report);
+                    report.AddConflict(new Conflict(Cook, "Brian Cook", null, null));
+                    form.Show();
+                    // The recount on showing the window enables its buttons when it is done.
+                    Button keep = Ui.Field<Button>(form, "btnKeepDS");
+                    Ui.Until(() => { Application.DoEvents(); return keep.Enabled; });
+                    report.AddConflict(new Conflict("80000004-1704103200", "Dana Price", null, null));
+                    Assert.Equal("3 conflicts", Ui.Field<Label>(form, "lblConflictCount").Text);
+                }
+            });
+        }
     }
 }
