@@ -74,10 +74,12 @@ namespace TalmeRia.Core {
 
 			//this is for 4 line addresses
 			if(count == 4) {
-				addr.UnparsedName = lines[0];
-				addr.RecipientOrFirm = lines[1];
-				addr.DeliveryLine1 = lines[2];
-				addr.DeliveryLine2 = lines[3];
+				// The four non-empty candidates are the first four non-empty entries.
+				string[] filled = Array.FindAll(lines, l => l != null && l != string.Empty);
+				addr.UnparsedName = filled[0];
+				addr.RecipientOrFirm = filled[1];
+				addr.DeliveryLine1 = filled[2];
+				addr.DeliveryLine2 = filled[3];
 				foundSelfName = true;
 			} else {
 
@@ -189,7 +191,7 @@ namespace TalmeRia.Core {
 		}
 
 		public AddressParserException(Exception originalException)
-			: base() {
+			: base(originalException.Message, originalException) {
 			this.e = originalException;
 		}
 	}

@@ -434,11 +434,11 @@ namespace TalmeRia.Integration
                 if (address.Last != Utils.StringEmptyOrNull)
                 {
                     parsedName += address.Last;
-                    parsedName.Trim();
+                    parsedName = parsedName.Trim();
                 }
                 if (parsedName != Utils.StringEmptyOrNull)
                 {
-                    fullname = parsedName;
+                    fullname = parsedName.Trim();
                 }
             }
             if (fullname != Utils.StringEmptyOrNull)
@@ -579,11 +579,11 @@ namespace TalmeRia.Integration
                 if (address.Last != Utils.StringEmptyOrNull)
                 {
                     parsedName += address.Last;
-                    parsedName.Trim();
+                    parsedName = parsedName.Trim();
                 }
                 if (parsedName != Utils.StringEmptyOrNull)
                 {
-                    fullname = parsedName;
+                    fullname = parsedName.Trim();
                 }
             }
             if (fullname != Utils.StringEmptyOrNull)
@@ -672,11 +672,11 @@ namespace TalmeRia.Integration
                 if (address.Last != Utils.StringEmptyOrNull)
                 {
                     parsedName += address.Last;
-                    parsedName.Trim();
+                    parsedName = parsedName.Trim();
                 }
                 if (parsedName != Utils.StringEmptyOrNull)
                 {
-                    fullname = parsedName;
+                    fullname = parsedName.Trim();
                 }
             }
             if (fullname != Utils.StringEmptyOrNull)
@@ -758,15 +758,15 @@ namespace TalmeRia.Integration
                         // must be set before the expression is evaluated.
                         compiled.SetContext(ctx);
                         XPathNavigator customNode = responseXml.SelectSingleNode(compiled);
-                        if (customNode != null && customNode.InnerXml != null)
+                        if (customNode != null && customNode.Value != null)
                         {
                             // Sets the property named by RemoteField by reflection. The name match
                             // is case-sensitive because IgnoreCase is not passed, and the value is
-                            // always a string. InnerXml returns markup, so an element with
-                            // children yields its tags, and text such as "A & B" arrives as "A
-                            // &amp; B". When the query matches nothing, the property keeps the
+                            // always a string. Value is the node's text, so an element with
+                            // children yields the text of its descendants, and "A & B" arrives as
+                            // "A & B". When the query matches nothing, the property keeps the
                             // value the parser gave it.
-                            address.GetType().InvokeMember(userMapping.RemoteField, System.Reflection.BindingFlags.SetProperty, null, address, new object[] { customNode.InnerXml });
+                            address.GetType().InvokeMember(userMapping.RemoteField, System.Reflection.BindingFlags.SetProperty, null, address, new object[] { customNode.Value });
                         }
                     }
                     catch (System.Xml.XPath.XPathException ex)

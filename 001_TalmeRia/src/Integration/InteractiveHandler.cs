@@ -126,10 +126,10 @@ namespace TalmeRia.Integration
                     if (address.Last != Utils.StringEmptyOrNull)
                     {
                         temp += address.Last;
-                        temp.Trim();
+                        temp = temp.Trim();
                     }
                     if (temp != Utils.StringEmptyOrNull)
-                    { nameStr = temp; }
+                    { nameStr = temp.Trim(); }
 
                 }
             }
@@ -905,8 +905,9 @@ namespace TalmeRia.Integration
                 }
 
             }
-            catch (ArgumentException)
+            catch (ArgumentException ex)
             {
+                Logs.Logger.LogFine("Caught anticipated ArgumentException " + ex.Message);
             }
         }
 
