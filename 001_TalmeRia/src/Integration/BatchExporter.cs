@@ -40,7 +40,7 @@ namespace TalmeRia.Integration
                 throw new ArgumentOutOfRangeException("offset");
             }
             int numRead = 0;
-            for (int i = offset; i < length; i++)
+            for (int i = offset; i < offset + length; i++)
             {
 				// Checked before each address, so Cancel or any job state other than Synching stops
 				// the read with a CancelException.

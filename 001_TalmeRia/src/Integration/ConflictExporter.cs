@@ -34,7 +34,7 @@ namespace TalmeRia.Integration
 				throw new ArgumentOutOfRangeException("offset");
 			}
 			int numRead = 0;
-			for (int i = offset; i < length && position < conflicts.Length; i++)
+			for (int i = offset; i < offset + length && position < conflicts.Length; i++)
 			{
 				if (cancelRequested)
 				{
