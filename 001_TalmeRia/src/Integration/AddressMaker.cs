@@ -392,10 +392,10 @@ namespace TalmeRia.Integration
 
         /// <summary>
         /// Appends one CustomerMod to the request, or nothing when address is null. Addr1 to Addr4
-        /// are filled in order from a list: the name, then the firm, then DeliveryLine1, then " "
-        /// plus DeliveryLine2. Example: UnparsedName "Jane Doe", firm "Acme", lines "12 Main St"
-        /// and "Apt 4" give "Jane Doe", "Acme", "12 Main St", " Apt 4". With no name and no firm,
-        /// Addr1 is "12 Main St", Addr2 is " Apt 4", and Addr3 and Addr4 are "".
+        /// are filled in order from a list: the name, then the firm, then DeliveryLine1, then
+        /// DeliveryLine2. Example: UnparsedName "Jane Doe", firm "Acme", lines "12 Main St"
+        /// and "Apt 4" give "Jane Doe", "Acme", "12 Main St", "Apt 4". With no name and no firm,
+        /// Addr1 is "12 Main St", Addr2 is "Apt 4", and Addr3 and Addr4 are "".
         /// </summary>
         public static void AppendCustomerUpdate(BasicAddress address, IMsgSetRequest request, CustomerType customerType)
         {
@@ -457,7 +457,7 @@ namespace TalmeRia.Integration
             }
             // Deliveryline 1 and 2
             values.Add(address.DeliveryLine1);
-            values.Add(" " + address.DeliveryLine2);
+            values.Add((address.DeliveryLine2 ?? ""));
             // Slots past the end of the list stay "", so every Addr field is written and none
             // keeps old text in the request.
             if (values.Count >= 1)
@@ -599,7 +599,7 @@ namespace TalmeRia.Integration
             }
             // Deliveryline 1 and 2
             values.Add(address.DeliveryLine1);
-            values.Add(" " + address.DeliveryLine2);
+            values.Add((address.DeliveryLine2 ?? ""));
             if (values.Count >= 1)
             {
                 addr1 = values[0];
@@ -692,7 +692,7 @@ namespace TalmeRia.Integration
             }
             // Deliveryline 1 and 2
             values.Add(address.DeliveryLine1);
-            values.Add(" " + address.DeliveryLine2);
+            values.Add((address.DeliveryLine2 ?? ""));
             if (values.Count >= 1)
             {
                 addr1 = values[0];

@@ -145,7 +145,7 @@ namespace TalmeRia.Integration
             }
 
             lines.Add(address.DeliveryLine1);
-            lines.Add(" " + address.DeliveryLine2);
+            lines.Add((address.DeliveryLine2 ?? ""));
 
             if (lines.Count >= 1)
                 iaddress.Addr1.SetValue(lines[0]);

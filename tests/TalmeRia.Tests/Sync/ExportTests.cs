@@ -50,7 +50,9 @@ namespace TalmeRia.Tests.Sync
                 AssertListHolds(company, "Employee", "80000009", "8000000A", "8000000B");
                 AssertListHolds(company, "Other", "8000000C", "8000000D");
                 AddressListSettings vendors = company.Lists["Vendor"];
-                Assert.Equal(new long[] { monitor.JobControl.RunSequence, 3, 3, 3 }, new long[] { vendors.Report.RunSequence, vendors.Report.TotalItems, vendors.Report.ExportProcessed, vendors.Report.Sent });
+                // The report holds the run's last export of the list, which found nothing left to send once the corrections
+                // were written back.
+                Assert.Equal(new long[] { monitor.JobControl.RunSequence, 3, 0, 0 }, new long[] { vendors.Report.RunSequence, vendors.Report.TotalItems, vendors.Report.ExportProcessed, vendors.Report.Sent });
                 long vendorPk = vendors.ListPk.Value;
 
                 // The user adds a vendor in QuickBooks; the next sync imports the corrections and then merges the changes.
