@@ -14,7 +14,7 @@ bash stubs/TalmeRiaServer/run.sh 8443 demo demo-password > /tmp/talmeria-server.
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 until grep -q "TalmeRia replacement service on" /tmp/talmeria-server.out 2>/dev/null; do sleep 1; done
-bin=001_TalmeRia/bin/Debug/net48
+bin=TalmeRia/bin/Debug/net48
 sed -i 's|<value>talmeria.com</value>|<value>localhost:8443</value>|' "$bin/TalmeRia Address Quality Integrator.exe.config"
 trayer --edge top --align right --widthtype pixel --width 100 --height 24 &
 trap 'kill $server $! 2>/dev/null' EXIT

@@ -7,7 +7,7 @@
 # e.g.   edit.sh 80000001-1704103200 BillAddress/City=bayshore
 here="$(cd "$(dirname "$0")" && pwd)"
 exe="$here/Edit/bin/QuickBooksEdit.exe"
-if [ ! -e "$exe" ] || [ -n "$(find "$here/Edit" "$here/../../003_EventMonitor/src" "$here/../ThreadMessaging" -name '*.cs' -newer "$exe")" ]; then
+if [ ! -e "$exe" ] || [ -n "$(find "$here/Edit" "$here/../../EventMonitor/src" "$here/../ThreadMessaging" -name '*.cs' -newer "$exe")" ]; then
     dotnet build "$here/Edit/QuickBooksEdit.csproj" -o "$here/Edit/bin" -v q -nologo >&2 || exit 1
 fi
 exec mono "$exe" "$@"
