@@ -68,8 +68,7 @@ namespace TalmeRia.Integration
         {
             if (onError != null)
             {
-                ErrorEventArgs args = new ErrorEventArgs(exception);
-                onError(this, args);
+                onError(this, new ErrorEventArgs(exception));
             }
         }
         #endregion
