@@ -1643,12 +1643,12 @@ namespace TalmeRia.Integration
 					throw;
 				}
 			}
-			catch (Exception mintmsg)
+			catch (Exception ex)
 			{
 				// An error whose message begins with "Message: List Not Found" becomes
 				// ListNotFoundException, carrying the user name and URI in Data. Every other
 				// exception is rethrown unchanged.
-				if (mintmsg.Message.StartsWith("Message: List Not Found"))
+				if (ex.Message.StartsWith("Message: List Not Found"))
 				{
 					ListNotFoundException list = new ListNotFoundException(Resources.ListNotFound);
 					if (user.Username != null)
@@ -1728,9 +1728,9 @@ namespace TalmeRia.Integration
 					throw;
 				}
 			}
-			catch (Exception mintmsg)
+			catch (Exception ex)
 			{
-				if (mintmsg.Message.StartsWith("Message: List Not Found"))
+				if (ex.Message.StartsWith("Message: List Not Found"))
 				{
 					ListNotFoundException list = new ListNotFoundException(Resources.ListNotFound);
 					if (user.Username != null)
@@ -1748,8 +1748,8 @@ namespace TalmeRia.Integration
 					// Unlike BasicWebRequest, any other exception raised by CheckForErrors here is
 					// wrapped in TalmeRiaException with the user and URI attached. This includes
 					// NotLoggedInException and LoginException coming from that call.
-					TalmeRiaException wrappedException = new TalmeRiaException(mintmsg.Message, mintmsg);
-					if(mintmsg.Data != null)
+					TalmeRiaException wrappedException = new TalmeRiaException(ex.Message, ex);
+					if(ex.Data != null)
 					{
 						if (user.Username != null)
 						{
