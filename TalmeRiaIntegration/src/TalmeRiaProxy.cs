@@ -634,10 +634,10 @@ namespace TalmeRia.Integration
 			byte[] endFormDataBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
 
 			//File is already compressed, count the compressed filesize
-			long fileSizeForNow = separatorBytes.Length + fileLength + endFormDataBytes.Length;
+			long contentLength = separatorBytes.Length + fileLength + endFormDataBytes.Length;
 			// For example, with a filter that compresses 10000 input bytes to 3000, fileLength
 			// must be 3000.
-			webRequest.ContentLength = fileSizeForNow;
+			webRequest.ContentLength = contentLength;
 			using (Stream stream = webRequest.GetRequestStream())
 			{
 				stream.Write(separatorBytes, 0, separatorBytes.Length);
@@ -934,8 +934,8 @@ namespace TalmeRia.Integration
 				byte[] endFormDataBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
 				
 				//File is already compressed, count the compressed filesize
-				long fileSizeForNow = separatorBytes.Length + fileLength + endFormDataBytes.Length;
-				webRequest.ContentLength = fileSizeForNow;
+				long contentLength = separatorBytes.Length + fileLength + endFormDataBytes.Length;
+				webRequest.ContentLength = contentLength;
 				using (Stream stream = webRequest.GetRequestStream())
 				{
 					stream.Write(separatorBytes, 0, separatorBytes.Length);
