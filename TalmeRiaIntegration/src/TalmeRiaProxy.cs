@@ -1052,27 +1052,24 @@ namespace TalmeRia.Integration
 			UserSession user = null;
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
-			UserSession userSession = user;
 			// The three steps must run in this order. Sequencing comes first, then the presort
 			// page sets up the server session, then the results request starts the job.
 			String path = "https://" + _host + "/ds/App/PostalJob?task=SequenceResults&listPK=" + listPK;
-			String resp = BasicWebRequest(userSession, path);
+			String resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
-			userSession = user;
 			path = "https://" + _host + "/ds/App/PostalJob?task=Presort&listPK=" + listPK;
-			resp = BasicWebRequest(userSession, path);
+			resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
 			// now run presort processes
-			userSession = user;
 			// containerSize is sent as containerType and mailClass as rateClassID.
 			// goodAddressesOnly is sent as "True" or "False".
 			path = "https://" + _host + "/ds/App/PostalJob?&task=PresortResults&submit=Finish"
 				+ "&containerType=" + containerSize + "&rateClassID=" + mailClass
 				+ "&maxPerContainer=" + maxPerContainer + "&originZipCode=" + originZipCode
 				+ "&goodAddressesOnly=" + goodAddressesOnly;
-			resp = BasicWebRequest(userSession, path);
+			resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
 		} //Presort
@@ -1085,9 +1082,8 @@ namespace TalmeRia.Integration
 			UserSession user = null;
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
-			UserSession userSession = user;
 			String path = "https://" + _host + "/ds/App/PostalJob?task=export&listPK=" + listPK;
-			String resp = BasicWebRequest(userSession, path);
+			String resp = BasicWebRequest(user, path);
 			// The options page must load before the submit below, which uses the list it selected.
 			if (resp.IndexOf("<title>Export Options</title>") == -1)
 			{
@@ -1297,10 +1293,9 @@ namespace TalmeRia.Integration
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
 			// get the source screen from the server's html view
-			UserSession userSession = user;
 			String path = "https://" + _host +
 				"/ds/App/List?task=ViewList&listPK=" + listPK;
-			String source = BasicWebRequest(userSession, path);
+			String source = BasicWebRequest(user, path);
 
 			// check page validation first
 			String check = GetElementContents(source, "<title>", "</title>");
@@ -1567,13 +1562,12 @@ namespace TalmeRia.Integration
 		private String SetMapping(UserSession user, long mapPK, Nullable<long> serverPK)
 		{
 			// set the mapping
-			UserSession userSession = user;
 			// The first response is ignored. Only the job-creation page is returned, because
 			// UploadFile reads the new listPK from it.
 			String path = "https://" + _host
 				+ "/ds/App/PostalJob?task=ImportMappingInfoResults&callURL=ReviewMappingSummary&mappingSave=predefined&selection=" + mapPK;
 
-			BasicWebRequest(userSession, path);
+			BasicWebRequest(user, path);
 
 			// create the job
 			String server = "";
@@ -1865,10 +1859,9 @@ namespace TalmeRia.Integration
 		private string CheckStatus(UserSession user, long listPK)
 		{
 			//get list page
-			UserSession userSession = user;
 			String path = "https://" + _host +
 				"/ds/App/List?task=ViewList&listPK=" + listPK;
-			String source = BasicWebRequest(userSession, path);
+			String source = BasicWebRequest(user, path);
 
 			//grab the status chunk out of it
 			String status = GetElementContents(source, "id=\"status\"", "title");
