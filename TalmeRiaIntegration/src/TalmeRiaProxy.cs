@@ -634,10 +634,10 @@ namespace TalmeRia.Integration
 			byte[] endFormDataBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
 
 			//File is already compressed, count the compressed filesize
-			long fileSizeForNow = separatorBytes.Length + fileLength + endFormDataBytes.Length;
+			long contentLength = separatorBytes.Length + fileLength + endFormDataBytes.Length;
 			// For example, with a filter that compresses 10000 input bytes to 3000, fileLength
 			// must be 3000.
-			webRequest.ContentLength = fileSizeForNow;
+			webRequest.ContentLength = contentLength;
 			using (Stream stream = webRequest.GetRequestStream())
 			{
 				stream.Write(separatorBytes, 0, separatorBytes.Length);
@@ -934,8 +934,8 @@ namespace TalmeRia.Integration
 				byte[] endFormDataBytes = System.Text.Encoding.ASCII.GetBytes("\r\n--" + boundary + "\r\n");
 				
 				//File is already compressed, count the compressed filesize
-				long fileSizeForNow = separatorBytes.Length + fileLength + endFormDataBytes.Length;
-				webRequest.ContentLength = fileSizeForNow;
+				long contentLength = separatorBytes.Length + fileLength + endFormDataBytes.Length;
+				webRequest.ContentLength = contentLength;
 				using (Stream stream = webRequest.GetRequestStream())
 				{
 					stream.Write(separatorBytes, 0, separatorBytes.Length);
@@ -1052,27 +1052,24 @@ namespace TalmeRia.Integration
 			UserSession user = null;
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
-			UserSession userSession = user;
 			// The three steps must run in this order. Sequencing comes first, then the presort
 			// page sets up the server session, then the results request starts the job.
 			String path = "https://" + _host + "/ds/App/PostalJob?task=SequenceResults&listPK=" + listPK;
-			String resp = BasicWebRequest(userSession, path);
+			String resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
-			userSession = user;
 			path = "https://" + _host + "/ds/App/PostalJob?task=Presort&listPK=" + listPK;
-			resp = BasicWebRequest(userSession, path);
+			resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
 			// now run presort processes
-			userSession = user;
 			// containerSize is sent as containerType and mailClass as rateClassID.
 			// goodAddressesOnly is sent as "True" or "False".
 			path = "https://" + _host + "/ds/App/PostalJob?&task=PresortResults&submit=Finish"
 				+ "&containerType=" + containerSize + "&rateClassID=" + mailClass
 				+ "&maxPerContainer=" + maxPerContainer + "&originZipCode=" + originZipCode
 				+ "&goodAddressesOnly=" + goodAddressesOnly;
-			resp = BasicWebRequest(userSession, path);
+			resp = BasicWebRequest(user, path);
 			CheckForErrors(resp);
 
 		} //Presort
@@ -1085,9 +1082,8 @@ namespace TalmeRia.Integration
 			UserSession user = null;
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
-			UserSession userSession = user;
 			String path = "https://" + _host + "/ds/App/PostalJob?task=export&listPK=" + listPK;
-			String resp = BasicWebRequest(userSession, path);
+			String resp = BasicWebRequest(user, path);
 			// The options page must load before the submit below, which uses the list it selected.
 			if (resp.IndexOf("<title>Export Options</title>") == -1)
 			{
@@ -1297,10 +1293,9 @@ namespace TalmeRia.Integration
 			user = LogOn(userId, password, customerPK, storePK, companyPK);
 
 			// get the source screen from the server's html view
-			UserSession userSession = user;
 			String path = "https://" + _host +
 				"/ds/App/List?task=ViewList&listPK=" + listPK;
-			String source = BasicWebRequest(userSession, path);
+			String source = BasicWebRequest(user, path);
 
 			// check page validation first
 			String check = GetElementContents(source, "<title>", "</title>");
@@ -1567,13 +1562,12 @@ namespace TalmeRia.Integration
 		private String SetMapping(UserSession user, long mapPK, Nullable<long> serverPK)
 		{
 			// set the mapping
-			UserSession userSession = user;
 			// The first response is ignored. Only the job-creation page is returned, because
 			// UploadFile reads the new listPK from it.
 			String path = "https://" + _host
 				+ "/ds/App/PostalJob?task=ImportMappingInfoResults&callURL=ReviewMappingSummary&mappingSave=predefined&selection=" + mapPK;
 
-			BasicWebRequest(userSession, path);
+			BasicWebRequest(user, path);
 
 			// create the job
 			String server = "";
@@ -1643,12 +1637,12 @@ namespace TalmeRia.Integration
 					throw;
 				}
 			}
-			catch (Exception mintmsg)
+			catch (Exception ex)
 			{
 				// An error whose message begins with "Message: List Not Found" becomes
 				// ListNotFoundException, carrying the user name and URI in Data. Every other
 				// exception is rethrown unchanged.
-				if (mintmsg.Message.StartsWith("Message: List Not Found"))
+				if (ex.Message.StartsWith("Message: List Not Found"))
 				{
 					ListNotFoundException list = new ListNotFoundException(Resources.ListNotFound);
 					if (user.Username != null)
@@ -1728,9 +1722,9 @@ namespace TalmeRia.Integration
 					throw;
 				}
 			}
-			catch (Exception mintmsg)
+			catch (Exception ex)
 			{
-				if (mintmsg.Message.StartsWith("Message: List Not Found"))
+				if (ex.Message.StartsWith("Message: List Not Found"))
 				{
 					ListNotFoundException list = new ListNotFoundException(Resources.ListNotFound);
 					if (user.Username != null)
@@ -1748,8 +1742,8 @@ namespace TalmeRia.Integration
 					// Unlike BasicWebRequest, any other exception raised by CheckForErrors here is
 					// wrapped in TalmeRiaException with the user and URI attached. This includes
 					// NotLoggedInException and LoginException coming from that call.
-					TalmeRiaException wrappedException = new TalmeRiaException(mintmsg.Message, mintmsg);
-					if(mintmsg.Data != null)
+					TalmeRiaException wrappedException = new TalmeRiaException(ex.Message, ex);
+					if(ex.Data != null)
 					{
 						if (user.Username != null)
 						{
@@ -1865,10 +1859,9 @@ namespace TalmeRia.Integration
 		private string CheckStatus(UserSession user, long listPK)
 		{
 			//get list page
-			UserSession userSession = user;
 			String path = "https://" + _host +
 				"/ds/App/List?task=ViewList&listPK=" + listPK;
-			String source = BasicWebRequest(userSession, path);
+			String source = BasicWebRequest(user, path);
 
 			//grab the status chunk out of it
 			String status = GetElementContents(source, "id=\"status\"", "title");
