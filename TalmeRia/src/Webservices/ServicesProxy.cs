@@ -140,8 +140,6 @@ namespace TalmeRia.Webservices
                 string first = url.Substring(0, index);
                 url = url.Remove(0, index);
 
-                string host = servicesHost;
-
                 int length = 0;
                 index = url.IndexOf("/");
                 length = url.Length - index;
@@ -165,8 +163,7 @@ namespace TalmeRia.Webservices
             try
             {
                 sr = new StreamReader(response.GetResponseStream());
-                string s = sr.ReadToEnd();
-                return s;
+                return sr.ReadToEnd();
             }
             catch (Exception) { }
             finally
@@ -489,13 +486,9 @@ namespace TalmeRia.Webservices
         /// </summary>
         public static void MergeRecords<T>(T source, T dest)
         {
-            Type type = typeof(T);
-            var properties = type.GetProperties();
-            foreach (var p in properties)
+            foreach (var p in typeof(T).GetProperties())
             {
-                var canRead = p.CanRead;
-                var canWrite = p.CanWrite;
-                if (canRead && canWrite)
+                if (p.CanRead && p.CanWrite)
                 {
                     var srcValue = p.GetValue(source, null);
                     if (srcValue != null)
