@@ -261,9 +261,7 @@ namespace TalmeRia.Webservices
 		}
 		
 		protected new object[] Invoke(string methodName, object[] parameters) {
-			InvokeService service = new InvokeService(base.Invoke);
-			
-			return ServicesProxy.InvokeAndLogin(service, methodName, parameters);
+			return ServicesProxy.InvokeAndLogin(new InvokeService(base.Invoke), methodName, parameters);
 		}
 	}
 }
