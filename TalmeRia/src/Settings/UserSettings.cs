@@ -877,7 +877,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.IsEvery = (bool) bool.Parse(temp);
+                                        _schedule.IsEvery = bool.Parse(temp);
                                     else
                                         _schedule.IsEvery = true;
                                 }
@@ -885,7 +885,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.MON = (bool) bool.Parse(temp);
+                                        _schedule.MON = bool.Parse(temp);
                                     else
                                         _schedule.MON = true;
                                 }
@@ -893,7 +893,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.TUE = (bool) bool.Parse(temp);
+                                        _schedule.TUE = bool.Parse(temp);
                                     else
                                         _schedule.TUE = true;
                                 }
@@ -901,7 +901,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.WED = (bool) bool.Parse(temp);
+                                        _schedule.WED = bool.Parse(temp);
                                     else
                                         _schedule.WED = true;
                                 }
@@ -909,7 +909,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.THUR = (bool) bool.Parse(temp);
+                                        _schedule.THUR = bool.Parse(temp);
                                     else
                                         _schedule.THUR = true;
                                 }
@@ -917,7 +917,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.FRI = (bool) bool.Parse(temp);
+                                        _schedule.FRI = bool.Parse(temp);
                                     else
                                         _schedule.FRI = true;
                                 }
@@ -925,7 +925,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.SAT = (bool) bool.Parse(temp);
+                                        _schedule.SAT = bool.Parse(temp);
                                     else
                                         _schedule.SAT = true;
                                 }
@@ -933,7 +933,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.SUN = (bool) bool.Parse(temp);
+                                        _schedule.SUN = bool.Parse(temp);
                                     else
                                         _schedule.SUN = true;
                                 }
@@ -984,26 +984,26 @@ namespace TalmeRia.Settings
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _showDialog = (bool) bool.Parse(temp);
+                                _showDialog = bool.Parse(temp);
                         }
 
                         else if (textReader.Name.Equals("AskToChangeDialogPrefOnHide"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _askToChangeDialogPrefOnHide = (bool) bool.Parse(temp);
+                                _askToChangeDialogPrefOnHide = bool.Parse(temp);
                         }
                         else if (textReader.Name.Equals("MultiSynch"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _multiSynch = (bool) bool.Parse(temp);
+                                _multiSynch = bool.Parse(temp);
                         }
                         else if (textReader.Name.Equals("MailMode"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _isMailMode = (bool) bool.Parse(temp);
+                                _isMailMode = bool.Parse(temp);
                         }
                     }
                     textReader.Close();
