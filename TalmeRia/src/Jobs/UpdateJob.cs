@@ -670,9 +670,9 @@ namespace TalmeRia.Jobs
                     long listId = (long)this.listCredential.ListSettings.ListPk;
                     string listname = this.listCredential.ListSettings.Name;
                     long customerPk = this.listCredential.Settings.CustomerInfo.PrimaryKey;
-                    long dupPk = this.listCredential.Settings.Store.PrimaryKey;
+                    long storePk = this.listCredential.Settings.Store.PrimaryKey;
                     Synchronizer.UpdateJobProgress(progressInfo.PercentComplete, progressInfo.Progress,
-                        listId, listname, customerPk, dupPk, true);
+                        listId, listname, customerPk, storePk, true);
                     this.lastJobcontrolUpdate = DateTime.UtcNow;
                 }
             }
@@ -914,8 +914,8 @@ namespace TalmeRia.Jobs
                         long listId = (long)listCredential.ListSettings.ListPk;
                         string listName = listCredential.ListSettings.Name;
                         long customerPk = listCredential.Settings.CustomerInfo.PrimaryKey;
-                        long dupPk = listCredential.Settings.Store.PrimaryKey;
-                        Synchronizer.FinishDaqiJob(listId, listName, customerPk, dupPk, "Finished", true);
+                        long storePk = listCredential.Settings.Store.PrimaryKey;
+                        Synchronizer.FinishDaqiJob(listId, listName, customerPk, storePk, "Finished", true);
                     }
                 }
             }
@@ -933,10 +933,10 @@ namespace TalmeRia.Jobs
                 long listId = (long)listCredential.ListSettings.ListPk;
                 string listName = listCredential.ListSettings.Name;
                 long customerPk = listCredential.Settings.CustomerInfo.PrimaryKey;
-                long dupPk = listCredential.Settings.Store.PrimaryKey;
+                long storePk = listCredential.Settings.Store.PrimaryKey;
                 try
                 {
-                    Synchronizer.CancelDaqiJob(listId, listName, customerPk, dupPk, message, true);
+                    Synchronizer.CancelDaqiJob(listId, listName, customerPk, storePk, message, true);
                 }
                 catch (System.Net.WebException ex)
                 {
