@@ -68,26 +68,26 @@ namespace TalmeRia.Jobs
             }
 
             JobControl.Progress.AnimationState = AnimationState.Waiting;
-            ListCredential jud = this.listCredential;
+            ListCredential credential = this.listCredential;
             string listDescription = listCredential.Settings.CompanyName + "_" + listCredential.ListSettings.Name;
             long? listPk;
 
             try
             {
-                listPk = jud.ListSettings.ListPk;
+                listPk = credential.ListSettings.ListPk;
                 if (!listPk.HasValue)
                 {
                     string msg = "List " + listDescription + " shows a batch pending but does not have a primary key.  Your DAQI settings may be corrupted, a full sync is recommended.";
                     JobControl.Progress.Tell(msg);
                     Logger.Log("Impossible batch pending detected: " + msg);
-                    Logger.WriteXml(new XmlToStr(jud.ListSettings.Save));
+                    Logger.WriteXml(new XmlToStr(credential.ListSettings.Save));
                     throw new CancelException(msg);
                 }
-                Logger.Log("Exporting List with pk " + jud.ListSettings.ListPk);
+                Logger.Log("Exporting List with pk " + credential.ListSettings.ListPk);
 
                 // The export is requested only once. After HasExported is set, later runs skip
                 // straight to downloading and importing.
-                if (!jud.ListSettings.HasExported)
+                if (!credential.ListSettings.HasExported)
                 {
                     string jobProgressMessage = jobProgressMessage = "";
                     ServicesProxy proxy = ServicesProxy.GetProxy(UserSettings.Settings.Username, UserSettings.Settings.Password);
@@ -133,8 +133,8 @@ namespace TalmeRia.Jobs
                         JobControl.Progress.Tell("Requesting export from TalmeRia for list " + listDescription + "...", false);
                         JobcontrolRecord result = proxy.Jobcontrol.runExportJob((long)listPk);
                         // CurrentExportLocal records when the server started the export.
-                        jud.ListSettings.CurrentExportLocal = (DateTime)result.start;
-                        jud.ListSettings.HasExported = true;
+                        credential.ListSettings.CurrentExportLocal = (DateTime)result.start;
+                        credential.ListSettings.HasExported = true;
                     }
                     else
                     {
@@ -175,43 +175,43 @@ namespace TalmeRia.Jobs
 
             try
             {
-                if (jud.ListSettings.HasExported)
+                if (credential.ListSettings.HasExported)
                 {
                     // Update returns true for a completed import and for each handled failure. It
                     // returns false only when nothing was downloaded or the connection failed.
-                    if (this.Update(jud.CompanyFile, jud.ListSettings, jud.Settings))
+                    if (this.Update(credential.CompanyFile, credential.ListSettings, credential.Settings))
                     {
-                        jud.ListSettings.ForceUpdate = false;
-                        jud.ListSettings.FullSync = false;
+                        credential.ListSettings.ForceUpdate = false;
+                        credential.ListSettings.FullSync = false;
                         // HasExported is cleared so the next sync requests a new export before
                         // importing again.
-                        jud.ListSettings.HasExported = false;
+                        credential.ListSettings.HasExported = false;
                         // Queue up ListExport job
-                        if (jud.ListSettings != null)
+                        if (credential.ListSettings != null)
                         {
                             // A list is queued again only when the import changed something or it
                             // has never been uploaded. Each queuing bumps UploadCount.
-                            if (jud.ListSettings.IsDirty || jud.ListSettings.UploadCount == 0)
+                            if (credential.ListSettings.IsDirty || credential.ListSettings.UploadCount == 0)
                             {
-                                jud.ListSettings.UploadCount++;
-                                jud.ListSettings.Report.UploadCount = jud.ListSettings.UploadCount;
+                                credential.ListSettings.UploadCount++;
+                                credential.ListSettings.Report.UploadCount = credential.ListSettings.UploadCount;
                                 // The extract job is skipped when the list has recorded conflicts.
                                 // In that case the list is handed to the conflicted-list tracking
                                 // instead.
-                                if (jud.ListSettings.ListPk == null || jud.ListSettings.ConflictReport == null || 0 == jud.ListSettings.ConflictReport.Count)
+                                if (credential.ListSettings.ListPk == null || credential.ListSettings.ConflictReport == null || 0 == credential.ListSettings.ConflictReport.Count)
                                 {
                                     // With sendEdits set, no extract job is queued here.
                                     if (!this.sendEdits)
                                     {
                                         Logger.LogVerbose("Queueing extract job: " + listDescription);
-                                        Job extractJob = new ExtractJob(jud.ListSettings.Name, jud);
+                                        Job extractJob = new ExtractJob(credential.ListSettings.Name, credential);
                                         Monitor.GetInstance().JobControl.AddJob(extractJob);
                                     }
                                 }
-                                else if (jud.ListSettings.ListPk.HasValue)
+                                else if (credential.ListSettings.ListPk.HasValue)
                                 {
                                     JobControl.Progress.Tell(listDescription + " has conflicts and cannot be synchronized until they are resolved", false);
-                                    Monitor.GetInstance().JobControl.AddConflictedList(jud.ListSettings);
+                                    Monitor.GetInstance().JobControl.AddConflictedList(credential.ListSettings);
                                 }
                             }
                         }
@@ -223,7 +223,7 @@ namespace TalmeRia.Jobs
             }
             catch (IncorrectFileOpenException)
             {
-                string skippedMsg = "Company file currently open does not match " + jud.CompanyFile + ". Skipping this list.";
+                string skippedMsg = "Company file currently open does not match " + credential.CompanyFile + ". Skipping this list.";
                 JobControl.Progress.Tell(skippedMsg, false);
                 IsDone = true;
                 Cleanup(skippedMsg);
@@ -809,41 +809,41 @@ namespace TalmeRia.Jobs
                     else if (maxModified.HasValue && !this.foundMaxModified)
                     {
                         DateTime maxDateTime = (DateTime)maxModified;
-                        ListCredential jud = this.listCredential;
+                        ListCredential credential = this.listCredential;
                         this.foundMaxModified = true;
                         // When the newest server change is older than LastExport, no import is
                         // done. Only the upload check runs, the same way as after an import.
-                        if (maxDateTime < jud.ListSettings.LastExport)
+                        if (maxDateTime < credential.ListSettings.LastExport)
                         {
                             string upToDateMsg = "No changes detected on TalmeRia";
                             JobControl.Progress.Tell(upToDateMsg, false);
 
-                            if (jud.ListSettings != null)
+                            if (credential.ListSettings != null)
                             {
-                                jud.ListSettings.ForceUpdate = false;
-                                jud.ListSettings.FullSync = false;
-                                jud.ListSettings.HasExported = false;
+                                credential.ListSettings.ForceUpdate = false;
+                                credential.ListSettings.FullSync = false;
+                                credential.ListSettings.HasExported = false;
                             }
                             // Queue up ListExport job
-                            if (jud.ListSettings != null)
+                            if (credential.ListSettings != null)
                             {
-                                if (jud.ListSettings.IsDirty || jud.ListSettings.UploadCount == 0)
+                                if (credential.ListSettings.IsDirty || credential.ListSettings.UploadCount == 0)
                                 {
-                                    jud.ListSettings.UploadCount++;
-                                    jud.ListSettings.Report.UploadCount = jud.ListSettings.UploadCount;
-                                    if (jud.ListSettings.ListPk == null || jud.ListSettings.ConflictReport == null || 0 == jud.ListSettings.ConflictReport.Count)
+                                    credential.ListSettings.UploadCount++;
+                                    credential.ListSettings.Report.UploadCount = credential.ListSettings.UploadCount;
+                                    if (credential.ListSettings.ListPk == null || credential.ListSettings.ConflictReport == null || 0 == credential.ListSettings.ConflictReport.Count)
                                     {
                                         if (!this.sendEdits)
                                         {
                                             Logger.Log("Queueing extract job: " + listDescription);
-                                            Job extractJob = new ExtractJob(jud.ListSettings.Name, jud);
+                                            Job extractJob = new ExtractJob(credential.ListSettings.Name, credential);
                                             Monitor.GetInstance().JobControl.AddJob(extractJob);
                                         }
                                     }
-                                    else if (jud.ListSettings.ListPk.HasValue)
+                                    else if (credential.ListSettings.ListPk.HasValue)
                                     {
                                         JobControl.Progress.Tell(listDescription + " has conflicts and cannot be synchronized until they are resolved", false);
-                                        Monitor.GetInstance().JobControl.AddConflictedList(jud.ListSettings);
+                                        Monitor.GetInstance().JobControl.AddConflictedList(credential.ListSettings);
                                     }
                                 }
                             }
