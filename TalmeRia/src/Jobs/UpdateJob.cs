@@ -89,7 +89,7 @@ namespace TalmeRia.Jobs
                 // straight to downloading and importing.
                 if (!credential.ListSettings.HasExported)
                 {
-                    string jobProgressMessage = jobProgressMessage = "";
+                    string jobProgressMessage = "";
                     ServicesProxy proxy = ServicesProxy.GetProxy(UserSettings.Settings.Username, UserSettings.Settings.Password);
 
                     JobcontrolRecord statusJob = Synchronizer.GetStatusJob(listPk.Value);
