@@ -292,10 +292,10 @@ namespace TalmeRia.Core
                         //Let the job control have some say in how long the QBFC and internet traffic may live
                         DateTime processingStart = DateTime.UtcNow;
                         int invalidAttempts = 0;
-                        // problemCount snapshots the queue length, so one pass dequeues each job
+                        // remaining snapshots the queue length, so one pass dequeues each job
                         // at most once. Jobs requeued below land behind that count and are retried
                         // on the next pass of the while loop.
-                        for (int problemCount = JobsCount; problemCount > 0; )
+                        for (int remaining = JobsCount; remaining > 0; )
                         {//loop through once
                             if (State != SynchState.Synching)
                                 throw new CancelException();
@@ -304,11 +304,11 @@ namespace TalmeRia.Core
                             try
                             {
                                 job = jobs.Dequeue();
-                                --problemCount;
+                                --remaining;
                             }
                             catch (ThreadInterruptedException)
                             {
-                                // An interrupted dequeue does not decrement problemCount, so the
+                                // An interrupted dequeue does not decrement remaining, so the
                                 // pass tries the same slot again.
                                 continue;
                             }//keep trying
