@@ -501,31 +501,31 @@ namespace TalmeRia.Core
 			JobcontrolRecord job = new JobcontrolRecord();
 
 			job.reference = "Postal:" + listpk; //Unique reference to the list.
-			JobcontrolRecord[] orig = null;
+			JobcontrolRecord[] records = null;
 			// Finds every job record for this list through the reference set by the Create
 			// methods.
-			orig = proxy.Jobcontrol.findEntities(job, "findByReference");
+			records = proxy.Jobcontrol.findEntities(job, "findByReference");
 			JobcontrolRecord curJob = null;
-			Array.Sort<JobcontrolRecord>(orig, jobcontrolComparison);
-			foreach (JobcontrolRecord rr in orig)
+			Array.Sort<JobcontrolRecord>(records, jobcontrolComparison);
+			foreach (JobcontrolRecord record in records)
 			{
-				if (rr.error)
+				if (record.error)
 				{
-					Logger.Log("Jobcontrol Record for list " + listpk + " error/warning message: " + rr.error);
+					Logger.Log("Jobcontrol Record for list " + listpk + " error/warning message: " + record.error);
 				}
 				if (curJob == null)
 				{
-					curJob = rr;
+					curJob = record;
 				}
 				else
 				{
 					if (curJob.active == false)
 					{ //Prefer an active job
-						curJob = rr;
+						curJob = record;
 					}
-					else if (!((rr.statusid == 4406L) && (curJob.statusid != 4406L)))
+					else if (!((record.statusid == 4406L) && (curJob.statusid != 4406L)))
 					{ //Keep an unfinished job over a finished one
-						curJob = rr;
+						curJob = record;
 					}
 				}
 				// Returns as soon as the selected record has one of these status ids. Otherwise it
