@@ -218,9 +218,7 @@ namespace TalmeRia.Settings
                 // while deserializing is logged and also returns null, so Load never throws.
                 if (serializer.CanDeserialize(xmlReader) == true)
                 {
-                    UpdateInfo updateInfo = (UpdateInfo)serializer.Deserialize(xmlReader);
-
-                    return updateInfo;
+                    return (UpdateInfo)serializer.Deserialize(xmlReader);
                 }
                 else
                 {

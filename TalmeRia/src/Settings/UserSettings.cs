@@ -144,8 +144,7 @@ namespace TalmeRia.Settings
             pruneLogs.FrequencyCount = 1;
             pruneLogs.Time = new DateTime(1753, 1, 1, 19, 0, 0); //7pm
 
-            var ver = typeof (UserSettings).Assembly.GetName().Version;
-            _currentVersion = ver.ToString();
+            _currentVersion = typeof (UserSettings).Assembly.GetName().Version.ToString();
 
             updateHistory = new SynchronizedList<UpdateInfo>();
         }
