@@ -144,8 +144,7 @@ namespace TalmeRia.Settings
             pruneLogs.FrequencyCount = 1;
             pruneLogs.Time = new DateTime(1753, 1, 1, 19, 0, 0); //7pm
 
-            var ver = typeof (UserSettings).Assembly.GetName().Version;
-            _currentVersion = ver.ToString();
+            _currentVersion = typeof (UserSettings).Assembly.GetName().Version.ToString();
 
             updateHistory = new SynchronizedList<UpdateInfo>();
         }
@@ -877,7 +876,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.IsEvery = (bool) bool.Parse(temp);
+                                        _schedule.IsEvery = bool.Parse(temp);
                                     else
                                         _schedule.IsEvery = true;
                                 }
@@ -885,7 +884,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.MON = (bool) bool.Parse(temp);
+                                        _schedule.MON = bool.Parse(temp);
                                     else
                                         _schedule.MON = true;
                                 }
@@ -893,7 +892,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.TUE = (bool) bool.Parse(temp);
+                                        _schedule.TUE = bool.Parse(temp);
                                     else
                                         _schedule.TUE = true;
                                 }
@@ -901,7 +900,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.WED = (bool) bool.Parse(temp);
+                                        _schedule.WED = bool.Parse(temp);
                                     else
                                         _schedule.WED = true;
                                 }
@@ -909,7 +908,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.THUR = (bool) bool.Parse(temp);
+                                        _schedule.THUR = bool.Parse(temp);
                                     else
                                         _schedule.THUR = true;
                                 }
@@ -917,7 +916,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.FRI = (bool) bool.Parse(temp);
+                                        _schedule.FRI = bool.Parse(temp);
                                     else
                                         _schedule.FRI = true;
                                 }
@@ -925,7 +924,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.SAT = (bool) bool.Parse(temp);
+                                        _schedule.SAT = bool.Parse(temp);
                                     else
                                         _schedule.SAT = true;
                                 }
@@ -933,7 +932,7 @@ namespace TalmeRia.Settings
                                 {
                                     string temp = subReader.ReadString();
                                     if (temp != null)
-                                        _schedule.SUN = (bool) bool.Parse(temp);
+                                        _schedule.SUN = bool.Parse(temp);
                                     else
                                         _schedule.SUN = true;
                                 }
@@ -984,26 +983,26 @@ namespace TalmeRia.Settings
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _showDialog = (bool) bool.Parse(temp);
+                                _showDialog = bool.Parse(temp);
                         }
 
                         else if (textReader.Name.Equals("AskToChangeDialogPrefOnHide"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _askToChangeDialogPrefOnHide = (bool) bool.Parse(temp);
+                                _askToChangeDialogPrefOnHide = bool.Parse(temp);
                         }
                         else if (textReader.Name.Equals("MultiSynch"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _multiSynch = (bool) bool.Parse(temp);
+                                _multiSynch = bool.Parse(temp);
                         }
                         else if (textReader.Name.Equals("MailMode"))
                         {
                             string temp = textReader.ReadString();
                             if (temp != null)
-                                _isMailMode = (bool) bool.Parse(temp);
+                                _isMailMode = bool.Parse(temp);
                         }
                     }
                     textReader.Close();
