@@ -450,7 +450,7 @@ namespace TalmeRia.Gui
             this.integrateBooksButton.TabIndex = 14;
             this.integrateBooksButton.Text = "Integrated Books...";
             this.integrateBooksButton.UseVisualStyleBackColor = true;
-            this.integrateBooksButton.Click += new System.EventHandler(this.button3_Click);
+            this.integrateBooksButton.Click += new System.EventHandler(this.integrateBooksButton_Click);
             // 
             // groupBox1
             // 

@@ -114,7 +114,7 @@ namespace TalmeRia.Gui
         /// A WebException from the detector is logged and reported twice, once as a tray
         /// notification and once as a message box.
         /// </summary>
-        void button3_Click(object sender, EventArgs e)
+        void integrateBooksButton_Click(object sender, EventArgs e)
         {
             try
             {

@@ -84,7 +84,7 @@ namespace TalmeRia.Tests.Setup
                 {
                     Preferences page = new Preferences();
                     page.Show();
-                    Ui.Handle(page, "button3_Click");
+                    Ui.Handle(page, "integrateBooksButton_Click");
                     closed = true;
                 }));
                 CompanyFileDetector detector = Ui.WaitFor<CompanyFileDetector>();
