@@ -669,7 +669,6 @@ namespace TalmeRia.Gui
 
             synchTime.Value = JobControl.Settings.Schedule.Time;
             stopTime.Value = JobControl.Settings.StopTime.Time;
-            string freq = JobControl.Settings.Schedule.Frequency;
 
             if (!JobControl.Settings.Schedule.IsEvery)
             {
