@@ -991,7 +991,7 @@ namespace TalmeRia.Gui
 		/// <summary>
 		/// Prompts user for permanent hide if configurations dialog is on, then closes form
 		/// </summary>
-		private void button1_Click(object sender, EventArgs e)
+		private void btnHide_Click(object sender, EventArgs e)
 		{
             //if the user elects to hide from task bar ask for settings change permanently
             if (btnHide.Text == "Hide" && UserSettings.Settings.ShowDialog && UserSettings.Settings.AskToChangeDialogPrefOnHide)	//if at any time we get in here with hide/done inconsistentcies fix by checking hide button text
@@ -1186,7 +1186,7 @@ namespace TalmeRia.Gui
             this.btnHide.TabIndex = 9;
             this.btnHide.Text = "Hide";
             this.btnHide.UseVisualStyleBackColor = true;
-            this.btnHide.Click += new System.EventHandler(this.button1_Click);
+            this.btnHide.Click += new System.EventHandler(this.btnHide_Click);
             // 
             // linkLabel1
             // 
