@@ -999,7 +999,7 @@ namespace TalmeRia.Gui
                 // The button text tells running from finished: Done renames it to "Close", so the
                 // prompt only appears while a job runs.
                 if (DialogResult.Yes == 
-                    MessageBox.Show((IWin32Window)this,
+                    MessageBox.Show(this,
                     "Would you like to always hide synchronization progress?",
                     "TalmeRia Address Quality Integrator",
                     MessageBoxButtons.YesNo,
