@@ -264,7 +264,7 @@ namespace TalmeRia.Gui
         private string labelText = "";
 
 		private delegate void setInt(int done);
-        private setInt set;
+        private setInt setAvailable;
         private setInt setDone;
         private _setLabel setLabel;
         private _Tell tell;
@@ -412,7 +412,7 @@ namespace TalmeRia.Gui
 			// These delegates must be assigned before any call arrives from another thread,
 			// because the marshalling branches pass them to BeginInvoke.
 			tell		= new _Tell(Tell);
-			set			= new setInt(SetAvailable);
+			setAvailable	= new setInt(SetAvailable);
 			setDone		= new setInt(SetDone);
 			setLabel	= new _setLabel(SetLabel);
 
@@ -581,7 +581,7 @@ namespace TalmeRia.Gui
                     }
                 }
                 else
-                    BeginInvoke(set, new object[] { available });
+                    BeginInvoke(setAvailable, new object[] { available });
             }
             //C# has some issues with threads and closing of forms (from a dialog box)
             //we need to capture these realted exceptions, since they clutter up the log
