@@ -1257,10 +1257,10 @@ namespace TalmeRia.Gui
                         // add the lists to the settings
                         if (!settings.Lists.ContainsKey("Customer Shipping"))
                         {
-                            AddressListSettings billListSettings = new AddressListSettings(settings);
-                            billListSettings.Name = "Customer Shipping";
-                            billListSettings.CheckDefaults();
-                            settings.Lists.Add(billListSettings.Name, billListSettings);
+                            AddressListSettings shippingListSettings = new AddressListSettings(settings);
+                            shippingListSettings.Name = "Customer Shipping";
+                            shippingListSettings.CheckDefaults();
+                            settings.Lists.Add(shippingListSettings.Name, shippingListSettings);
                         }
                     }
                     else
