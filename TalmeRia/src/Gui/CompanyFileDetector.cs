@@ -1424,14 +1424,14 @@ namespace TalmeRia.Gui
                 if (grid1.Cell(row, IntegrateCol).Text.Equals("1"))
                 {
                     string fileName = grid1.Cell(row, 0).Text;
-                    // found means the file is not yet in the settings. Only such files go through
+                    // isNew means the file is not yet in the settings. Only such files go through
                     // DetectFile, which launches QuickBooks.
-                    bool found = true;
+                    bool isNew = true;
 
                     if (JobControl.Settings.CompanyList.ContainsKey(fileName.ToLower()))
-                        found = false;
+                        isNew = false;
 
-                    if (found)
+                    if (isNew)
                         DetectFile(fileName);
                 }
                 else
