@@ -423,9 +423,9 @@ namespace TalmeRia.Gui
                 
                 if (canceling) return;
 
-                String message = Properties.Resources.DAQI_Title;
+                String title = Properties.Resources.DAQI_Title;
                 String exceptionMessage = String.Format("{0}  {1}", Resources.Errors.UnexepectedError, Resources.Errors.NoFurtherActionRequired);
-                MessageBox.Show(exceptionMessage, message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(exceptionMessage, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 throw;
             }
         }
