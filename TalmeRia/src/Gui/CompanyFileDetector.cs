@@ -1495,12 +1495,12 @@ namespace TalmeRia.Gui
                 var handler = new ConnectToFileHanlder(ConnectToFile);
                 // EndInvoke blocks this thread until ConnectToFile finishes on the pool thread,
                 // and rethrows its exceptions here.
-                var x = handler.BeginInvoke(fileName, null, null);
+                var asyncResult = handler.BeginInvoke(fileName, null, null);
                 try
                 {
                     // No file name back means no company file was opened, so the user is asked
                     // again.
-                    if (handler.EndInvoke(x) == null)
+                    if (handler.EndInvoke(asyncResult) == null)
                     {
                         return CheckFile(fileName);
                     }
