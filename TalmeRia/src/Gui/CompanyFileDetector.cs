@@ -1037,9 +1037,7 @@ namespace TalmeRia.Gui
         private void grid_EnterRow(object Sender, FlexCell.Grid.EnterRowEventArgs e)
         {
             int row = e.Row;
-            string str = "";
-            str = "Location: " + grid1.Cell(row, 0).Text;
-            locationStatusLabel.Text = str; 
+            locationStatusLabel.Text = "Location: " + grid1.Cell(row, 0).Text;
         }
 
         /// <summary>
