@@ -783,57 +783,57 @@ namespace TalmeRia.Gui
 
             grid1.EnterRow += new FlexCell.Grid.EnterRowEventHandler(grid_EnterRow);
             #region Header
-            grid1.Cell(0, 1).Text = "Company File";
-            grid1.Cell(0, 2).Text = "Integrate";
-            grid1.Cell(0, 6).Text = "Lists to Synchronize";
-            grid1.Cell(1, 3).Text = "Company";
-            grid1.Cell(1, 4).Text = "Store";
-            grid1.Cell(1, 5).Text = "Customer";
+            grid1.Cell(0, CompanyFileCol).Text = "Company File";
+            grid1.Cell(0, IntegrateCol).Text = "Integrate";
+            grid1.Cell(0, CustBillingCol).Text = "Lists to Synchronize";
+            grid1.Cell(1, CompanyCol).Text = "Company";
+            grid1.Cell(1, StoreCol).Text = "Store";
+            grid1.Cell(1, CustomerCol).Text = "Customer";
             #endregion
 
             #region Merges
             // Columns 0-5 span both header rows. Columns 6-10 share the single top header "Lists
             // to Synchronize" and carry their own names in row 1.
             grid1.Range(0, 0, 1, 0).Merge();
-            grid1.Range(0, 1, 1, 1).Merge();
-            grid1.Range(0, 2, 1, 2).Merge();
-            grid1.Range(0, 3, 1, 3).Merge();
-            grid1.Range(0, 4, 1, 4).Merge();
-            grid1.Range(0, 5, 1, 5).Merge();
-            grid1.Range(0, 6, 0, 10).Merge();
+            grid1.Range(0, CompanyFileCol, 1, CompanyFileCol).Merge();
+            grid1.Range(0, IntegrateCol, 1, IntegrateCol).Merge();
+            grid1.Range(0, CompanyCol, 1, CompanyCol).Merge();
+            grid1.Range(0, StoreCol, 1, StoreCol).Merge();
+            grid1.Range(0, CustomerCol, 1, CustomerCol).Merge();
+            grid1.Range(0, CustBillingCol, 0, OtherCol).Merge();
             #endregion
 
             #region More Header
-            grid1.Cell(1, 6).Text = "Customer Billing";
-            grid1.Cell(1, 7).Text = "Customer Shipping";
-            grid1.Cell(1, 8).Text = "Vendor";
-            grid1.Cell(1, 9).Text = "Employee";
-            grid1.Cell(1, 10).Text = "Other";
+            grid1.Cell(1, CustBillingCol).Text = "Customer Billing";
+            grid1.Cell(1, CustShippingCol).Text = "Customer Shipping";
+            grid1.Cell(1, VendorCol).Text = "Vendor";
+            grid1.Cell(1, EmployeeCol).Text = "Employee";
+            grid1.Cell(1, OtherCol).Text = "Other";
             #endregion
 
             #region Set Cell Types
-            grid1.Column(1).CellType = CellTypeEnum.TextBox;
-            grid1.Column(2).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(CompanyFileCol).CellType = CellTypeEnum.TextBox;
+            grid1.Column(IntegrateCol).CellType = CellTypeEnum.CheckBox;
 
-            grid1.Column(6).CellType = CellTypeEnum.CheckBox;
-            grid1.Column(7).CellType = CellTypeEnum.CheckBox;
-            grid1.Column(8).CellType = CellTypeEnum.CheckBox;
-            grid1.Column(9).CellType = CellTypeEnum.CheckBox;
-            grid1.Column(10).CellType = CellTypeEnum.CheckBox;
-            grid1.Column(1).Locked = true;
+            grid1.Column(CustBillingCol).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(CustShippingCol).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(VendorCol).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(EmployeeCol).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(OtherCol).CellType = CellTypeEnum.CheckBox;
+            grid1.Column(CompanyFileCol).Locked = true;
             #endregion
 
             #region Widths
-            grid1.Column(1).Width = 245;
-            grid1.Column(2).Width = 65;
-            grid1.Column(6).Width = 100;
-            grid1.Column(7).Width = 100;
-            grid1.Column(8).Width = 65;
-            grid1.Column(9).Width = 65;
-            grid1.Column(10).Width = 65;
-            grid1.Column(3).Width = 100;
-            grid1.Column(4).Width = 100;
-            grid1.Column(5).Width = 100;
+            grid1.Column(CompanyFileCol).Width = 245;
+            grid1.Column(IntegrateCol).Width = 65;
+            grid1.Column(CustBillingCol).Width = 100;
+            grid1.Column(CustShippingCol).Width = 100;
+            grid1.Column(VendorCol).Width = 65;
+            grid1.Column(EmployeeCol).Width = 65;
+            grid1.Column(OtherCol).Width = 65;
+            grid1.Column(CompanyCol).Width = 100;
+            grid1.Column(StoreCol).Width = 100;
+            grid1.Column(CustomerCol).Width = 100;
             #endregion
 
             // Column 0 keeps the full path for lookups (SetOptions, nextButton_Click, the status
@@ -850,9 +850,9 @@ namespace TalmeRia.Gui
             for (int i = 0; i < companyFiles.Length; i++)
             {
                 Sleep();
-                grid1.Cell(row, 3).CellType = CellTypeEnum.ComboBox;
-                grid1.Cell(row, 4).CellType = CellTypeEnum.ComboBox;
-                grid1.Cell(row, 5).CellType = CellTypeEnum.ComboBox;
+                grid1.Cell(row, CompanyCol).CellType = CellTypeEnum.ComboBox;
+                grid1.Cell(row, StoreCol).CellType = CellTypeEnum.ComboBox;
+                grid1.Cell(row, CustomerCol).CellType = CellTypeEnum.ComboBox;
 
                 //This is for formatting the company file path
                 StringBuilder compPath = new StringBuilder();
@@ -878,18 +878,18 @@ namespace TalmeRia.Gui
                 {
                     errorProvider1.SetError(lblErrorMsg, "One or more integrated company files were not found at the path specified");
                     errorProvider1.SetIconAlignment(lblErrorMsg, ErrorIconAlignment.MiddleLeft);
-                    grid1.Cell(row, 1).ForeColor = Color.Red;
+                    grid1.Cell(row, CompanyFileCol).ForeColor = Color.Red;
                     lblErrorMsg.Visible = true;
                 }
 
-                grid1.Cell(row, 1).Text = compPath.ToString();
+                grid1.Cell(row, CompanyFileCol).Text = compPath.ToString();
                 // New rows default to all five lists checked. Saved companies uncheck the lists
                 // their settings do not hold.
-                grid1.Cell(row, 6).Text = "1";
-                grid1.Cell(row, 7).Text = "1";
-                grid1.Cell(row, 8).Text = "1";
-                grid1.Cell(row, 9).Text = "1";
-                grid1.Cell(row, 10).Text = "1";
+                grid1.Cell(row, CustBillingCol).Text = "1";
+                grid1.Cell(row, CustShippingCol).Text = "1";
+                grid1.Cell(row, VendorCol).Text = "1";
+                grid1.Cell(row, EmployeeCol).Text = "1";
+                grid1.Cell(row, OtherCol).Text = "1";
 
                 if (JobControl.Settings.Companies.Values.Count > 0)
                 {
@@ -901,7 +901,7 @@ namespace TalmeRia.Gui
                         // lower-cased path.
                         if (String.Compare(s.CompanyFile, companyFiles[i], true) == 0)
                         {
-                            grid1.Cell(row, 2).Text = "1";
+                            grid1.Cell(row, IntegrateCol).Text = "1";
 
                             long customer = s.CustomerInfo.PrimaryKey;
                             long store = s.Store.PrimaryKey;
@@ -915,17 +915,17 @@ namespace TalmeRia.Gui
                             {
                                 // Cells hold "Name - id"; getPk and SetOptions parse this format
                                 // back.
-                                grid1.Cell(row, 3).Text = s.ParentCompany.Name + " - " + parentCompany.ToString();
+                                grid1.Cell(row, CompanyCol).Text = s.ParentCompany.Name + " - " + parentCompany.ToString();
 
                                 if (Companies[parentCompany].Stores.ContainsKey(store))
                                 {
-                                    grid1.Cell(row, 4).Text =
+                                    grid1.Cell(row, StoreCol).Text =
                                         s.Store.Name + " - " + store.ToString();
 
                                     if (Companies[parentCompany].Stores[store].
                                         Customers.ContainsKey(customer))
                                     {
-                                        grid1.Cell(row, 5).Text =
+                                        grid1.Cell(row, CustomerCol).Text =
                                             s.CustomerInfo.Name + " - " + customer.ToString();
                                     }
                                     else
@@ -955,7 +955,7 @@ namespace TalmeRia.Gui
                                 {
                                     parentCompany = (long)enumerator.Current;
 
-                                    grid1.Cell(row, 3).Text =
+                                    grid1.Cell(row, CompanyCol).Text =
                                         Companies[parentCompany].Name + " - " + parentCompany.ToString();
                                 }
                             }
@@ -970,7 +970,7 @@ namespace TalmeRia.Gui
                                 {
                                     store = (long)enumerator.Current;
 
-                                    grid1.Cell(row, 4).Text =
+                                    grid1.Cell(row, StoreCol).Text =
                                         Companies[parentCompany].Stores[store].
                                             Name + " - " + store.ToString();
                                 }
@@ -986,7 +986,7 @@ namespace TalmeRia.Gui
                                 {
                                     customer = (long)enumerator.Current;
 
-                                    grid1.Cell(row, 5).Text =
+                                    grid1.Cell(row, CustomerCol).Text =
                                         Companies[parentCompany].Stores[store].
                                             Customers[customer].Name + " - " + customer.ToString();
                                 }
@@ -994,27 +994,27 @@ namespace TalmeRia.Gui
 
                             if (!s.Lists.ContainsKey("Customer Billing"))
                             {
-                                grid1.Cell(row, 6).Text = "0";
+                                grid1.Cell(row, CustBillingCol).Text = "0";
                             }
 
                             if (!s.Lists.ContainsKey("Customer Shipping"))
                             {
-                                grid1.Cell(row, 7).Text = "0";
+                                grid1.Cell(row, CustShippingCol).Text = "0";
                             }
 
                             if (!s.Lists.ContainsKey("Vendor"))
                             {
-                                grid1.Cell(row, 8).Text = "0";
+                                grid1.Cell(row, VendorCol).Text = "0";
                             }
 
                             if (!s.Lists.ContainsKey("Employee"))
                             {
-                                grid1.Cell(row, 9).Text = "0";
+                                grid1.Cell(row, EmployeeCol).Text = "0";
                             }
 
                             if (!s.Lists.ContainsKey("Other"))
                             {
-                                grid1.Cell(row, 10).Text = "0";
+                                grid1.Cell(row, OtherCol).Text = "0";
                             }
                         }
                     }
@@ -1250,7 +1250,7 @@ namespace TalmeRia.Gui
                     #region Update Settings File
 
                     // update lists based on whether or not the checkbox next to them are checked.
-                    if (grid1.Cell(row, 7).Text == "1")
+                    if (grid1.Cell(row, CustShippingCol).Text == "1")
                     {
                         // add the lists to the settings
                         if (!settings.Lists.ContainsKey("Customer Shipping"))
@@ -1270,7 +1270,7 @@ namespace TalmeRia.Gui
                         }
                     }
 
-                    if (grid1.Cell(row, 6).Text == "1")
+                    if (grid1.Cell(row, CustBillingCol).Text == "1")
                     {
                         // add list to the settings if needed.
                         if (!settings.Lists.ContainsKey("Customer Billing"))
@@ -1290,7 +1290,7 @@ namespace TalmeRia.Gui
                         }
                     }
 
-                    if (grid1.Cell(row, 9).Text == "1")
+                    if (grid1.Cell(row, EmployeeCol).Text == "1")
                     {
                         // add list to the settings if needed.
                         if (!settings.Lists.ContainsKey("Employee"))
@@ -1310,7 +1310,7 @@ namespace TalmeRia.Gui
                         }
                     }
 
-                    if (grid1.Cell(row, 8).Text == "1")
+                    if (grid1.Cell(row, VendorCol).Text == "1")
                     {
                         // add list to the settings if needed.
                         if (!settings.Lists.ContainsKey("Vendor"))
@@ -1330,7 +1330,7 @@ namespace TalmeRia.Gui
                         }
                     }
 
-                    if (grid1.Cell(row, 10).Text == "1")
+                    if (grid1.Cell(row, OtherCol).Text == "1")
                     {
                         // add list to the settings if needed.
                         if (!settings.Lists.ContainsKey("Other"))
