@@ -43,9 +43,9 @@ namespace TalmeRia.Gui
 		/// </summary>
 		private int AddFile(CompanySettings company, int beginRow)
 		{
-			grid1.Cell(beginRow, 1).SetImage(CollapseImg);
-			grid1.Cell(beginRow, 2).Text = company.CompanyName;
-			grid1.Cell(beginRow, 2).FontBold = true;
+			grid1.Cell(beginRow, ImgCol).SetImage(CollapseImg);
+			grid1.Cell(beginRow, ListNameCol).Text = company.CompanyName;
+			grid1.Cell(beginRow, ListNameCol).FontBold = true;
 
 			DateTime? maxDate = null;
 			int totalProcessed = 0;
@@ -68,7 +68,7 @@ namespace TalmeRia.Gui
 				grid1.Cell(beginRow, 0).Text = listCount.ToString();
 				foreach (var list in company.Lists.Values)
 				{
-					grid1.Cell(row, 2).Text = list.Name;
+					grid1.Cell(row, ListNameCol).Text = list.Name;
 
 					if (list.Report != null)
 					{
@@ -78,7 +78,7 @@ namespace TalmeRia.Gui
 						// skipped entirely.
 						if (list.Report.ReportDate > new System.DateTime(0))
 						{
-							grid1.Cell(row, 3).Text = list.Report.ReportDate.ToString();
+							grid1.Cell(row, FinishedDateCol).Text = list.Report.ReportDate.ToString();
 							if (!maxDate.HasValue)
 							{
 								maxDate = new DateTime(list.Report.ReportDate.Ticks);
@@ -94,10 +94,10 @@ namespace TalmeRia.Gui
 							if(list.Report.ImportProcessed > 0)
 							{
 								totalProcessed += list.Report.ImportProcessed;
-								grid1.Cell(row, 4).Text = list.Report.ImportProcessed.ToString();
+								grid1.Cell(row, ProcessedCol).Text = list.Report.ImportProcessed.ToString();
 
 								totalUpdated += list.Report.Updated;
-								grid1.Cell(row, 5).Text = list.Report.Updated.ToString();
+								grid1.Cell(row, UpdatedCol).Text = list.Report.Updated.ToString();
 
 								int conflicts = 0;
 								if(list.ConflictReport != null)
@@ -105,24 +105,24 @@ namespace TalmeRia.Gui
 									conflicts = list.ConflictReport.Count;
 									totalConflicts += conflicts;
 								}
-								grid1.Cell(row, 6).Text = conflicts.ToString();
+								grid1.Cell(row, ConflictsCol).Text = conflicts.ToString();
 
 								// Example: 200 items with 15 bad gives 185 good.
 								int good = list.Report.TotalItems - list.Report.BadAddresses;
 								totalGood += good;
-								grid1.Cell(row, 7).Text = good.ToString();
+								grid1.Cell(row, GoodCol).Text = good.ToString();
 
 								int bad = list.Report.BadAddresses;
 								totalBad += bad;
-								grid1.Cell(row, 8).Text = list.Report.BadAddresses.ToString();
+								grid1.Cell(row, BadCol).Text = list.Report.BadAddresses.ToString();
 
 								// ValidatedAccuracy is taken as a percentage. 92.5 becomes 0.925,
 								// which "P" shows as about 92.50 %.
 								var accuracy = list.Report.ValidatedAccuracy / 100.00;
-								grid1.Cell(row, 9).Text = accuracy.ToString("P");
+								grid1.Cell(row, AccuracyCol).Text = accuracy.ToString("P");
 
 								totalItems += list.Report.TotalItems;
-								grid1.Cell(row, 10).Text = list.Report.TotalItems.ToString();
+								grid1.Cell(row, TotalCol).Text = list.Report.TotalItems.ToString();
 							}
 						}
 					}
@@ -131,20 +131,20 @@ namespace TalmeRia.Gui
 			}
 
 			if(maxDate != null)
-				grid1.Cell(beginRow, 3).Text = maxDate.ToString();
+				grid1.Cell(beginRow, FinishedDateCol).Text = maxDate.ToString();
 
 			if(totalProcessed > 0)
 			{
-				grid1.Cell(beginRow, 4).Text = totalProcessed.ToString();
-				grid1.Cell(beginRow, 5).Text = totalUpdated.ToString();
-				grid1.Cell(beginRow, 6).Text = totalConflicts.ToString();
-				grid1.Cell(beginRow, 7).Text = totalGood.ToString();
-				grid1.Cell(beginRow, 8).Text = totalBad.ToString();
+				grid1.Cell(beginRow, ProcessedCol).Text = totalProcessed.ToString();
+				grid1.Cell(beginRow, UpdatedCol).Text = totalUpdated.ToString();
+				grid1.Cell(beginRow, ConflictsCol).Text = totalConflicts.ToString();
+				grid1.Cell(beginRow, GoodCol).Text = totalGood.ToString();
+				grid1.Cell(beginRow, BadCol).Text = totalBad.ToString();
 				// The company figure comes from the counts, not an average of list figures. For
 				// example, 300 items with 30 bad gives 90 %.
 				var accuracy = (double) (totalItems-totalBad) / (double) totalItems;
-				grid1.Cell(beginRow, 9).Text = accuracy.ToString("P");
-				grid1.Cell(beginRow, 10).Text = totalItems.ToString();
+				grid1.Cell(beginRow, AccuracyCol).Text = accuracy.ToString("P");
+				grid1.Cell(beginRow, TotalCol).Text = totalItems.ToString();
 			}
 
 			return row;
@@ -164,19 +164,19 @@ namespace TalmeRia.Gui
 			grid1.Column(0).Visible = false;
 
 			// set up column headers
-			grid1.Range(1, 3, 1, 6).Merge();
-			grid1.Cell(1, 3).Text = "Last Sync";
-			grid1.Range(1, 7, 1, 10).Merge();
-			grid1.Cell(1, 7).Text = "Overall Stats";
+			grid1.Range(1, FinishedDateCol, 1, ConflictsCol).Merge();
+			grid1.Cell(1, FinishedDateCol).Text = "Last Sync";
+			grid1.Range(1, GoodCol, 1, TotalCol).Merge();
+			grid1.Cell(1, GoodCol).Text = "Overall Stats";
 
-			grid1.Cell(2, 2).Text = "Name";
-			grid1.Cell(2, 3).Text = "Finished";
-			grid1.Cell(2, 4).Text = "Processed";
-			grid1.Cell(2, 5).Text = "Updated";
-			grid1.Cell(2, 6).Text = "Conflicts";
-			grid1.Cell(2, 7).Text = "Good";
-			grid1.Cell(2, 8).Text = "Bad";
-			grid1.Cell(2, 9).Text = "Accuracy";
+			grid1.Cell(2, ListNameCol).Text = "Name";
+			grid1.Cell(2, FinishedDateCol).Text = "Finished";
+			grid1.Cell(2, ProcessedCol).Text = "Processed";
+			grid1.Cell(2, UpdatedCol).Text = "Updated";
+			grid1.Cell(2, ConflictsCol).Text = "Conflicts";
+			grid1.Cell(2, GoodCol).Text = "Good";
+			grid1.Cell(2, BadCol).Text = "Bad";
+			grid1.Cell(2, AccuracyCol).Text = "Accuracy";
 			grid1.Cell(2, TotalCol).Text = "Total";
 
 
@@ -197,25 +197,25 @@ namespace TalmeRia.Gui
 			}
 
 			// set up image cell crap...
-			FlexCell.Range r = grid1.Range(1, 1, grid1.Rows - 1, 1);
+			FlexCell.Range r = grid1.Range(1, ImgCol, grid1.Rows - 1, ImgCol);
 
 			r.Alignment = FlexCell.AlignmentEnum.CenterCenter;
 			r.BackColor = System.Drawing.SystemColors.Control;
 
-			grid1.Column(1).Width = 18;
+			grid1.Column(ImgCol).Width = 18;
 			grid1.Column(ImgCol).Locked = true;
 
 			grid1.Locked = true;
 
 			// autofit all columns
-			grid1.Column(2).AutoFit();
-			grid1.Column(3).AutoFit();
-			grid1.Column(4).AutoFit();
-			grid1.Column(5).AutoFit();
-			grid1.Column(6).AutoFit();
-			grid1.Column(7).AutoFit();
-			grid1.Column(8).AutoFit();
-			grid1.Column(9).AutoFit();
+			grid1.Column(ListNameCol).AutoFit();
+			grid1.Column(FinishedDateCol).AutoFit();
+			grid1.Column(ProcessedCol).AutoFit();
+			grid1.Column(UpdatedCol).AutoFit();
+			grid1.Column(ConflictsCol).AutoFit();
+			grid1.Column(GoodCol).AutoFit();
+			grid1.Column(BadCol).AutoFit();
+			grid1.Column(AccuracyCol).AutoFit();
 			grid1.Column(TotalCol).AutoFit();
 
 			grid1.AutoRedraw = true;
