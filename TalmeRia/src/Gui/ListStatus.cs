@@ -72,8 +72,6 @@ namespace TalmeRia.Gui
 
 					if (list.Report != null)
 					{
-						DateTime date = list.Report.ReportDate;
-
 						// new DateTime(0) is DateTime.MinValue, so reports with no date set are
 						// skipped entirely.
 						if (list.Report.ReportDate > new System.DateTime(0))
