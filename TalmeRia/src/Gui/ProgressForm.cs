@@ -264,7 +264,7 @@ namespace TalmeRia.Gui
         private string labelText = "";
 
 		private delegate void setInt(int done);
-        private setInt set;
+        private setInt setAvailable;
         private setInt setDone;
         private _setLabel setLabel;
         private _Tell tell;
@@ -412,7 +412,7 @@ namespace TalmeRia.Gui
 			// These delegates must be assigned before any call arrives from another thread,
 			// because the marshalling branches pass them to BeginInvoke.
 			tell		= new _Tell(Tell);
-			set			= new setInt(SetAvailable);
+			setAvailable	= new setInt(SetAvailable);
 			setDone		= new setInt(SetDone);
 			setLabel	= new _setLabel(SetLabel);
 
@@ -581,7 +581,7 @@ namespace TalmeRia.Gui
                     }
                 }
                 else
-                    BeginInvoke(set, new object[] { available });
+                    BeginInvoke(setAvailable, new object[] { available });
             }
             //C# has some issues with threads and closing of forms (from a dialog box)
             //we need to capture these realted exceptions, since they clutter up the log
@@ -991,7 +991,7 @@ namespace TalmeRia.Gui
 		/// <summary>
 		/// Prompts user for permanent hide if configurations dialog is on, then closes form
 		/// </summary>
-		private void button1_Click(object sender, EventArgs e)
+		private void btnHide_Click(object sender, EventArgs e)
 		{
             //if the user elects to hide from task bar ask for settings change permanently
             if (btnHide.Text == "Hide" && UserSettings.Settings.ShowDialog && UserSettings.Settings.AskToChangeDialogPrefOnHide)	//if at any time we get in here with hide/done inconsistentcies fix by checking hide button text
@@ -999,7 +999,7 @@ namespace TalmeRia.Gui
                 // The button text tells running from finished: Done renames it to "Close", so the
                 // prompt only appears while a job runs.
                 if (DialogResult.Yes == 
-                    MessageBox.Show((IWin32Window)this,
+                    MessageBox.Show(this,
                     "Would you like to always hide synchronization progress?",
                     "TalmeRia Address Quality Integrator",
                     MessageBoxButtons.YesNo,
@@ -1186,7 +1186,7 @@ namespace TalmeRia.Gui
             this.btnHide.TabIndex = 9;
             this.btnHide.Text = "Hide";
             this.btnHide.UseVisualStyleBackColor = true;
-            this.btnHide.Click += new System.EventHandler(this.button1_Click);
+            this.btnHide.Click += new System.EventHandler(this.btnHide_Click);
             // 
             // linkLabel1
             // 
