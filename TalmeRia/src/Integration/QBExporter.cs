@@ -224,8 +224,8 @@ namespace TalmeRia.Integration
 					// Errors here are swallowed, so the ticket close below still runs.
 					IMsgSetRequest set = RequestManager.GetRequest(qbTicket);
 					EntityQuery query = new EntityQuery(entityType, set);
-					bool noIterator = query.iterator != null;
-					if (noIterator && iteratorId != null)
+					bool hasIterator = query.iterator != null;
+					if (hasIterator && iteratorId != null)
 					{
 						set.ClearRequests();
 						EntityQuery finisher = new EntityQuery(entityType, set);
@@ -270,7 +270,7 @@ namespace TalmeRia.Integration
 
 			IMsgSetRequest set = RequestManager.GetRequest(qbTicket);
 			EntityQuery query = new EntityQuery(entityType, set);
-			bool noIterator = query.iterator != null;
+			bool hasIterator = query.iterator != null;
 			// The paging branches: when the query has an iterator field, pages go on by iterator
 			// ID. Otherwise they go on by a name range that starts at the last name seen.
 			query.OwnerIDList.Add("0");
@@ -278,7 +278,7 @@ namespace TalmeRia.Integration
 			// The owner list will not work with an iterator,
 			// so we need to track the date modified.
 			
-			if (noIterator)
+			if (hasIterator)
 			{
 				if (iteratorId == null)
 				{
@@ -388,7 +388,7 @@ namespace TalmeRia.Integration
 			// to remove the last element
 			// because QB returns data in odd sets some times.
 			// This wil make sure we get good data.
-			if (!noIterator && addresses.Count == maxToGet)
+			if (!hasIterator && addresses.Count == maxToGet)
 			{
 				addresses.RemoveAt(maxToGet - 1);
 			}
@@ -415,8 +415,7 @@ namespace TalmeRia.Integration
 			includeRetElementList.Add("IsActive");
 			if (listSettings.UserMappings.Count > 0)
 			{
-				List<UserMapping> temp = listSettings.UserMappings;
-				foreach (UserMapping map in temp)
+				foreach (UserMapping map in listSettings.UserMappings)
 				{
 					includeRetElementList.Add(map.LocalField);
 				}
