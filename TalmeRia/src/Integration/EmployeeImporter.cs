@@ -46,25 +46,25 @@ namespace TalmeRia.Integration
                 string middle = address.Middle;
                 string last = address.Last;
                 int attempts = 1;
-                string lastOrr = last;
-                string lastOg = last;
+                string originalLast = last;
+                string lastToTry = last;
                 bool retry = true;
-                const int maxLast = 25;
+                const int maxNameLength = 25;
                 do
                 {
                     if ( cancelRequested ) throw new CancelException();
-                    last = lastOg;
+                    last = lastToTry;
                     try
                     {
                         retry = false;
                         requestSet.ClearRequests();
                         IEmployeeAdd create = requestSet.AppendEmployeeAddRq();
-                        if ( first != null && first.Length > maxLast )
-                            first = first.Substring( 0, maxLast );
+                        if ( first != null && first.Length > maxNameLength )
+                            first = first.Substring( 0, maxNameLength );
                         if ( middle != null && middle.Length > 5 )
                             middle = middle.Substring( 0, 1 );
-                        if ( last != null && last.Length > maxLast )
-                            last = last.Substring( 0, maxLast );
+                        if ( last != null && last.Length > maxNameLength )
+                            last = last.Substring( 0, maxNameLength );
                         if ( first != null )
                             create.FirstName.SetValue( first );
                         if ( middle != null )
@@ -91,7 +91,7 @@ namespace TalmeRia.Integration
                         {
                             if ( response.StatusCode == 3100 || response.StatusCode == 3000 )
                             {
-                                lastOg = lastOrr + "{" + attempts + "}";
+                                lastToTry = originalLast + "{" + attempts + "}";
                                 attempts++;
 
                                 if ( attempts > JobControl.Settings.DuplicateEntryLmit )
