@@ -209,11 +209,11 @@ namespace TalmeRia.Integration
 
                         if (ret.StatusCode == 0) //0 status code indicates success
                         {
-                            IVendorRet response = ret.Detail as IVendorRet;
+                            IVendorRet vendorRet = ret.Detail as IVendorRet;
                             // The old id must be saved before ForeignId is overwritten with the
                             // new ListID.
                             address.Inputs.ForeignId = address.ForeignId;
-                            address.ForeignId = response.ListID.GetValue();
+                            address.ForeignId = vendorRet.ListID.GetValue();
                             return true;
                         }
                         else if (ret.StatusCode == 3100 || (ret.StatusCode > 3000 && ret.StatusCode != 3180 && ret.StatusCode != 3090))  //duplicate error
