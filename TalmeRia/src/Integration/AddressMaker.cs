@@ -750,8 +750,7 @@ namespace TalmeRia.Integration
                     // Binds $id to this record's ListID, so one mapping query can pick out the
                     // matching record inside a response that holds many records.
                     ctx.SetVariable("id", address.ForeignId);
-                    string mapQuery = userMapping.LocalQuery;
-                    XPathExpression compiled = Settings.Expressions.GetCompiledExpression(mapQuery);
+                    XPathExpression compiled = Settings.Expressions.GetCompiledExpression(userMapping.LocalQuery);
                     try
                     {
                         // The context is set again for every record because $id changes, and it
