@@ -529,7 +529,7 @@ namespace TalmeRia.Integration
                         //find out what corresponding list we will compare to, and the address list itself
                         bool countsAsCustomerList = false;
                         QBListType listToCompareTo = QBListType.AnyCustomer;
-                        List<UserMapping> customerUmp = null;
+                        List<UserMapping> customerMappings = null;
                         // A copy is offered only when the transaction has a customer (listType set
                         // above) and the matching customer list is integrated for this company.
                         // The keys must equal the list names used in settings.
@@ -537,14 +537,14 @@ namespace TalmeRia.Integration
                             company.Lists.ContainsKey("Customer Billing"))
                         {
                             listToCompareTo = QBListType.CustomerBilling;
-                            customerUmp = company.Lists["Customer Billing"].UserMappings;
+                            customerMappings = company.Lists["Customer Billing"].UserMappings;
                             countsAsCustomerList = true;
                         }
                         else if (listType == QBTableType.CustomerShipping.ToString() &&
                           company.Lists.ContainsKey("Customer Shipping"))
                         {
                             listToCompareTo = QBListType.CustomerShipping;
-                            customerUmp = company.Lists["Customer Shipping"].UserMappings;
+                            customerMappings = company.Lists["Customer Shipping"].UserMappings;
                             countsAsCustomerList = true;
                         }
 
@@ -552,22 +552,22 @@ namespace TalmeRia.Integration
                         {
                             // Reads the customer's current address on the same side through that
                             // list's user mappings, to compare against the accepted address.
-                            BasicAddress customerList = GetByListId(listToCompareTo, listId, customerUmp);
+                            BasicAddress customerAddress = GetByListId(listToCompareTo, listId, customerMappings);
                             //if the name and address are the same, ignore, otherwise, update customer records
-                            if (customerList != null)
+                            if (customerAddress != null)
                             {
                                 //first match Foreign Id and Userdata2, otherwise user mapping might not get applied
                                 modifiedAddress.ForeignId = listId;
                                 modifiedAddress.TempDevField = "OVERRIDE";
                                 modifiedAddress.Inputs.ForeignId = listId;
-                                modifiedAddress.Userdata2 = customerList.Userdata2;
-                                modifiedAddress.Inputs.Userdata2 = customerList.Userdata2;
+                                modifiedAddress.Userdata2 = customerAddress.Userdata2;
+                                modifiedAddress.Inputs.Userdata2 = customerAddress.Userdata2;
                                 //set modifiedAddress.Lastline based on those 3 components
                                 modifiedAddress.Lastline = modifiedAddress.City + " " + modifiedAddress.State + " " + modifiedAddress.ZipCode;
                                 // Any difference in the ToString text of the two records triggers
                                 // the prompt. Lastline is rebuilt first, e.g. City "Springfield",
                                 // State "IL", ZipCode "62701" gives "Springfield IL 62701".
-                                string strCustomerBasicAddress = customerList.ToString();
+                                string strCustomerBasicAddress = customerAddress.ToString();
                                 string strOutputBasicAddress = modifiedAddress.ToString();
                                 Logs.Logger.LogVerbose("Addr1" + Environment.NewLine + strCustomerBasicAddress);
                                 Logs.Logger.LogVerbose("Addr2" + Environment.NewLine + strOutputBasicAddress);
@@ -741,14 +741,14 @@ namespace TalmeRia.Integration
                         // Cancelling the credential request drops the event with nothing written.
                         TalmeRiaProxy intProxy = new TalmeRiaProxy();
                         intProxy.Host = Constants.Host;
-                        bool promptAgain = false;
+                        bool done = false;
                         do
                         {
-                            promptAgain = false;
+                            done = false;
                             try
                             {
                                 intProxy.SetLogOn(JobControl.Settings.Username, JobControl.Settings.Password, customerPk, storePk, companyPk);
-                                promptAgain = true;
+                                done = true;
                                 lastCustomerPkLogin = customerPk;
                                 lastStorePkLogin = storePk;
                                 lastCompanyPkLogin = companyPk;
@@ -765,9 +765,9 @@ namespace TalmeRia.Integration
                             catch (Exception ex)
                             {
                                 Logs.Logger.LogException(ex);
-                                promptAgain = true;
+                                done = true;
                             }
-                        } while (!promptAgain);
+                        } while (!done);
                     }
                     // A list without a key is first looked up on the service by its name.
                     if (list.ListPk == null)
@@ -1065,7 +1065,7 @@ namespace TalmeRia.Integration
                 string xml = response.ToXMLString();
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(xml);
-                XPathNavigator query = xmlDoc.CreateNavigator();
+                XPathNavigator responseXml = xmlDoc.CreateNavigator();
 
                 IResponse resp = response.ResponseList.GetAt(0);
                 if (resp.StatusCode == 0)
@@ -1077,19 +1077,19 @@ namespace TalmeRia.Integration
                         switch (listType)
                         {
                             case QBListType.CustomerBilling:
-                                parsedAddresses = AddressMaker.MakeCustomerAddresses(resp.Detail, query, userMappings, CustomerType.Billing);
+                                parsedAddresses = AddressMaker.MakeCustomerAddresses(resp.Detail, responseXml, userMappings, CustomerType.Billing);
                                 break;
                             case QBListType.CustomerShipping:
-                                parsedAddresses = AddressMaker.MakeCustomerAddresses(resp.Detail, query, userMappings, CustomerType.Shipping);
+                                parsedAddresses = AddressMaker.MakeCustomerAddresses(resp.Detail, responseXml, userMappings, CustomerType.Shipping);
                                 break;
                             case QBListType.Employee:
-                                parsedAddresses = AddressMaker.MakeEmployeeAddresses(resp.Detail, query, userMappings);
+                                parsedAddresses = AddressMaker.MakeEmployeeAddresses(resp.Detail, responseXml, userMappings);
                                 break;
                             case QBListType.OtherName:
-                                parsedAddresses = AddressMaker.MakeOtherNameAddresses(resp.Detail, query, userMappings);
+                                parsedAddresses = AddressMaker.MakeOtherNameAddresses(resp.Detail, responseXml, userMappings);
                                 break;
                             case QBListType.Vendor:
-                                parsedAddresses = AddressMaker.MakeVendorAddresses(resp.Detail, query, userMappings);
+                                parsedAddresses = AddressMaker.MakeVendorAddresses(resp.Detail, responseXml, userMappings);
                                 break;
                         }
 
@@ -1186,7 +1186,7 @@ namespace TalmeRia.Integration
             // Only the call that set the shared flag may clear it in the finally block. A dropped
             // call returns inside the lock without touching the flag, so it never releases an
             // event that another thread still owns.
-            bool eventInProcess = false;
+            bool ownsEvent = false;
             try
             {
                 try
@@ -1197,7 +1197,7 @@ namespace TalmeRia.Integration
                         if (eventInProgress == false)
                         {
                             eventInProgress = true;
-                            eventInProcess = true;
+                            ownsEvent = true;
                         }
                         else
                         {
@@ -1374,7 +1374,7 @@ namespace TalmeRia.Integration
             }
             finally
             {
-                if (eventInProcess)
+                if (ownsEvent)
                 {
                     lock (eventInProgressLock)
                     {
