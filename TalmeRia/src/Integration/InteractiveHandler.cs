@@ -90,9 +90,7 @@ namespace TalmeRia.Integration
             else
                 lines[6] = null;
             AddressParser parser = new AddressParser();
-            BasicAddress parsed = parser.Parse(lines, null, null, null, null, null, null, listId);
-
-            return parsed;
+            return parser.Parse(lines, null, null, null, null, null, null, listId);
         }
 
         /// <summary>
@@ -927,7 +925,7 @@ namespace TalmeRia.Integration
                 // call runs the else branch.
                 if (Monitor.GetInstance().InvokeRequired)
                 {
-                    BasicOutputAddress retVal = (BasicOutputAddress)Monitor.GetInstance().Invoke(new ValidateInteractiveHandler(
+                    return (BasicOutputAddress)Monitor.GetInstance().Invoke(new ValidateInteractiveHandler(
                     ValidateInteractiveAddress), new object[] {
                     address,
                     listPk,
@@ -935,7 +933,6 @@ namespace TalmeRia.Integration
                     storePk,
                     companyPk,
                     description});
-                    return retVal;
                 }
                 else
                 {
@@ -1226,33 +1223,28 @@ namespace TalmeRia.Integration
                             reader.MoveToElement();
                             if (reader.Name == "ListEventType")
                             {
-                                string val = reader.ReadString();
-                                type = val;
+                                type = reader.ReadString();
                                 eventType = QBEventType.List;
                             }
                             else if (reader.Name == "TxnEventType")
                             {
-                                string val = reader.ReadString();
-                                type = val;
+                                type = reader.ReadString();
                                 eventType = QBEventType.Txn;
 
                             }
                             else if (reader.Name == "ListEventOperation" ||
                                 reader.Name == "TxnEventOperation")
                             {
-                                string val = reader.ReadString();
-                                operation = val;
+                                operation = reader.ReadString();
                             }
                             else if (reader.Name == "ListID" ||
                                 reader.Name == "TxnID")
                             {
-                                string val = reader.ReadString();
-                                id = val;
+                                id = reader.ReadString();
                             }
                             else if (reader.Name == "CompanyFilePath")
                             {
-                                string val = reader.ReadString();
-                                companyFile = val;
+                                companyFile = reader.ReadString();
                             }
                         }
                     }
@@ -1448,8 +1440,7 @@ namespace TalmeRia.Integration
                 rtf.customerpk = customerPk;
                 ServicesProxy servicesProxy = ServicesProxy.GetProxy(
                     UserSettings.Settings.Username, UserSettings.Settings.Password);
-                TalmeRia.Webservices.PostMLService postMLService = servicesProxy.PostML;
-                postMLService.validateInteractive(rtf.Record);
+                servicesProxy.PostML.validateInteractive(rtf.Record);
             }
             catch (Exception ex)
             {
@@ -1496,18 +1487,15 @@ namespace TalmeRia.Integration
             else if (e is SoapHeaderException)
             {
                 //these are all about the same length so that they don't cause the window to be resized when switching errors
-                string message = string.Format("{0}  {1}", Resources.Errors.UnexpectedErrorCommunicatingWithServer, Resources.Errors.NoFurtherActionRequired);
-                return message;
+                return string.Format("{0}  {1}", Resources.Errors.UnexpectedErrorCommunicatingWithServer, Resources.Errors.NoFurtherActionRequired);
             }
             else if (e is InvalidOperationException)//out of sequence exception
             {
-                string message = string.Format("{0}  {1}", Resources.Errors.UnexepectedError, Resources.Errors.NoFurtherActionRequired);
-                return message;
+                return string.Format("{0}  {1}", Resources.Errors.UnexepectedError, Resources.Errors.NoFurtherActionRequired);
             }
             else
             {
-                string message = string.Format("{0}  {1}", Resources.Errors.UnexepectedError, Resources.Errors.NoFurtherActionRequired);
-                return message;
+                return string.Format("{0}  {1}", Resources.Errors.UnexepectedError, Resources.Errors.NoFurtherActionRequired);
             }
         }
         #endregion
