@@ -77,10 +77,10 @@ namespace TalmeRia.Integration
 
 			try
 			{
-				Conflict[] rejects = report.Conflicts;
+				Conflict[] conflicts = report.Conflicts;
 				// The same conflicts feed both paths. Only the importer chosen below decides
 				// whether they reach the company file or a CSV.
-				IExporter rejectExporter = new ConflictExporter(rejects, isAccepted);
+				IExporter conflictExporter = new ConflictExporter(conflicts, isAccepted);
 				IImporter importer = null;
 				string resultsfolder = "resolutions";
 				// Relative to the working directory, with one CSV per report name, so resolving
@@ -89,7 +89,7 @@ namespace TalmeRia.Integration
 
 				string action = isAccepted ? "accepted" : "rejected";
 				JobControl.Progress.Tell("Resolving " + action + " conflicts in " + execSettings.CompanySettings.CompanyName + "_" + execSettings.Name);
-				JobControl.Progress.TotalAvailable = rejectExporter.Count;
+				JobControl.Progress.TotalAvailable = conflictExporter.Count;
 
 				bool writeLog = false;
 				if (isAccepted)
@@ -136,12 +136,12 @@ namespace TalmeRia.Integration
 							// disposed in the outer finally.
 							using (ImportExportLogger logger = new ImportExportLogger(importer, logName))
 							{
-								adapter.RunImportExport(importer, rejectExporter);
+								adapter.RunImportExport(importer, conflictExporter);
 							}
 						}
 						else
 						{
-							adapter.RunImportExport(importer, rejectExporter);
+							adapter.RunImportExport(importer, conflictExporter);
 						}
 						TimeSpan timeSpan = DateTime.UtcNow - start;
 					}
@@ -156,7 +156,7 @@ namespace TalmeRia.Integration
 					// Conflicts are removed only after RunImportExport returns normally; any
 					// exception leaves them in the report. For reports built by ResolveAsSelected,
 					// each removal is also relayed to the original report.
-					foreach (Conflict aConflict in rejects)
+					foreach (Conflict aConflict in conflicts)
 					{
 						report.RemoveConflict(aConflict);
 					}
@@ -297,10 +297,10 @@ void adapter_OnProgressChange(object sender, ProgressEventArgs progressInfo)
 			{
 				string title = "DAQI Unresolved Conflicts";
 				JobControl.Progress.Tell("Checking Unresolved Conflicts");
-				string report = "One or more address lists have unresolved conflicts and cannot be synchronized";
-				JobControl.Progress.Tell(report, false);
-				report += Environment.NewLine + "Would you like to resolve these conflicts now?";
-				DialogResult dialogResult = MessageBox.Show(report, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+				string prompt = "One or more address lists have unresolved conflicts and cannot be synchronized";
+				JobControl.Progress.Tell(prompt, false);
+				prompt += Environment.NewLine + "Would you like to resolve these conflicts now?";
+				DialogResult dialogResult = MessageBox.Show(prompt, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
 
 				if (dialogResult == DialogResult.Yes)
 				{
