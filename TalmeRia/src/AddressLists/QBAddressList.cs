@@ -281,7 +281,7 @@ namespace TalmeRia.AddressLists
                         }
 
                         // check if the integration map has changed
-                        if (list.jobdefid != 134973 || list.jobdefid == null)
+                        if (list.jobdefid != Synchronizer.MAP_MASTER_PK || list.jobdefid == null)
                         {
                             // the export is outdated. make full sync
                             Logger.Log("Full sync needed, export mapping is outdated");
@@ -451,7 +451,7 @@ namespace TalmeRia.AddressLists
                         {
                             using (Stream encryptedFileInput = AddDecryption(File.Open(filename, FileMode.Open)))
                             {
-                                listPk = proxy.UploadFile(encryptedFileInput, fileSize, compressHandler, zipname, null, username, password, custpk, storepk, companypk, 82207, null);
+                                listPk = proxy.UploadFile(encryptedFileInput, fileSize, compressHandler, zipname, null, username, password, custpk, storepk, companypk, Synchronizer.MAP_PK, null);
                                 if (listPk != null)
                                 {
                                     listSettings.SetListPk((long)listPk);
