@@ -356,10 +356,9 @@ namespace TalmeRia.AddressLists
 
             string username = UserSettings.Settings.Username;
             string password = UserSettings.Settings.Password;
-            // These pks must be set; casting a missing one throws before any attempt.
-            long custpk = (long)companySettings.CustomerInfo.PrimaryKey;
-            long storepk = (long)companySettings.Store.PrimaryKey;
-            long companypk = (long)companySettings.ParentCompany.PrimaryKey;
+            long custpk = companySettings.CustomerInfo.PrimaryKey;
+            long storepk = companySettings.Store.PrimaryKey;
+            long companypk = companySettings.ParentCompany.PrimaryKey;
             // Local copy kept across attempts. Once an upload returns a pk, a retry merges into
             // that list instead of creating another.
             long? listPk = listSettings.ListPk;
