@@ -142,8 +142,7 @@ namespace TalmeRia.AddressLists
         {
             // The cast throws InvalidCastException if the exporter built for this list type is not
             // a QBExporter.
-            QBExporter exp = (QBExporter)this.Exporter;
-            return exp.TotalInQB();
+            return ((QBExporter)this.Exporter).TotalInQB();
         }
 
         /// <summary>
@@ -632,8 +631,7 @@ namespace TalmeRia.AddressLists
                     listSettings.HasExported = false;
                 }
 
-                UpdateJob job = new UpdateJob(settings.CompanyName + "_" + listSettings.Name, cred, sendEdits);
-                return job;
+                return new UpdateJob(settings.CompanyName + "_" + listSettings.Name, cred, sendEdits);
             }
             return null;
         }
@@ -695,8 +693,7 @@ namespace TalmeRia.AddressLists
         {
             // The company file is lowercased but the list name is not. A null pk leaves a trailing
             // underscore. For example, "Books.QBW", "Vendor" and 42 give "books_Vendor_42".
-            string reportName = Path.GetFileNameWithoutExtension(companyFile.ToLower()) + "_" + listname + "_" + listPrimaryKey;
-            return reportName;
+            return Path.GetFileNameWithoutExtension(companyFile.ToLower()) + "_" + listname + "_" + listPrimaryKey;
         }
 
         #endregion
