@@ -620,8 +620,8 @@ namespace TalmeRia.Integration
 					else
 					{
 						//step one by one... each object on its own
-						string customerOneByOneTicket = "StepOneByOne" + this.ToString();
-						IMsgSetRequest request = RequestManager.OpenTicket(customerOneByOneTicket,
+						string oneByOneTicket = "StepOneByOne" + this.ToString();
+						IMsgSetRequest request = RequestManager.OpenTicket(oneByOneTicket,
 							null, companyFileName);
 
 						try
@@ -636,7 +636,7 @@ namespace TalmeRia.Integration
 							query.IncludeRetElementList.Add("TimeCreated");
 							query.IncludeRetElementList.Add("TimeModified");
 
-							IMsgSetResponse singleResponse = RequestManager.DoRequestsNow(customerOneByOneTicket);
+							IMsgSetResponse singleResponse = RequestManager.DoRequestsNow(oneByOneTicket);
 							
 							if(singleResponse.ResponseList != null)
 							{
@@ -712,7 +712,7 @@ namespace TalmeRia.Integration
 															}
 															listDel.ListID.SetValue(outputAddress.ForeignId);
 
-															RequestManager.DoRequestsNow(customerOneByOneTicket);
+															RequestManager.DoRequestsNow(oneByOneTicket);
 														}
 													}
 												}
@@ -778,7 +778,7 @@ namespace TalmeRia.Integration
 						}
 						finally
 						{
-							RequestManager.CloseTicket(customerOneByOneTicket);
+							RequestManager.CloseTicket(oneByOneTicket);
 						}
 					}
 				}
@@ -796,24 +796,24 @@ namespace TalmeRia.Integration
 		{
 			IMsgSetRequest request = RequestManager.GetRequest(ticket);
 	
-			EntityQuery customerQuery = new EntityQuery(this.entityType, request);
-			customerQuery.OwnerIDList.Add("0");
-			customerQuery.listQuery.ListIDList.Add(address.ForeignId);
+			EntityQuery query = new EntityQuery(this.entityType, request);
+			query.OwnerIDList.Add("0");
+			query.listQuery.ListIDList.Add(address.ForeignId);
 			// The subclass adds its own address fields; the common fields follow. DoPut compares
 			// the result and sends the mod using ListID and EditSequence.
-			AddIncludedElement(customerQuery.IncludeRetElementList);
-			customerQuery.IncludeRetElementList.Add("ListID");
-			customerQuery.IncludeRetElementList.Add("EditSequence");
-			customerQuery.IncludeRetElementList.Add("TimeCreated");
-			customerQuery.IncludeRetElementList.Add("TimeModified");
-			customerQuery.IncludeRetElementList.Add("Name");
-			customerQuery.IncludeRetElementList.Add("FullName");
-			customerQuery.IncludeRetElementList.Add("CompanyName");
-			customerQuery.IncludeRetElementList.Add("FirstName");
-			customerQuery.IncludeRetElementList.Add("MiddleName");
-			customerQuery.IncludeRetElementList.Add("LastName");
-			customerQuery.IncludeRetElementList.Add("Contact");
-			customerQuery.IncludeRetElementList.Add("IsActive");
+			AddIncludedElement(query.IncludeRetElementList);
+			query.IncludeRetElementList.Add("ListID");
+			query.IncludeRetElementList.Add("EditSequence");
+			query.IncludeRetElementList.Add("TimeCreated");
+			query.IncludeRetElementList.Add("TimeModified");
+			query.IncludeRetElementList.Add("Name");
+			query.IncludeRetElementList.Add("FullName");
+			query.IncludeRetElementList.Add("CompanyName");
+			query.IncludeRetElementList.Add("FirstName");
+			query.IncludeRetElementList.Add("MiddleName");
+			query.IncludeRetElementList.Add("LastName");
+			query.IncludeRetElementList.Add("Contact");
+			query.IncludeRetElementList.Add("IsActive");
 			// Keyed by ForeignId, so a second Put with the same ForeignId before the table is
 			// cleared throws ArgumentException. The entry is added before DoRequests so it is
 			// already present if the batch is sent and PutResponse runs.
