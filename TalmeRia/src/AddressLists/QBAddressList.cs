@@ -388,44 +388,44 @@ namespace TalmeRia.AddressLists
                         // upload file
                         
                         string zipname = Path.GetFileName(filename + ".zip");
-                        string tmpname = Path.GetFileName(filename);
+                        string entryName = Path.GetFileName(filename);
 
                         int diff;
                         int pos;
-                        string tmp1, tmp2;
+                        string stem, suffix;
 
                         // Overlong names are cut from the part before the last underscore so the
                         // suffix survives. For example, a 70-character name with its last
                         // underscore at index 40 loses 5 characters, keeping 35 before it plus the
                         // 30 from the underscore on. If that part is too short, or there is no
                         // underscore, the end of the name is cut instead.
-                        if (tmpname.Length > MAX_LIST_NAME_LENGTH)
+                        if (entryName.Length > MAX_LIST_NAME_LENGTH)
                         {
-                            diff = tmpname.Length - MAX_LIST_NAME_LENGTH;
-                            pos = tmpname.LastIndexOf('_');
+                            diff = entryName.Length - MAX_LIST_NAME_LENGTH;
+                            pos = entryName.LastIndexOf('_');
                             if (pos > -1)
                             {
-                                tmp1 = tmpname.Substring(0, pos);
-                                tmp2 = tmpname.Substring(pos, (tmpname.Length - pos));
-                                if (tmp1.Length > diff)
+                                stem = entryName.Substring(0, pos);
+                                suffix = entryName.Substring(pos, (entryName.Length - pos));
+                                if (stem.Length > diff)
                                 {
-                                    tmp1 = tmp1.Substring(0, tmp1.Length - diff);
-                                    tmpname = tmp1 + tmp2;
+                                    stem = stem.Substring(0, stem.Length - diff);
+                                    entryName = stem + suffix;
                                 }
                                 else
                                 {
-                                    tmpname = tmpname.Substring(0, tmpname.Length - diff);
+                                    entryName = entryName.Substring(0, entryName.Length - diff);
                                 }
                             }
                             else
                             {
-                                tmpname = tmpname.Substring(0, tmpname.Length - diff);
+                                entryName = entryName.Substring(0, entryName.Length - diff);
                             }
                         }
 
                         // Used twice: once below to measure the compressed size, and again by the
                         // proxy when sending.
-                        StreamFilterHandler compressHandler = CreateCompressionFilter(tmpname, Configuration.CompressionLevel);
+                        StreamFilterHandler compressHandler = CreateCompressionFilter(entryName, Configuration.CompressionLevel);
 
                         // Files on disk are encrypted, so they are decrypted before compressing.
                         // This pass writes to Stream.Null only to count compressed bytes, because
