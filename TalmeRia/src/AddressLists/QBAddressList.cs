@@ -142,8 +142,7 @@ namespace TalmeRia.AddressLists
         {
             // The cast throws InvalidCastException if the exporter built for this list type is not
             // a QBExporter.
-            QBExporter exp = (QBExporter)this.Exporter;
-            return exp.TotalInQB();
+            return ((QBExporter)this.Exporter).TotalInQB();
         }
 
         /// <summary>
@@ -281,7 +280,7 @@ namespace TalmeRia.AddressLists
                         }
 
                         // check if the integration map has changed
-                        if (list.jobdefid != 134973 || list.jobdefid == null)
+                        if (list.jobdefid != Synchronizer.MAP_MASTER_PK || list.jobdefid == null)
                         {
                             // the export is outdated. make full sync
                             Logger.Log("Full sync needed, export mapping is outdated");
@@ -356,10 +355,9 @@ namespace TalmeRia.AddressLists
 
             string username = UserSettings.Settings.Username;
             string password = UserSettings.Settings.Password;
-            // These pks must be set; casting a missing one throws before any attempt.
-            long custpk = (long)companySettings.CustomerInfo.PrimaryKey;
-            long storepk = (long)companySettings.Store.PrimaryKey;
-            long companypk = (long)companySettings.ParentCompany.PrimaryKey;
+            long custpk = companySettings.CustomerInfo.PrimaryKey;
+            long storepk = companySettings.Store.PrimaryKey;
+            long companypk = companySettings.ParentCompany.PrimaryKey;
             // Local copy kept across attempts. Once an upload returns a pk, a retry merges into
             // that list instead of creating another.
             long? listPk = listSettings.ListPk;
@@ -390,44 +388,44 @@ namespace TalmeRia.AddressLists
                         // upload file
                         
                         string zipname = Path.GetFileName(filename + ".zip");
-                        string tmpname = Path.GetFileName(filename);
+                        string entryName = Path.GetFileName(filename);
 
                         int diff;
                         int pos;
-                        string tmp1, tmp2;
+                        string stem, suffix;
 
                         // Overlong names are cut from the part before the last underscore so the
                         // suffix survives. For example, a 70-character name with its last
                         // underscore at index 40 loses 5 characters, keeping 35 before it plus the
                         // 30 from the underscore on. If that part is too short, or there is no
                         // underscore, the end of the name is cut instead.
-                        if (tmpname.Length > MAX_LIST_NAME_LENGTH)
+                        if (entryName.Length > MAX_LIST_NAME_LENGTH)
                         {
-                            diff = tmpname.Length - MAX_LIST_NAME_LENGTH;
-                            pos = tmpname.LastIndexOf('_');
+                            diff = entryName.Length - MAX_LIST_NAME_LENGTH;
+                            pos = entryName.LastIndexOf('_');
                             if (pos > -1)
                             {
-                                tmp1 = tmpname.Substring(0, pos);
-                                tmp2 = tmpname.Substring(pos, (tmpname.Length - pos));
-                                if (tmp1.Length > diff)
+                                stem = entryName.Substring(0, pos);
+                                suffix = entryName.Substring(pos, (entryName.Length - pos));
+                                if (stem.Length > diff)
                                 {
-                                    tmp1 = tmp1.Substring(0, tmp1.Length - diff);
-                                    tmpname = tmp1 + tmp2;
+                                    stem = stem.Substring(0, stem.Length - diff);
+                                    entryName = stem + suffix;
                                 }
                                 else
                                 {
-                                    tmpname = tmpname.Substring(0, tmpname.Length - diff);
+                                    entryName = entryName.Substring(0, entryName.Length - diff);
                                 }
                             }
                             else
                             {
-                                tmpname = tmpname.Substring(0, tmpname.Length - diff);
+                                entryName = entryName.Substring(0, entryName.Length - diff);
                             }
                         }
 
                         // Used twice: once below to measure the compressed size, and again by the
                         // proxy when sending.
-                        StreamFilterHandler compressHandler = CreateCompressionFilter(tmpname, Configuration.CompressionLevel);
+                        StreamFilterHandler compressHandler = CreateCompressionFilter(entryName, Configuration.CompressionLevel);
 
                         // Files on disk are encrypted, so they are decrypted before compressing.
                         // This pass writes to Stream.Null only to count compressed bytes, because
@@ -451,7 +449,7 @@ namespace TalmeRia.AddressLists
                         {
                             using (Stream encryptedFileInput = AddDecryption(File.Open(filename, FileMode.Open)))
                             {
-                                listPk = proxy.UploadFile(encryptedFileInput, fileSize, compressHandler, zipname, null, username, password, custpk, storepk, companypk, 82207, null);
+                                listPk = proxy.UploadFile(encryptedFileInput, fileSize, compressHandler, zipname, null, username, password, custpk, storepk, companypk, Synchronizer.MAP_PK, null);
                                 if (listPk != null)
                                 {
                                     listSettings.SetListPk((long)listPk);
@@ -633,8 +631,7 @@ namespace TalmeRia.AddressLists
                     listSettings.HasExported = false;
                 }
 
-                UpdateJob job = new UpdateJob(settings.CompanyName + "_" + listSettings.Name, cred, sendEdits);
-                return job;
+                return new UpdateJob(settings.CompanyName + "_" + listSettings.Name, cred, sendEdits);
             }
             return null;
         }
@@ -696,8 +693,7 @@ namespace TalmeRia.AddressLists
         {
             // The company file is lowercased but the list name is not. A null pk leaves a trailing
             // underscore. For example, "Books.QBW", "Vendor" and 42 give "books_Vendor_42".
-            string reportName = Path.GetFileNameWithoutExtension(companyFile.ToLower()) + "_" + listname + "_" + listPrimaryKey;
-            return reportName;
+            return Path.GetFileNameWithoutExtension(companyFile.ToLower()) + "_" + listname + "_" + listPrimaryKey;
         }
 
         #endregion
